@@ -1,0 +1,11 @@
+using CalabashTools;
+
+namespace Calabash.AccountCentre.Conf
+{
+    /// <summary>
+    /// Holds no settings at present.
+    /// </summary>
+    class ServerConfig : IConfig
+    {
+    }
+}

@@ -1,0 +1,45 @@
+namespace Lanlerix.AccountCentre.IPC
+{
+    using System;
+    using Lanlerix.Business.Score.Request;
+    using Lanlerix.Common;
+    using Lanlerix.Transport.Interface;
+    using Lanlerix.AccountCentre.BLL;
+
+    /// <summary>
+    /// IPC数据交换与Handler的中间代理
+    /// 处理IPC数据传输过来的PluginId消息
+    /// </summary>
+    [InjectAttribute]
+    internal class IPCPluginsIdProxy : IEventHandler<RequestMessageEvent<Business.Score.Request.PluginsIdRequest>>
+    {
+        /// <summary>
+        /// PluginId处理
+        /// </summary>
+        /// <param name="message"></param>        
+        public void Handler(RequestMessageEvent<PluginsIdRequest> message)
+        {
+            if (AccountCentrer.Instance() == null || message.Client == null || message.Message == null)
+            {
+                return;
+            }            
+            string currentId = message.Message.PluginId;
+            bool isExsits = false;
+            if (AccountCentrer.Instance().ScoreCentre.pluginIdCache != null)
+            {
+                for (int i = 0; i < AccountCentrer.Instance().ScoreCentre.pluginIdCache.Count;i++ )
+                {
+                    if (AccountCentrer.Instance().ScoreCentre.pluginIdCache.Contains(message.Message.PluginId) )
+                    {
+                        isExsits = true;//说明pluginID存在缓存中
+                    }
+                }
+            }
+            if (!isExsits)
+            {
+                AccountCentrer.Instance().ScoreCentre.pluginIdCache.Add(currentId);//pluginID添加到缓存中
+            }
+            IPCBLL.ResponsePluginsId(isExsits,message.Client, message.Message);
+        }
+    }
+}

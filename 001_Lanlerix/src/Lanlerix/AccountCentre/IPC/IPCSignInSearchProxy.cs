@@ -1,0 +1,42 @@
+using Lanlerix.AccountCentre.BLL;
+using Lanlerix.Business.Score.Command;
+using Lanlerix.Business.Score.Request;
+using Lanlerix.Common;
+using Lanlerix.Transport.Interface;
+
+namespace Lanlerix.AccountCentre.IPC
+{
+    /// <summary>
+    /// Handles sign-in lookup requests against the current score centre; the reply is built by
+    /// IPCBLL.ResponseSignInSearch.
+    /// </summary>
+    [Inject]
+    class IPCSignInSearchProxy : IEventHandler<RequestMessageEvent<SignInSearchRequest>>
+    {
+        #region Method-公共
+
+        #region Constructor-构造方法
+        public IPCSignInSearchProxy()
+        {
+        }
+        #endregion
+
+        #region Interface-接口实现部分
+
+        #region  IEventHandler接口实现
+        void IEventHandler<RequestMessageEvent<SignInSearchRequest>>.Handler(RequestMessageEvent<SignInSearchRequest> message)
+        {
+            // Requests without a centre, client or payload get no reply.
+            if (AccountCentrer.Instance() == null || message.Client == null || message.Message == null)
+            {
+                return;
+            }
+
+            IPCBLL.ResponseSignInSearch(AccountCentrer.Instance().ScoreCentre,  message.Client, message.Message);
+        }
+
+        #endregion
+        #endregion
+        #endregion
+    }
+}

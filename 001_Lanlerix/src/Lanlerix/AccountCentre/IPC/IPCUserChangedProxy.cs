@@ -1,0 +1,102 @@
+using Lanlerix.AccountCentre.BLL;
+using Lanlerix.Business.Score.Command.Args;
+using Lanlerix.Common;
+using Lanlerix.Tools.Model.Protocol;
+using Lanlerix.Transport.Interface;
+
+using System;
+
+namespace Lanlerix.AccountCentre.IPC
+{
+    [Inject]
+    class IPCUserChangedProxy : IEventHandler<RequestMessageEvent<UserChangedFactor>>
+    {
+        /// <summary>
+        /// 用户数据请求处理类
+        /// </summary>
+        public IPCUserChangedProxy()
+        {
+        }
+
+        void IEventHandler<RequestMessageEvent<UserChangedFactor>>.Handler(RequestMessageEvent<UserChangedFactor> message)
+        {
+            if (AccountCentrer.Instance() == null || message.Client == null || message.Message == null)
+            {
+                return;
+            }
+
+            try
+            {
+                // The outgoing user's score store is saved before anything is replaced, so the
+                // later overwrite of storage does not lose it.
+                AccountCentrer.Instance().ScoreCentre.SaveScoreStorage();
+
+                UserChangedFactor factor = message.Message;
+                UniqueRoom unique = factor.Anchor != null ? factor.Anchor.UniqueRoom : null;
+                // A factor without an anchor or room stops here, after the save and before any OK
+                // reply.
+                if (unique == null)
+                {
+                    return;
+                }
+                //1. 关联本地用户状态数据
+                IPCBLL.ResponseUserChangedOK(message.Client, message.Message);
+
+                string scorePathSource = FileBLL.GetScoreFolder(unique);
+                string scoreFileSource = FileBLL.GetScoreFile(unique);
+                // From here on, score calls and the upload savers act on the new user's store.
+                AccountCentrer.Instance().ScoreCentre.storage = FileBLL.GetScoreStorage(factor.Anchor);
+                AccountCentrer.Instance().ScoreCentre.storage.Token = factor.Token;
+
+                if (AccountCentrer.Instance().ScoreCentre.dateTrigger != null)
+                {
+                    // The anchor is looked up in the newly assigned store; if it is missing, the
+                    // method returns after the first OK reply and the trigger keeps its old
+                    // values.
+                    Business.Score.Model.Anchor anchor = AccountCentrer.Instance().ScoreCentre.FindAnchor(factor.Anchor.UniqueRoom);
+                    if (anchor == null)
+                    {
+                        return;
+                    }
+
+                    // The last sign-in time is shifted back by the zero-point offset, so with an
+                    // offset of 3600 a stamp is read as one hour earlier and the day boundary
+                    // moves to match.
+                    AccountCentrer.Instance().ScoreCentre.dateTrigger.LastSignInDateTime = LanlerixTools.DateTimeBLL.GetDateTimeByTimeStamp(anchor.LastSignInStamp - factor.ZeroPointSeekSecond);
+                    AccountCentrer.Instance().ScoreCentre.dateTrigger.IsFirstEnter = true;
+                    AccountCentrer.Instance().ScoreCentre.dateTrigger.ZeroPointSeekSecond = factor.ZeroPointSeekSecond;
+                }
+                // On this path the client receives a second OK reply for the same request.
+                IPCBLL.ResponseUserChangedOK(message.Client, message.Message);
+
+            }
+            catch (Exception e)
+            {
+                IPCBLL.ResponseUserChangedError(message.Client, message.Message, e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 重置帐户
+        /// </summary>
+        /// <param name="factor"></param>
+        private void ResetAccount(Transport.Interface.IClient client, UserChangedFactor factor)
+        {
+            if (AccountCentrer.Instance() == null)
+            {
+                return;
+            }
+            try
+            {
+                Business.Score.Model.Anchor curr_anchor = AccountCentrer.Instance().ScoreCentre.storage.Anchor;
+                if (curr_anchor == null)
+                {
+                    return;
+                }
+            }
+            catch (Exception )
+            {
+            }
+        }
+    }
+}

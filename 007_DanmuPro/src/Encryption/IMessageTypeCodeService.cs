@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace DanmuPro.Encryption
+{
+
+    interface IMessageTypeCodeService
+    {
+
+        IEnumerable<MessageTypeMapItem> Items { get; }
+    }
+}

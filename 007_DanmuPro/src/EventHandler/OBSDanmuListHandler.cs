@@ -1,0 +1,15 @@
+using System;
+
+namespace DanmuPro.EventHandler
+{
+    /// <summary>
+    /// Has no behaviour yet; nothing is subscribed or created here.
+    /// </summary>
+    class OBSDanmuListHandler
+    {
+        public OBSDanmuListHandler()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace DanmuPro.Hotkey
+{
+    delegate void HotkeyTouchOffHandler(int[] keys);
+}

@@ -1,0 +1,4 @@
+namespace DanmuPro
+{
+    public delegate void RefreshHandler();
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Calabash.Serializer;
+
+namespace DanmuPro.Market.Response
+{
+    class LabelAttributesResponse : JsonSerialize, IResponse
+    {
+        public int code { get; set; }
+
+        public string msg { get; set; }
+
+        public IList<LabelAttribute> data { get; set; }
+
+        public long secondstamp { get; set; }
+    }
+}

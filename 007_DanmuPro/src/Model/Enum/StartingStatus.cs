@@ -1,0 +1,12 @@
+namespace DanmuPro.Model.Enum
+{
+    /// <summary>
+    /// UnStart is 0, so a new field or default value starts unstarted.
+    /// </summary>
+    internal enum StartingStatus
+    {
+        UnStart,
+        Starting,
+        Done
+    }
+}

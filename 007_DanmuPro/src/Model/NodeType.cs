@@ -1,0 +1,11 @@
+using Calabash.Tools.Model.Protocol;
+using System.Collections.Generic;
+
+namespace DanmuPro.Model
+{
+    enum NodeType
+    {
+        Normal = 0,
+        List,
+    }
+}

@@ -1,0 +1,8 @@
+namespace DanmuPro.Model {
+/// <summary>
+/// Holds no members yet.
+/// </summary>
+internal class OtherSettingModel {
+	
+}
+}

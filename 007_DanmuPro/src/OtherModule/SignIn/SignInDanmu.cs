@@ -1,0 +1,11 @@
+using Calabash.Platform.Model;
+
+namespace DanmuPro.OtherModule.SignIn
+{
+    public class SignInDanmu : UserDanmu
+    {
+        public SignInDanmu() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace DanmuPro
+{
+    internal delegate void PreviewDownloadedHandler(string path);
+
+    internal delegate void HttpResponseHandler(string resp);
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using ReportProcess;
+using Calabash.Protocol.GameCapture.Process;
+using Calabash.Platform.Model.Process.Message;
+using Calabash.Protocol.GameCapture.GainMessage;
+using CalabashDialog;
+using Calabash.Widget;
+using Calabash.Protocol.GameCapture.Common;
+using DanmuPro.pages;
+
+namespace DanmuPro.UserControls
+{
+    /// <summary>
+    /// OBSTabItem.xaml 的交互逻辑
+    /// </summary>
+    public partial class OBSTabItem : UserControl
+    {
+        /// <summary>
+        /// Declared inside the class, so its full name is OBSTabItem.PreviewAnimiation; internal
+        /// keeps it within this assembly.
+        /// </summary>
+        internal delegate void PreviewAnimiation();
+    }
+}

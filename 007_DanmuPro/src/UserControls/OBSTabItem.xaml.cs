@@ -1,0 +1,48 @@
+using Calabash.Platform.Model;
+using CalabashDialog;
+using DanmuPro.Communal;
+using DanmuPro.Communal.CustomEvent;
+using DanmuPro.Communal.EnumType;
+using DanmuPro.Communal.EnumType.Attr;
+using DanmuPro.Communal.Utility;
+using DanmuPro.Controls;
+using DanmuPro.Distribute;
+using DanmuPro.Distribute.Service;
+using DanmuPro.DouyuDanmu;
+using DanmuPro.DykObs;
+using DanmuPro.Model.DefaultConfigModel;
+using DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
+using Newtonsoft.Json.Linq;
+using Prism.Events;
+using System.Collections.Generic;
+using System.Speech.Synthesis;
+using System.Windows;
+using System.Windows.Controls;
+using WPFFolderBrowser;
+
+namespace DanmuPro.UserControls
+{
+    public partial class OBSTabItem : UserControl
+    {
+        private Settings settings;
+        private ShowItem currentSetting;
+        /// <summary>
+        /// Public field, not a property, so WPF bindings cannot target it.
+        /// </summary>
+        public string font;
+
+        private ClientProxy clientProxy;
+
+        /// <summary>
+        /// Both lists start empty rather than null, so code reading them before any platform data
+        /// is loaded sees no entries instead of throwing.
+        /// </summary>
+        private List<UserGrade> platformGradeList = new List<UserGrade>();
+        private List<DisplayProperty> platformPropertyList = new List<DisplayProperty>();
+
+        /// <summary>
+        /// Starts null, so any use must check it before a platform configuration has been assigned.
+        /// </summary>
+        private PlatformConf _platformConf = null;
+    }
+}

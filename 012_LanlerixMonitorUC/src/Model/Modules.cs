@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Lanlerix.Tools.Model.Serialize;
+
+namespace Lanlerix.Monitor.UC.Model
+{
+    internal class Modules : JsonSerialize
+    {
+        public IList<ModuleCell> ModuleList { get; set; }
+    }
+}

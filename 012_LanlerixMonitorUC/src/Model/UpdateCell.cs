@@ -1,0 +1,14 @@
+using Lanlerix.Serializer;
+
+namespace Lanlerix.Monitor.UC.Model
+{
+    class UpdateCell : JsonSerialize
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public bool HasUpdate { get; set; }
+        public string URL { get; set; }
+        public string Dir { get; set; }
+        public int FileType { get; set; }
+    }
+}

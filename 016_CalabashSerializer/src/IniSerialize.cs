@@ -1,0 +1,8 @@
+using Calabash.Serializer.Interface;
+
+namespace Calabash.Serializer
+{
+    public partial class IniSerialize:Iini
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calabash.Common
+{
+    /// <summary>
+    /// Event type with no payload; its type alone marks application start.
+    /// </summary>
+    internal class AppStarting : IEvent
+    {
+    }
+}

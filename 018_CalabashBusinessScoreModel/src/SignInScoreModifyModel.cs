@@ -1,0 +1,9 @@
+namespace Calabash.Business.Score.Model
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class SignInScoreModifyModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using ViewMiddleware.DTO;
+
+namespace ViewMiddleware.DTO
+{
+    public class AddSubscriberResp : PeldaTorRespMessage
+    {
+        public WebClient subscriber;
+    }
+}

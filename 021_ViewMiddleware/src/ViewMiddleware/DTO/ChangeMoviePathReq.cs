@@ -1,0 +1,7 @@
+namespace ViewMiddleware.DTO
+{
+    public class ChangeMoviePathReq : PeldaTorReqMessage
+    {
+        public string physicalPath;
+    }
+}

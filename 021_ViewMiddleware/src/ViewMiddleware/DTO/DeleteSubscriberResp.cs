@@ -1,0 +1,9 @@
+using ViewMiddleware.DTO;
+
+namespace ViewMiddleware.DTO
+{
+    public class DeleteSubscriberResp : PeldaTorRespMessage
+    {
+        public WebClient subscriber;
+    }
+}

@@ -1,0 +1,6 @@
+namespace ViewMiddleware.DTO
+{
+    public class PeldaTorHeartBeatResp : PeldaTorRespMessage
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Calabash.Protocol;
+
+namespace ViewMiddleware.DTO
+{
+    public class PeldaTorMessage : Message, IPeldaTorMessage
+    {
+
+    }
+}

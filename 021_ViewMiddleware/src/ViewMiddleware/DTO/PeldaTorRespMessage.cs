@@ -1,0 +1,8 @@
+using Calabash.Protocol;
+
+namespace ViewMiddleware.DTO
+{
+    public class PeldaTorRespMessage : RespMessage, IPeldaTorRespMessage
+    {
+    }
+}

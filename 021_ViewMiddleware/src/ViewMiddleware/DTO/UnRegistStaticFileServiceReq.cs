@@ -1,0 +1,7 @@
+namespace ViewMiddleware.DTO
+{
+    public class UnRegistStaticFileServiceReq : PeldaTorReqMessage
+    {
+        public string physicalPath;
+    }
+}
