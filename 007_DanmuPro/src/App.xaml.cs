@@ -1,4 +1,3 @@
-using DanmuPro.Core.Extension;
 using DanmuPro.Conf;
 using DanmuPro.Market;
 using DanmuPro.Model;

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using CalabashDialog;
+using Calabash.Dialog;
 using CalabashTools;
 
 namespace DanmuPro {

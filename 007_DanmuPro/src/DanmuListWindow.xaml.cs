@@ -1,4 +1,3 @@
-using Calabash.Tools.LayoutModel;
 using CalabashFont;
 using CalabashTools;
 using DanmuPro.BLL;
@@ -21,10 +20,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.Runtime.InteropServices;
-using Calabash.Entity.ReportData;
 using System.Windows.Documents;
-using DanmuPro.Enums;
-using DanmuPro.WebBLL;
 
 namespace DanmuPro
 {

@@ -1,7 +1,6 @@
-using CalabashDialog;
+using Calabash.Dialog;
 using CalabashTools;
 using Calabash.Widget;
-using Calabash.Widget.Model;
 using DanmuPro.Model;
 using System;
 using System.Collections.Generic;

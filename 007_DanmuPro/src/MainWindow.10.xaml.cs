@@ -9,9 +9,7 @@ namespace DanmuPro
     using DanmuPro.Handler;
     using DanmuPro.Distribute;
     using DanmuPro.Log;
-    using DanmuPro.Common;
     using DanmuPro.Vip;
-    using Calabash.Tools.Protocol;
     using Calabash.Tools.Model;
     using Calabash.Tools.Model.Protocol;
     using Calabash.Protocol.Daemon;
@@ -28,18 +26,10 @@ namespace DanmuPro
     using DanmuPro.Controls;
     using System.Windows.Forms;
     using System.Windows.Media.Animation;
-    using DanmuPro.Controllers;
-    using DanmuPro.Controllers.ReadModule;
     using DanmuPro.UserControls;
     using System.Threading.Tasks;
-    using DanmuPro.Store;
-    using static DanmuPro.Model.TemplatesModel;
     using System.Windows.Automation;
     using Application = System.Windows.Application;
-    using Barrage;
-    using DanmuPro.Handler.Model;
-    using DanmuPro.MoneyOrder;
-    using static DanmuPro.Distribute.NotifyService;
     #endregion
 
     /// <summary>

@@ -6,28 +6,21 @@ using System.Windows.Controls;
 using Calabash.Protocol.GameCapture;
 using DanmuPro.Handler;
 using DanmuPro.OtherModule;
-using Settings = DanmuPro.Model.Settings.Settings;
 using CalabashTools.Login;
 using DanmuPro.Distribute;
 using Calabash.Business.Score;
 using DanmuPro.ViewModel;
-using DanmuPro.Signin;
 using Calabash.Tools.Model.Protocol;
-using Calabash.Platform.Model.Protocol;
 using Calabash.Net;
-using CalabashTools.Report;
 using DanmuPro.Vip;
 using Calabash.Statistical;
 using Calabash.Serializer;
-using DanmuPro.Package;
 using Microsoft.Win32;
 using Calabash.Protocol.Daemon;
 using CalabashTools;
 using Calabash.Business.Score.Model;
 using DanmuPro.ViewBLL;
-using DanmuPro.OtherModule.Loop;
 using DanmuPro.OtherModule.Speak;
-using DanmuPro.Distribute.Model;
 
 namespace DanmuPro
 {

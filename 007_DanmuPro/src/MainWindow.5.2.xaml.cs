@@ -1,5 +1,4 @@
 using Calabash.Tools;
-using DanmuPro.Communal;
 using DanmuPro.Controls;
 using System;
 using System.Collections.Generic;
@@ -9,35 +8,15 @@ using DanmuPro.Excep;
 using DanmuPro.Market;
 using DanmuPro.UserControls;
 using DanmuPro.ViewBLL;
-using Calabash.CustomAction;
-using DanmuPro.ADHAND;
-using Calabash.Tools.CrossDomainTrustHandler;
-using Calabash.Excep;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Calabash.Utils;
-using Calabash.XvwInterface;
 using DanmuPro.Handler;
 using Calabash.Widget;
-using Calabash.Tools.Base;
-using Calabash.Socket;
 using System.Net.Sockets;
-using DanmuPro.NetSocket;
-using Calabash.Taobao;
-using Calabash.Model;
 using System.Windows.Media.Imaging;
-using Calabash.Network;
-using Calabash.Widget.FormEdit;
-using Calabash.Barrage;
-using Calabash.Daemon.Base;
 using System.Security.Cryptography;
-using DanmuPro.UserControls.Tools.BlindBox;
-using DanmuPro.UserControls.Tools.ChangeNameBox;
-using DanmuPro.UserControls.Tools.PKBox;
 using System.Windows.Controls.Primitives;
-using Calabash.Sound;
-using CalabashDialog;
-using DanmuPro.Statistician;
+using Calabash.Dialog;
 
 namespace DanmuPro
 {

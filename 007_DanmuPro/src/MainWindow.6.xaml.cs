@@ -1,28 +1,13 @@
 #region
 
-using Lanlerix.Cef;
-using Lanlerix.Dialog;
 using Lanlerix.Monitor;
-using Lanlerix.Net;
-using Lanlerix.Platform;
-using Lanlerix.Speech.Normal;
-using Lanlerix.Statistical;
-using Lanlerix.Tools;
-using Lanlerix.Tools.Model;
-using Lanlerix.Transport;
-using Lanlerix.Transport.Client;
-using LanlerixTools;
-using LanlerixTools.SystemUtil;
-using LanlerixTools.Util;
 using DanmuPro.BLL;
 using DanmuPro.Conf;
 using DanmuPro.Log;
-using DanmuPro.MarketDAL;
 using DanmuPro.Model;
-using DanmuPro.Model.TycoonSettingModel;
+using static DanmuPro.Model.TycoonSettingModel;
 using DanmuPro.UserControls;
 using DanmuPro.ViewBLL;
-using DanmuPro.ViewDAL;
 using DanmuPro.Vip;
 using Newtonsoft.Json;
 using ReportProcess;
@@ -43,8 +28,6 @@ using System.Windows.Threading;
 using System.Linq;
 using System.Speech.Synthesis;
 using CefSharp;
-using CefSharp.SchemeHandler;
-using CefSharp.Wpf;
 
 #endregion
 
@@ -682,7 +665,7 @@ namespace DanmuPro
             LanlerixLogin();
         }
 
-        private void LanlerixLogin()
+        private void CalabashLogin()
         {
             BelraNoLogin();
         }

@@ -1,16 +1,13 @@
 using Calabash.Dialog;
 using Calabash.Log;
 using Calabash.Tools.Model;
-using Calabash.Widget.Utils;
-using Calabash_Tools;
 using DanmuPro.BLL;
 using DanmuPro.Conf;
-using DanmuPro.Config;
 using DanmuPro.Handler;
 using DanmuPro.Log;
 using DanmuPro.Model;
-using DanmuPro.Model.FullScreenSettingModel;
-using DanmuPro.Model.ObsSettingModel;
+using static DanmuPro.Model.FullScreenSettingModel;
+using static DanmuPro.Model.ObsSettingModel;
 using DanmuPro.UserControls;
 using DanmuPro.ViewBLL;
 using Newtonsoft.Json;

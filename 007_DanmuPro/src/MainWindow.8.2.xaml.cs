@@ -5,9 +5,7 @@ using DanmuPro.ViewBLL;
 using DanmuPro.Distribute;
 using DanmuPro.Model;
 using DanmuPro.Model.Storage;
-using DanmuPro.Storage;
 using ReportProcess;
-using ScrollData;
 using System;
 using System.Threading;
 using System.Windows;
@@ -16,17 +14,13 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Controls;
-using DanmuPro.UserCtrl;
 using System.Windows.Threading;
 using Calabash.Protocol.HotKeyCapture;
-using CalabashDialog;
+using Calabash.Dialog;
 using Microsoft.VisualBasic;
-using CalabashTools.WinRAR;
-using DanmuPro.Model.Function;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Calabash.Tools.Model;
-using Microsoft.Practices.Prism.Logging.Configuration;
 
 namespace DanmuPro
 {

@@ -1,12 +1,6 @@
-using CalabashDialog;
+using Calabash.Dialog;
 using CalabashTools;
-using Calabash.Monitor;
-using Calabash.Protocol.Business;
-using Calabash.Protocol.Business.Response;
 using ReportProcess;
-using Calabash.Protocol.Model;
-using DanmuPro.Config;
-using DanmuPro.Upgrade;
 using DanmuPro.Model.Storage;
 using Microsoft.VisualBasic.Devices;
 using Newtonsoft.Json;
@@ -20,14 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
-using static DanmuPro.Package.PackageInfoBLL;
-using CalabashTools.Http;
-using DanmuPro.Info;
-using DanmuPro.Protocol;
 using System.Windows.Threading;
-using DanmuPro.Package;
-using DanmuPro.Proxy;
-using CalabashTools.Security;
 
 namespace DanmuPro
 {

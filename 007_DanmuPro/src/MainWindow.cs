@@ -1,21 +1,16 @@
 using System.Reflection;
 namespace DanmuPro
 {
-	using Calabash.Monitor;
 	using Calabash.Platform.Model;
-	using Calabash.Tools.Model.Pojo;
 	using Calabash.Tools.Model.Protocol;
 	using CalabashTools;
 	using DanmuPro.BLL;
 	using DanmuPro.Conf;
-	using DanmuPro.DataStorage;
 	using DanmuPro.Log;
-	using DanmuPro.Model.BindingBean;
 	using DanmuPro.BelraNo;
 	using DanmuPro.Support;
 	using DanmuPro.UserControls;
 	using DanmuPro.ViewBLL;
-	using Loading;
 	using Microsoft.VisualBasic;
 	using Microsoft.VisualBasic.CompilerServices;
 	using System;

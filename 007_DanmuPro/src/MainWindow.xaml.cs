@@ -1,7 +1,7 @@
 using Calabash.Cef;
 using Calabash.Tools.Model.Protocol;
 using CalabashTools;
-using DanmuPro.BLL.AppBLL;
+using static DanmuPro.BLL.AppBLL;
 using DanmuPro.Distribute;
 using DanmuPro.Handler;
 using DanmuPro.Log;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using global::CalabashDialog;
+using global::Calabash.Dialog;
 using global::CalabashTools;
 
 namespace DanmuPro

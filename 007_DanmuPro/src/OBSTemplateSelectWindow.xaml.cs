@@ -1,14 +1,10 @@
 using CalabashTools;
 using CalabashTools.Login;
 using DanmuPro.BLL;
-using DanmuPro.CommonClass;
-using DanmuPro.EntModel.Constructor;
-using DanmuPro.Internal;
 using DanmuPro.Log;
 using DanmuPro.Market;
 using DanmuPro.Market.Cache;
 using DanmuPro.Market.Local;
-using DanmuPro.Model.Consts;
 using DanmuPro.Model.Storage;
 using DanmuPro.UserControls;
 using System;
@@ -24,7 +20,6 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using DanmuPro.Monitor.SystemInfoObject;
 
 namespace DanmuPro
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Calabash.Platform.Model.Log;
 
 using DanmuPro.Conf;
 

@@ -9,7 +9,6 @@ using DanmuPro.Model;
 using DanmuPro.UserControls;
 using Fleck;
 using CalabashTools;
-using CalabashTools.Service;
 
 namespace DanmuPro {
 /// <summary>

@@ -1,6 +1,4 @@
 using Calabash.Log;
-using Calabash.Tools.Services;
-using DanmuPro.Test;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;

@@ -8,7 +8,6 @@ using System.IO.Compression;
 using System.Windows.Diagnostics;
 using CalabashTools;
 using Calabash.Widget;
-using DanmuPro.Test;
 
 namespace DanmuPro {
     /// <summary>

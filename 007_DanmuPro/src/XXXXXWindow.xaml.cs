@@ -14,17 +14,9 @@ using CalabashTools;
 using DanmuPro.Distribute;
 using DanmuPro.BLL;
 using Calabash.Widget;
-using DanmuPro.Model.RoomSettingModel.PlatformCookiesSetting;
-using Calabash.Tools.Model.Protocol.CapabilityImp;
-using DanmuPro.Calabash;
-using DanmuPro.CustomImpl.SettingWindowsInterface;
-using LibNamedPipe;
-using DanmuPro.CustomImpl;
+using static DanmuPro.Model.RoomSettingModel.PlatformCookiesSetting;
 using DanmuPro.Model;
-using DanmuPro.Model.DAL;
-using DanmuPro.CustomImpl.CustomerServiceImp;
 using System.Timers;
-using DanmuPro.Distribute.NewGift;
 using DanmuPro.ViewModel;
 
 namespace DanmuPro

@@ -1,17 +1,18 @@
 using System;
 using System.Text;
-using LanlerixTools;
+using CalabashTools;
 
-using Lanlerix.Log.Core;
-using Lanlerix.Log.Inerface;
-using Lanlerix.Log.Appender;
+using Calabash.Log;
+using Calabash.Log.Core;
+using Calabash.Log.Inerface;
+using Calabash.Log.Appender;
 
 namespace Lanlerix.Monitor.UC
 {
     public class MonitorLogger
     {
-        public Lanlerix.Log.ILog UCProxyFileLog;
-        public readonly string LOG_PATH = System.IO.Path.Combine(DirectoryBLL.PersonalFolder, Encrypt.TEXT("Lanlerix"), Encrypt.TEXT("Log"), Encrypt.TEXT("MonitorUC"));
+        public Calabash.Log.ILog UCProxyFileLog;
+        public readonly string LOG_PATH = System.IO.Path.Combine(DirectoryBLL.PersonalFolder, Encrypt.TEXT("Calabash"), Encrypt.TEXT("Log"), Encrypt.TEXT("MonitorUC"));
 
         public MonitorLogger()
         {

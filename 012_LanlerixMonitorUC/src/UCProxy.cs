@@ -4,12 +4,12 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Threading;
-using Lanlerix.Tools.Model.Protocol;
-using LanlerixTools;
+using Calabash.Tools.Model.Protocol;
+using CalabashTools;
 using Lanlerix.Monitor.UC.Model;
 using Lanlerix.Monitor.UC.Conf;
-using Lanlerix.Configture.Common;
-using Lanlerix.Serializer;
+using Calabash.Configture.Common;
+using Calabash.Serializer;
 
 namespace Lanlerix.Monitor.UC
 {
@@ -159,12 +159,12 @@ namespace Lanlerix.Monitor.UC
 
         private void CheckWatchLanlerixService()
         {
-            if (SysCtrl.IsProcessRunning(Encrypt.TEXT("LanlerixServiceUpdate"))
-                || SysCtrl.IsProcessRunning("LanlerixServiceUpdate.vhost")
-                || SysCtrl.IsProcessRunning("LanlerixServiceUpdate.vhost.exe"))
+            if (SysCtrl.IsProcessRunning(Encrypt.TEXT("CalabashServiceUpdate"))
+                || SysCtrl.IsProcessRunning("CalabashServiceUpdate.vhost")
+                || SysCtrl.IsProcessRunning("CalabashServiceUpdate.vhost.exe"))
             {
-                SysCtrl.TaskkillByProgressName(Encrypt.TEXT("LanlerixServiceUpdate"));
-                SysCtrl.TaskkillByProgressName(Encrypt.TEXT("LanlerixWatchService"));
+                SysCtrl.TaskkillByProgressName(Encrypt.TEXT("CalabashServiceUpdate"));
+                SysCtrl.TaskkillByProgressName(Encrypt.TEXT("CalabashWatchService"));
             }
             if (CheckWatchLanlerixExist())
             {
@@ -178,24 +178,24 @@ namespace Lanlerix.Monitor.UC
 
         private bool CheckWatchLanlerixExist()
         {
-            bool result = System.IO.File.Exists(System.IO.Path.Combine(DirectoryBLL.GetApplicationDataFolder(), "Lanlerix", "Service", "Bin", "Watch", "LanlerixWatchService.exe"))
-                        && System.IO.File.Exists(System.IO.Path.Combine(DirectoryBLL.GetApplicationDataFolder(), "Lanlerix", "Service", "Bin", "LanlerixServiceUpdate.exe"));
+            bool result = System.IO.File.Exists(System.IO.Path.Combine(DirectoryBLL.GetApplicationDataFolder(), "Calabash", "Service", "Bin", "Watch", "CalabashWatchService.exe"))
+                        && System.IO.File.Exists(System.IO.Path.Combine(DirectoryBLL.GetApplicationDataFolder(), "Calabash", "Service", "Bin", "CalabashServiceUpdate.exe"));
             return result;
         }
 
         private void StartWatchProcess()
         {
-            SysCtrl.RunExeWithoutWait2(DirectoryBLL.GetWatchServicePath(), "LanlerixWatchService.exe", Encrypt.TEXT("{9344FF72-65BA-07B7-E516-A784940052A3}"));
+            SysCtrl.RunExeWithoutWait2(DirectoryBLL.GetWatchServicePath(), "CalabashWatchService.exe", Encrypt.TEXT("{9344FF72-65BA-07B7-E516-A784940052A3}"));
         }
 
         private void DownloadWatchService()
         {
             string queryURL = GetQueryURL(AppConfig.VERSIONTYPE);
-            string responseInfo = LanlerixTools.Network.HttpGetConnectToServer(queryURL, 15000);
+            string responseInfo = CalabashTools.Network.HttpGetConnectToServer(queryURL, 15000);
             int i = 1;
             while (string.IsNullOrEmpty(responseInfo) && i <= 5)
             {
-                responseInfo = LanlerixTools.Network.HttpGetConnectToServer(queryURL, 15000);
+                responseInfo = CalabashTools.Network.HttpGetConnectToServer(queryURL, 15000);
                 i++;
                 Thread.Sleep(100);
             }

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
+using DanmuPro.Model.Enum;
 
 namespace Calabash.Dialog
 {

@@ -1,4 +1,5 @@
 using Calabash.Dialog.BLL;
+using DanmuPro.BLL;
 using Calabash.Dialog.Model;
 using CalabashTools;
 using CalabashTools.View;

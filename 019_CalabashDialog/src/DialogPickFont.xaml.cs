@@ -1,6 +1,6 @@
 using CalabashFont;
 using CalabashTools;
-using CalabashFont.WpfFont;
+using static CalabashFont.WpfFont;
 using System;
 using System.Collections.Generic;
 using System.Linq;

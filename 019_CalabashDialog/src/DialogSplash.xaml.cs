@@ -13,6 +13,7 @@ using Calabash.Dialog.Splash.Core;
 using CalabashTools;
 using System.Threading.Tasks;
 using ReportProcess;
+using DanmuPro.Model;
 
 namespace Calabash.Dialog
 {

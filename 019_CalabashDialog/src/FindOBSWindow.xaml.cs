@@ -7,6 +7,7 @@ using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 using LoadingIndicators.WPF;
 using Calabash.Dialog.BLL;
+using DanmuPro.BLL;
 using Calabash.Dialog.Model;
 using CalabashTools;
 

@@ -1,4 +1,4 @@
-using Calabash.Account.Model;
+using Calabash.Business.Score.Model;
 using Calabash.Business.Command.Args;
 
 namespace Calabash.Business.Command

@@ -74,7 +74,18 @@ namespace Calabash.Infrastructure
             var containerBuilder = new ContainerBuilder();
             containerBuilder.RegisterModule(new CalabashModule());
             // Build is called once per AppContext, and the singleton makes that once per process.
-            return new ObjectContainer(containerBuilder.Build());
+            var container = containerBuilder.Build();
+            var objectContainer = container.Resolve<ObjectContainer>();
+            objectContainer.SetObjectContainer(container);
+            return objectContainer;
+        }
+
+        /// <summary>
+        /// Makes Instance resolve from a container built elsewhere (CalabashHelper).
+        /// </summary>
+        internal static void Use(IObjectContainer container)
+        {
+            current = new AppContext { container = container };
         }
     }
 }

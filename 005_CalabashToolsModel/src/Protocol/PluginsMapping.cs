@@ -44,7 +44,7 @@ namespace Calabash.Tools.Model.Protocol
         /// <summary>
         /// 弹幕助手5.0
         /// </summary>
-        public PluginCell DanmuPro
+        public static PluginCell DanmuPro
         {
             get
             {

@@ -14,6 +14,24 @@ namespace Calabash.Transport.Service.Common
 
 
         /// <summary>
+        /// Named shared memory exists only on Windows; elsewhere the map is backed by a file of the
+        /// same name under the temp folder, so another process can read the port.
+        /// </summary>
+        private static MemoryMappedFile Open(string key)
+        {
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
+            {
+                return MemoryMappedFile.CreateOrOpen(key, BUFFE_SIZE);
+            }
+            var file = new FileStream(Path.Combine(Path.GetTempPath(), key), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            if (file.Length < BUFFE_SIZE)
+            {
+                file.SetLength(BUFFE_SIZE);
+            }
+            return MemoryMappedFile.CreateFromFile(file, null, BUFFE_SIZE, MemoryMappedFileAccess.ReadWrite, System.IO.HandleInheritability.None, false);
+        }
+
+        /// <summary>
         /// 读共享内存
         /// </summary>
         /// <param name="key"></param>
@@ -21,7 +39,7 @@ namespace Calabash.Transport.Service.Common
         public static byte[] Read(string key)
         {
             byte[] buff = new byte[BUFFE_SIZE];
-            using (var mmf = MemoryMappedFile.CreateOrOpen(key, BUFFE_SIZE))
+            using (var mmf = Open(key))
             {
                 using (var stream = mmf.CreateViewStream())
                 {
@@ -41,7 +59,7 @@ namespace Calabash.Transport.Service.Common
         {
             if (mmf == null)
             {
-                mmf = MemoryMappedFile.CreateOrOpen(key, BUFFE_SIZE);
+                mmf = Open(key);
             }
 
             using (var stream = mmf.CreateViewStream())

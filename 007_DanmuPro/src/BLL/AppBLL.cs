@@ -1,5 +1,5 @@
 using Calabash.Dialog.Model;
-using Calabash.Monitor.UC;
+using Lanlerix.Monitor.UC;
 using Calabash.Protocol.GameCapture.PluginDTO;
 using Calabash.Tools.Model.Protocol;
 using CalabashTools;

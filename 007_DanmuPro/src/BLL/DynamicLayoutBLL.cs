@@ -1,5 +1,5 @@
 using CalabashFont;
-using CalabashFont.WpfFont;
+using static CalabashFont.WpfFont;
 using CalabashTools;
 
 using Newtonsoft.Json;

@@ -1,4 +1,4 @@
-using CalabashFont.WpfFont;
+using static CalabashFont.WpfFont;
 using CalabashTools;
 using DanmuPro.Model;
 using DanmuPro.Model.Storage;

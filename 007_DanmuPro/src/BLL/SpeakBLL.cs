@@ -1,4 +1,4 @@
-using DanmuPro.Model.SpeakSettingModel;
+using static DanmuPro.Model.SpeakSettingModel;
 using ReportProcess;
 using System;
 

@@ -3,7 +3,6 @@ using CalabashTools.Login;
 using DanmuPro.Conf;
 using DanmuPro.Distribute;
 using DanmuPro.Model;
-using DanmuPro.Util;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -3,7 +3,6 @@ using CalabashTools;
 using DanmuPro.Handler;
 using DanmuPro.Model;
 using DanmuPro.Model.Storage;
-using DanmuPro.Util;
 using System;
 using System.Reflection;
 

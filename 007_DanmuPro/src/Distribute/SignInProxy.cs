@@ -2,20 +2,14 @@ using System;
 using System.Windows;
 using DanmuPro.OtherModule.SignIn;
 using DanmuPro.Model.Storage;
-using DanmuPro.OtherModule.CommonService.CommService;
 using DanmuPro.Model;
-using DanmuPro.OtherModule.CommonService.CommAppTracking;
 using CalabashTools.Login;
 using DanmuPro.BLL;
-using DanmuPro.OtherModule.WindowsEventLogger;
 using DanmuPro.Conf;
 using DanmuPro.OtherModule;
 using Calabash.Business.Score.Response;
 using Calabash.Business.Score.Model;
 using Calabash.Platform.Model;
-using DanmuPro.Statistical.Model;
-using CalabashTools.Serializer;
-using CalabashTools.GUID;
 using Calabash.Business.Score.Request;
 
 namespace DanmuPro.Distribute

@@ -1,10 +1,8 @@
 using DanmuPro.BLL;
 using DanmuPro.Conf;
 using DanmuPro.Model;
-using DanmuPro.OtherModule.CommonService.CommService;
 using CalabashTools;
 using CalabashTools.Login;
-using CalabashTools.Serializer;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using CalabashTools;
 using Calabash.Platform.Model;
 using DanmuPro.Distribute;
-using DanmuPro.Language;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,22 +1,13 @@
 using System.Collections.Generic;
 using DanmuPro.Model;
-using DanmuPro.Model.ConstVariable;
 using Calabash.Protocol.GameCapture;
 using DanmuPro.Model.Enum;
 using Calabash.Protocol.GameCapture.PluginDTO;
-using DanmuPro.Model.DanmuShowUISetting;
-using DanmuPro.Model.FullScreenSettingModel;
-using DanmuPro.Model.Statistic;
-using DanmuPro.Tools;
+using static DanmuPro.Model.FullScreenSettingModel;
 using System.Windows;
-using DanmuPro.Consumer;
-using DanmuPro.Pool;
-using Calabash.Tools.Widget;
-using DanmuPro.Logger;
 using Calabash.Log;
 using Calabash.Business.Score;
 using DanmuPro.Distribute;
-using Calabash.Platform.Model.Proto;
 
 namespace DanmuPro.Handler
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DanmuPro.Hotkey;
-using DanmuPro.Tools;
 using DanmuPro.Model;
 using System.Windows;
 using DanmuPro.OtherModule;

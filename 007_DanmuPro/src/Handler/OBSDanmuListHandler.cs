@@ -8,7 +8,7 @@ using System.Windows;
 using DanmuPro.Distribute;
 using DanmuPro.ViewBLL;
 using DanmuPro.BLL;
-using DanmuPro.Model.ObsSettingModel;
+using static DanmuPro.Model.ObsSettingModel;
 using DanmuPro.Model.Storage;
 using Newtonsoft.Json;
 using CalabashTools;

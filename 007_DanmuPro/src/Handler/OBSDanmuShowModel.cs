@@ -12,7 +12,6 @@ using static DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
 using static DanmuPro.Model.ObsSettingModel.ItemObsListSetting.ShowItem;
 using DanmuPro.BLL;
 using static DanmuPro.Distribute.ShowItem;
-using static DanmuPro.View.Common.ObsClientWindow;
 using DanmuPro.Model.Storage;
 
 namespace DanmuPro.Handler

@@ -7,15 +7,11 @@ using DanmuPro.OtherModule;
 using System.Windows;
 using System.Windows.Threading;
 using DanmuPro.Conf;
-using DanmuPro.Model.Entity;
-using CalabashDialog;
-using CalabashDialog.Model;
-using CalabashDialog.Conf;
+using Calabash.Dialog;
+using Calabash.Dialog.Model;
 using DanmuPro.BLL;
 using Fleck;
 using DanmuPro.Model.Storage;
-using DanmuPro.Model.WordsModel;
-using DanmuPro.FileGenerate;
 using CalabashTools;
 using System.Windows.Controls;
 using System.Diagnostics;
@@ -23,7 +19,6 @@ using DanmuPro.ViewModel;
 using Calabash.Platform.Model;
 using DanmuPro.Distribute;
 using static DanmuPro.Model.SpeakSettingModel;
-using DanmuPro.DAO;
 
 namespace DanmuPro.Handler
 {

@@ -14,7 +14,6 @@ using NAudio.Wave.SampleProviders;
 using NAudio.Wave;
 using NAudio.CoreAudioApi;
 using Calabash.Platform;
-using Calabash.Handler.Danmu.message;
 using Calabash.Platform.Model;
 using Calabash.ASR;
 using Calabash.ASR.Param;

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Media;
 using NAudio.Wave;
 using NAudio.Wave.SampleProviders;
-using CalabashDialog;
+using Calabash.Dialog;
 
 namespace DanmuPro.Model
 {

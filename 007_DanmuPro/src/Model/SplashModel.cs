@@ -1,7 +1,7 @@
 using Calabash.Dialog;
 using Calabash.Dialog.Model;
 using Calabash.Dialog.Splash.Core;
-using Calabash.Monitor.UC;
+using Lanlerix.Monitor.UC;
 using Calabash.Tools.Model.Protocol;
 using CalabashTools;
 using System;
@@ -19,7 +19,6 @@ using DanmuPro.Support;
 using DanmuPro.Market;
 using DanmuPro.OtherModule;
 using CalabashTools.Agent;
-using Calabash.Dialog.Model.Framework;
 using DanmuPro.Distribute;
 using DanmuPro.Log;
 

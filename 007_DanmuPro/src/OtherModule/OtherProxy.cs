@@ -1,7 +1,6 @@
 using DanmuPro.Log;
 using DanmuPro.Model;
 using DanmuPro.OtherModule.Speak;
-using DanmuPro.SignInModule;
 using System;
 
 namespace DanmuPro.OtherModule

@@ -1,7 +1,7 @@
 using DanmuPro.Conf;
 using DanmuPro.Distribute;
 using DanmuPro.Model;
-using DanmuPro.Model.DefaultConfigModel;
+using static DanmuPro.Model.DefaultConfigModel;
 using DanmuPro.Model.Settings;
 using CalabashTools;
 using System;

@@ -5,18 +5,13 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Calabash.Platform.Model;
 using Calabash.Tools;
-using Calabash.Tools.ConfigStore;
 using Calabash.Tools.Model;
 using CalabashTools;
 using DanmuPro.BLL;
 using DanmuPro.Distribute;
 using DanmuPro.Handler;
 using DanmuPro.Model;
-using DanmuPro.Model.DefaultConfigModel;
-using DanmuPro.Model.SettingModel;
-using DanmuPro.UserControls.CalabashUserControl;
-using DanmuPro.Windows;
-using DanmuPro.Windows.CalabashMsgBox;
+using static DanmuPro.Model.DefaultConfigModel;
 
 namespace DanmuPro.UserControls
 {

@@ -1,10 +1,8 @@
-using Calabash.Monitor.UC;
+using Lanlerix.Monitor.UC;
 using Calabash.Platform.Model;
 using CalabashTools;
 using DanmuPro.BLL;
 using DanmuPro.Model;
-using DanmuPro.Util;
-using DanmuPro.Window;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using CalabashDialog.Controls;
 using DanmuPro.BLL;
 using DanmuPro.Model.Settings;
 using CalabashTools;

@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using DanmuPro.Model.DefaultConfigModel;
-using DanmuPro.Model.FullScreenSettingModel.ItemFullScreenListSetting.ShowItem.Function;
+using static DanmuPro.Model.DefaultConfigModel;
+using static DanmuPro.Model.FullScreenSettingModel.ItemFullScreenListSetting.ShowItem.Function;
 using CalabashTools;
 namespace DanmuPro.UserControls
 {

@@ -9,18 +9,15 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 using CalabashTools;
 using DanmuPro.Model;
-using CalabashDialog;
 using Calabash.Dialog;
 using Calabash.Serializer;
 using CalabashFont;
 using DanmuPro.BLL;
 using Calabash.Protocol.GameCapture.PluginDTO; 
 using DanmuPro.Model.Settings;
-using DanmuPro.DAO;
 using DanmuPro.Handler;
 using ConsoleBLL = CalabashTools.ConsoleBLL;
 using System.Windows.Media.Effects;
-using CalabashPlatform;
 using Calabash.Protocol.GameCapture;
 
 namespace DanmuPro.UserControls

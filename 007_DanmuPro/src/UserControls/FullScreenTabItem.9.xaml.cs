@@ -1,27 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Calabash.Tools.Model.Help;
-using CalabashTools.Common.Documents;
 using Newtonsoft.Json;
-using CalabashTools.Common.Resources;
-using DanmuPro.Common;
 using Brushes = System.Windows.Media.Brushes;
 using Color = System.Windows.Media.Color;
 using TextBox = System.Windows.Controls.TextBox;
-using DanmuPro.ViewModels.SettingPage;
-using DanmuPro.Common.Help;
-using DanmuPro.Common.Model;
-using DanmuPro.Common.Resources;
-using DanmuPro.Control;
-using DanmuPro.LocalStorage;
-using DanmuPro.Models.CalabashServer;
-using Calabash.Protocol.GameCapture.Content;
-using Calabash.Serializer.Help;
-using CefSharp.DevTools.Page;
-using DanmuPro.Common.Utils;
-using CefSharp.DevTools.CacheStorage;
-using DanmuPro.Models.SettingPage;
 using LoadingIndicators;
 
 namespace DanmuPro.UserControls

@@ -1,17 +1,14 @@
 using System.Collections.Generic;
 using System.Windows;
 
-using Calabash.Framework;
 using System.Windows.Controls;
 using DanmuPro.Model;
-using Calabash.ModelFactory;
 using DanmuPro.Distribute;
 using Newtonsoft.Json;
 using System.Windows.Threading;
-using DanmuPro.Model.FullScreenSettingModel.ItemFullScreenListSetting;
+using static DanmuPro.Model.FullScreenSettingModel.ItemFullScreenListSetting;
 using Calabash.Platform.Model;
 using DanmuPro.Handler;
-using Calabash.Protocol.Daemon.Task;
 using Calabash.Log;
 
 namespace DanmuPro.UserControls

@@ -4,10 +4,8 @@ namespace DanmuPro.UserControls
     using System.Windows;
     using System.Windows.Controls;
     using Controls;
-    using MainUI;
-    using Model.FullScreenSettingModel;
+    using static Model.FullScreenSettingModel;
     using CalabashTools;
-    using DanmuPro.Model.StatisticsAnalysisModel;
     using DanmuPro.BLL;
 
     /// <summary>

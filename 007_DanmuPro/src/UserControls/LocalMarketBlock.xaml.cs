@@ -1,8 +1,6 @@
 namespace DanmuPro.UserControls
 {
     using CalabashTools;
-    using Model.GPPModel;
-    using MainUI;
     using System;
     using System.Windows;
     using System.Windows.Controls;

@@ -5,11 +5,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
 using CalabashDialog.SWChildWin;
-using DanmuPro.Controls.Dialog;
-using DanmuPro.Utility;
-using DanmuPro.ViewModels;
-using Calabash.Platform.Model.ExtentionClass;
-using WPFCommon.Helper;
 
 namespace DanmuPro.UserControls
 {

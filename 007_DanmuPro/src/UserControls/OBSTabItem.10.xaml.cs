@@ -1,9 +1,7 @@
 using Calabash.Business.Score;
 using CalabashTools;
 using DanmuPro.BLL;
-using DanmuPro.BLLInterface;
 using DanmuPro.Model;
-using DanmuPro.ModelInterface;
 using Microsoft.Win32;
 using System;
 using System.Drawing;

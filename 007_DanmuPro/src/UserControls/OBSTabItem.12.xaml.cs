@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using CalabashTools;
 using DanmuPro.BLL;
-using DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
+using static DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
 
 namespace DanmuPro.UserControls
 {

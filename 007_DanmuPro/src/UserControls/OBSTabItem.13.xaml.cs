@@ -14,28 +14,16 @@ using Calabash.Tools.Model;
 using Calabash.Widget;
 using Calabash.Platform.Model;
 
-using DanmuPro.Model.SVGAModel;
-using DanmuPro.Tools;
-using CalabashTools.StreamProtocol;
 using Calabash.Statistical;
 using CalabashTools;
 using Calabash.Protocol.Daemon;
 using Newtonsoft.Json;
-using DanmuPro.Model.MessageSendModel;
-using DanmuPro.Client;
 using DanmuPro.BLL;
-using DanmuPro.Model.DefaultConfigModel.PlatformConf.OBS;
+using static DanmuPro.Model.DefaultConfigModel.PlatformConf.OBS;
 using LoadingIndicators.WPF;
-using CalabashDialog;
-using static CalabashTools.StreamProtocol.Status;
-using DanmuPro.Model.DefaultConfigModel;
+using Calabash.Dialog;
+using static DanmuPro.Model.DefaultConfigModel;
 
-using CalabashTools.CSSpirit.BLL_Global;
-using CalabashTools.CSSpirit.BLL_Config;
-using CalabashTools.CSSpirit.BLL_File;
-using CalabashTools.CSSpirit.Defines;
-using CalabashTools.CSSpirit.BLL_PlatformDefault;
-using CalabashTools.CSSpirit.BLL_OBS;
 
 namespace DanmuPro.UserControls
 {

@@ -1,13 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using ReportProcess;
-using Calabash.Protocol.GameCapture.Process;
-using Calabash.Platform.Model.Process.Message;
-using Calabash.Protocol.GameCapture.GainMessage;
-using CalabashDialog;
+using Calabash.Dialog;
 using Calabash.Widget;
-using Calabash.Protocol.GameCapture.Common;
-using DanmuPro.pages;
 
 namespace DanmuPro.UserControls
 {

@@ -7,7 +7,7 @@ using DanmuPro.BLL;
 using DanmuPro.Conf;
 using DanmuPro.Distribute;
 using DanmuPro.Market.Cache;
-using DanmuPro.Model.DefaultConfigModel;
+using static DanmuPro.Model.DefaultConfigModel;
 using Calabash.Platform.Model;
 using Newtonsoft.Json.Linq;
 using System.Windows.Media.Animation;

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using CalabashTools;
 using Calabash.Platform.Model;
 using DanmuPro.Model;
-using DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
+using static DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
 using BLL = DanmuPro.BLL;
 
 namespace DanmuPro.UserControls {

@@ -1,6 +1,6 @@
 using DanmuPro.BLL;
-using DanmuPro.Model.ObsJsonModel;
-using DanmuPro.Model.ObsSettingModel;
+using static DanmuPro.Model.ObsJsonModel;
+using static DanmuPro.Model.ObsSettingModel;
 using ItemObsListSetting = DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
 using System;
 using System.Windows;

@@ -2,11 +2,10 @@ namespace DanmuPro.UserControls
 {
     using CalabashTools;
     using DanmuPro.BLL;
-    using DanmuPro.Common;
     using DanmuPro.Controls;
     using DanmuPro.Controls.NumberTextBox;
-    using DanmuPro.Model.ObsJsonModel;
-    using DanmuPro.Model.ObsSettingModel;
+    using static DanmuPro.Model.ObsJsonModel;
+    using static DanmuPro.Model.ObsSettingModel;
     using Microsoft.Win32;
     using System;
     using System.Text;

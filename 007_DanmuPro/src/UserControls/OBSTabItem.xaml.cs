@@ -1,24 +1,14 @@
 using Calabash.Platform.Model;
-using CalabashDialog;
-using DanmuPro.Communal;
-using DanmuPro.Communal.CustomEvent;
-using DanmuPro.Communal.EnumType;
-using DanmuPro.Communal.EnumType.Attr;
-using DanmuPro.Communal.Utility;
+using Calabash.Dialog;
 using DanmuPro.Controls;
 using DanmuPro.Distribute;
-using DanmuPro.Distribute.Service;
-using DanmuPro.DouyuDanmu;
-using DanmuPro.DykObs;
-using DanmuPro.Model.DefaultConfigModel;
-using DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
+using static DanmuPro.Model.DefaultConfigModel;
+using static DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
 using Newtonsoft.Json.Linq;
-using Prism.Events;
 using System.Collections.Generic;
 using System.Speech.Synthesis;
 using System.Windows;
 using System.Windows.Controls;
-using WPFFolderBrowser;
 
 namespace DanmuPro.UserControls
 {

@@ -1,7 +1,6 @@
-using CalabashDialog;
+using Calabash.Dialog;
 using CalabashTools;
 using DanmuPro.BLL;
-using DanmuPro.Common;
 using DanmuPro.Model;
 using System;
 using System.Drawing.Imaging;

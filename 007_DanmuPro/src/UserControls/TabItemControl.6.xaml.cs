@@ -4,10 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Calabash.Platform.Model;
-using DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting;
+using static DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting;
 using DanmuPro.Model;
 using CalabashTools;
-using DanmuPro.Model.ProfileModel;
 using DanmuPro.BLL;
 
 namespace DanmuPro.UserControls

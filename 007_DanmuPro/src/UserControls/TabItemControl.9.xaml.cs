@@ -1,7 +1,7 @@
 using CalabashTools;
 using Calabash.Platform.Model;
-using DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting;
-using DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function;
+using static DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting;
+using static DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function;
 using Microsoft.VisualBasic.FileIO;
 using Microsoft.Win32;
 using System;

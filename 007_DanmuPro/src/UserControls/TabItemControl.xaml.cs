@@ -1,10 +1,7 @@
-using Calabash.NumUtility;
 using Calabash.Platform.Model;
-using Calabash.Platform.PlatformFactory;
-using Calabash.Tools.Net;
 using DanmuPro.Distribute;
-using DanmuPro.Model.DesktopSettingModel;
-using DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting;
+using static DanmuPro.Model.DesktopSettingModel;
+using static DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Security.Policy;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using CalabashDialog;
+using Calabash.Dialog;
 using Microsoft.Win32;
 using CalabashTools;
 using DanmuPro.BLL;

@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Calabash.Platform.Model;
-using DanmuPro.Congfig;
 using DanmuPro.Distribute;
 using DanmuPro.Model;
-using DanmuPro.Model.AudienceChat;
-using DanmuPro.Model.BaseModel;
-using DanmuPro.Model.DefaultConfigModel;
-using DanmuPro.Model.EventArgsExt;
-using DanmuPro.Model.ExpandTycoon;
-using DanmuPro.Services;
+using static DanmuPro.Model.DefaultConfigModel;
 
 namespace DanmuPro.UserControls
 {

@@ -2,20 +2,13 @@ using Calabash.Log;
 using Calabash.Platform.Model;
 using CalabashTools;
 using DanmuPro.BLL;
-using DanmuPro.BLL.PublicBLL;
 using DanmuPro.Model;
 using DanmuPro.Properties;
-using DanmuPro.Resource.Language;
-using DanmuPro.View;
-using DanmuPro.ViewModel.CrossThreadModel;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using DanmuPro.ServiceProvider;
-using DanmuPro.BLL.CollectDataHelper;
 using Newtonsoft.Json.Linq;
-using DanmuPro.BLL.DataService;
 
 namespace DanmuPro.UserControls
 {

@@ -7,8 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using CalabashTools;
-using CalabashDialog;
-using DanmuPro.Control;
+using Calabash.Dialog;
 
 namespace DanmuPro.UserControls
 {

@@ -1,17 +1,7 @@
-using CalabashDialog;
+using Calabash.Dialog;
 using CalabashTools;
 using DanmuPro.BLL;
-using DanmuPro.Controllers;
-using DanmuPro.DAL;
 using DanmuPro.Model;
-using DanmuPro.Model.Realtime;
-using DanmuPro.Models;
-using DanmuPro.Model.Ver4;
-using DanmuPro.Platforms;
-using DanmuPro.Serialization;
-using DanmuPro.Status;
-using DanmuPro.Utils;
-using DanmuPro.Windows;
 using System;
 using System.Drawing.Text;
 using System.Text;
@@ -19,9 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media;
-using Calabash.Model;
 // 使用命名空间 CalabashFormat = CalabashFormat格式化协议
-using CBFL= Calabash.Model.Format.CalabashFormat;
 using System.Drawing;
 
 namespace DanmuPro.UserControls

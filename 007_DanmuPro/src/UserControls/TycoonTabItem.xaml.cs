@@ -1,26 +1,17 @@
 using Calabash.Platform.Model;
-using Calabash.ReportProcess;
 using Calabash.Tools;
-using Calabash.Tools.Model.Model;
-using DanmuPro.Business;
 using DanmuPro.Controls.NumberTextBox;
 using DanmuPro.Distribute;
-using DanmuPro.Model.DefaultConfigModel;
-using DanmuPro.Model.TycoonSettingModel;
-using DanmuPro.ModelMapping.Tycoon;
-using DanmuPro.UpgradeWindow;
-using DanmuPro.Utility;
+using static DanmuPro.Model.DefaultConfigModel;
+using static DanmuPro.Model.TycoonSettingModel;
 using Keys = System.Windows.Forms.Keys;
 using Microsoft.VisualBasic;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using MessageBox = CalabashDialog.MessageBox;
 using ColorDialog = System.Windows.Forms.ColorDialog;
-using CalabashDialog;
-using DanmuPro.Business.Tycoon.GiftShow;
-using DanmuPro.Business.Tycoon.TycoonManager;
+using Calabash.Dialog;
 
 namespace DanmuPro.UserControls
 {

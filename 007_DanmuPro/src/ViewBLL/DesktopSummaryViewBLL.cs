@@ -1,6 +1,6 @@
 using DanmuPro.Handler;
 using DanmuPro.Model;
-using DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting;
+using static DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting;
 using DanmuPro.UserControls;
 using System;
 using System.Collections.Generic;

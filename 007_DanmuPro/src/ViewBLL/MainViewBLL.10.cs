@@ -17,7 +17,6 @@ using DanmuPro.Controls.NumberTextBox;
 using DanmuPro.Distribute;
 using Calabash.Platform.Model;
 using Calabash.Business.Score.Response;
-using DanmuPro.Controls.MarketUC;
 using System.Threading.Tasks;
 using System.Windows.Media.TextFormatting;
 

@@ -1,16 +1,10 @@
-using CalabashDialog.Dialog;
 using CalabashTools;
 using DanmuPro.BLL;
-using DanmuPro.BLL.Build;
-using DanmuPro.BLL.ScoreTV;
 using DanmuPro.Conf;
 using DanmuPro.Distribute;
-using DanmuPro.Distribute.Dispatch;
-using DanmuPro.Distribute.ShowItem;
+using static DanmuPro.Distribute.ShowItem;
 using DanmuPro.Handler;
 using DanmuPro.Model;
-using DanmuPro.Model.NDanmu;
-using DanmuPro.Model.NVideoAlarm;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -20,23 +14,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using DanmuPro;
-using DanmuPro.Utils;
-using Calabash.Color;
-using Calabash.Tools.Expression;
 using Calabash.Protocol.Daemon;
 using Calabash.Protocol;
 using Calabash.Platform;
 using Calabash.Protocol.GameCapture;
-using DanmuPro.Cache;
 using Calabash.Protocol.HotKeyCapture;
-using Calabash.Protocol.Live;
-using DanmuPro.Distribute.PK;
-using CalabashTools.Speach;
-using DanmuPro.Score;
 using Calabash.ASR;
 using System.Speech.Recognition;
 using Microsoft.VisualBasic;
-using ReportProcess.Report;
 
 namespace DanmuPro.ViewBLL
 {

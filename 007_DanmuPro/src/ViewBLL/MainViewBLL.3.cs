@@ -2,7 +2,6 @@ using CalabashTools;
 using DanmuPro.Conf;
 using DanmuPro.Distribute;
 using DanmuPro.Model.Enum;
-using DanmuPro.Model.StreamingReader;
 using NAudio.Wave;
 using System;
 using System.Collections.Concurrent;

@@ -13,8 +13,6 @@ using DanmuPro.Model;
 using DanmuPro.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
-using DanmuPro.Model.MallModel;
-using Calabash.Platform.Model.Protocol;
 using CalabashTools.Login;
 using System.Threading;
 using System.Windows.Media.Animation;

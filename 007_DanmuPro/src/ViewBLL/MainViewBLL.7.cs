@@ -1,9 +1,8 @@
 using Calabash.Platform.Model;
 using Calabash.Tools.Model;
-using CalabashDialog;
+using Calabash.Dialog;
 using DanmuPro.Conf;
 using DanmuPro.Distribute;
-using DanmuPro.Manager;
 using DanmuPro.Model;
 using DanmuPro.Support;
 using System;

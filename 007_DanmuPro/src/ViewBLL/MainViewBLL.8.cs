@@ -1,8 +1,8 @@
 using DanmuPro.BLL;
 using DanmuPro.Controls;
 using DanmuPro.Log;
-using DanmuPro.Model.SignInSettingModel.RuleSetting;
-using DanmuPro.Model.SignInSettingModel.ScoreSetting;
+using static DanmuPro.Model.SignInSettingModel.RuleSetting;
+using static DanmuPro.Model.SignInSettingModel.ScoreSetting;
 using DanmuPro.Model.Storage;
 using DanmuPro.ViewModel;
 using System;

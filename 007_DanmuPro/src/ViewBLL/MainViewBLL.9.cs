@@ -7,7 +7,7 @@ using DanmuPro.BLL;
 using DanmuPro.Conf;
 using DanmuPro.Distribute;
 using DanmuPro.Model;
-using DanmuPro.Model.SignInSettingModel.ScoreSetting;
+using static DanmuPro.Model.SignInSettingModel.ScoreSetting;
 using DanmuPro.Model.Storage;
 using DanmuPro.ViewModel;
 using System;

@@ -7,9 +7,7 @@ using System.Windows.Interop;
 using CalabashTools;
 using DanmuPro.Model;
 using Newtonsoft.Json;
-using DanmuPro.SocketIO;
-using CalabashDialog;
-using CefSharp.Wpf;
+using Calabash.Dialog;
 using System.Windows.Threading;
 using System.Threading;
 using CefSharp;
@@ -24,12 +22,7 @@ using System.Windows.Input;
 using DanmuPro.Distribute;
 using DanmuPro.BLL;
 using DanmuPro.Conf;
-using CefSharp.Internals;
-using DanmuPro.SocketIO.Model;
-using DanmuPro.Distribute.Client;
 using Calabash.Widget;
-using DanmuPro.SocketIO.Danmu;
-using DanmuPro.SocketIO.Signin.Event;
 
 namespace DanmuPro.ViewBLL
 {

@@ -1,6 +1,6 @@
 using CalabashTools;
 using DanmuPro.Handler;
-using DanmuPro.Model.TycoonSettingModel;
+using static DanmuPro.Model.TycoonSettingModel;
 using System.Windows.Media;
 
 namespace DanmuPro.ViewBLL

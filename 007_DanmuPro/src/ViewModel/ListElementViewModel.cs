@@ -3,11 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using DanmuPro.Helpers;
 using DanmuPro.Model;
 using CalabashTools;
-using DanmuPro.Services;
-using DanmuPro.Views;
 
 namespace DanmuPro.ViewModel
 {

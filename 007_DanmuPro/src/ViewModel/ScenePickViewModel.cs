@@ -1,9 +1,4 @@
 using CalabashTools;
-using DanmuPro.Controls.Dialog;
-using DanmuPro.Helpers;
-using DanmuPro.Helpers.AppSettingMgr;
-using DanmuPro.Services;
-using DanmuPro.Views;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,6 +1,5 @@
 using CalabashTools;
 using DanmuPro.Model;
-using DanmuPro.Services;
 using System;
 using System.Windows;
 using System.Windows.Controls;

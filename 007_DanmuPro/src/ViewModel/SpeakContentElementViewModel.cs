@@ -3,7 +3,6 @@ using DanmuPro.Controls;
 using DanmuPro.Controls.NumberTextBox;
 using DanmuPro.Model;
 using DanmuPro.UserControls;
-using DanmuPro.Util;
 using System;
 using System.Text;
 using System.Windows;

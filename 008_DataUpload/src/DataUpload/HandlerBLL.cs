@@ -4,10 +4,8 @@ using System.Text;
 using CalabashShare;
 using Calabash.Business.DataUpload.Model.Response;
 using Calabash.Business.DataUpload.Model;
-using ScoreJson;
 using Calabash.Log;
 using System.IO;
-using Calabash.Business.DataUpload.Model.Request;
 using CalabashTools;
 using DataUpload.Model;
 namespace DataUpload
@@ -29,7 +27,7 @@ namespace DataUpload
 
             // Trailing zero bytes of the fixed buffer are stripped before splitting, so an unused
             // region yields an empty string and too few fields.
-            String str = Encoding.UTF8.GetString(buf).Replace("\0", "");
+            String str = Encoding.Unicode.GetString(buf).Replace("\0", "");
             // The shared memory holds one '|'-separated record; field 2 is the platform ID, 3 the
             // room, 4 the resource ID and 6 the gid. Each getter returns "" when the record has
             // too few fields.
@@ -51,7 +49,7 @@ namespace DataUpload
             byte[] buf = new byte[DataConfig.BUF_SIZE];
             shareMemory.Read(ref buf, 0, DataConfig.BUF_SIZE);
 
-            String str = Encoding.UTF8.GetString(buf).Replace("\0", "");
+            String str = Encoding.Unicode.GetString(buf).Replace("\0", "");
             String[] args = str.Split(new char[] { '|' });
             // Six fields or fewer means the gid field is absent, e.g. "a|b|c|d|e|f" gives ""; the
             // other getters apply the same count rule for their own index.
@@ -76,7 +74,7 @@ namespace DataUpload
             byte[] buf = new byte[DataConfig.BUF_SIZE];
             shareMemory.Read(ref buf, 0, DataConfig.BUF_SIZE);
 
-            String str = Encoding.UTF8.GetString(buf).Replace("\0", "");
+            String str = Encoding.Unicode.GetString(buf).Replace("\0", "");
             String[] args = str.Split(new char[] { '|' });
             if (args == null || args.Length < 3)
             {
@@ -98,7 +96,7 @@ namespace DataUpload
             byte[] buf = new byte[DataConfig.BUF_SIZE];
             shareMemory.Read(ref buf, 0, DataConfig.BUF_SIZE);
 
-            String str = Encoding.UTF8.GetString(buf).Replace("\0", "");
+            String str = Encoding.Unicode.GetString(buf).Replace("\0", "");
             String[] args = str.Split(new char[] { '|' });
             if (args == null || args.Length < 4)
             {

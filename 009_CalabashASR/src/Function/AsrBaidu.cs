@@ -39,7 +39,7 @@ namespace Calabash.ASR.Function
                 return null;
             try
             {
-                Baidu.Aip.Speech.Asr mAsr = new Baidu.Aip.Speech.Asr(param.ApiKey, param.SecretKey);
+                Baidu.Aip.Speech.Asr mAsr = new Baidu.Aip.Speech.Asr(param.AppId, param.ApiKey, param.SecretKey);
                 if (mAsr == null)
                     return null;
                 // Timeout in milliseconds, 10 seconds.

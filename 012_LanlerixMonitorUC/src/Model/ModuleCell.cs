@@ -1,5 +1,5 @@
 using System;
-using Lanlerix.Tools.Model.Serialize;
+using Calabash.Tools.Model.Serialize;
 
 namespace Lanlerix.Monitor.UC.Model
 {

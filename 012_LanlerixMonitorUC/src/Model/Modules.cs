@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Lanlerix.Tools.Model.Serialize;
+using Calabash.Tools.Model.Serialize;
 
 namespace Lanlerix.Monitor.UC.Model
 {

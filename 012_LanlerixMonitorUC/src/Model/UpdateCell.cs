@@ -1,4 +1,4 @@
-using Lanlerix.Serializer;
+using Calabash.Serializer;
 
 namespace Lanlerix.Monitor.UC.Model
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Lanlerix.Serializer;
+using Calabash.Serializer;
 
 namespace Lanlerix.Monitor.UC.Model
 {

@@ -50,7 +50,7 @@ namespace ViewMiddleware
                     FileProvider = provider,
                     RequestPath = requestPath
                 };
-                directoryBrowser = new DirectoryBrowserMiddleware(next, hostingEnv, Options.Create(dbOtions));
+                directoryBrowser = new DirectoryBrowserMiddleware(next, (IWebHostEnvironment)hostingEnv, Options.Create(dbOtions));
             }
             // Unknown extensions are still served as octet-stream so plugin assets of any type
             // download.
@@ -63,7 +63,7 @@ namespace ViewMiddleware
             };
             // With browsing on, a miss on a file falls through to the directory listing before the
             // next middleware.
-            this.staticFile = new StaticFileMiddleware(userDirectoryBrowser?InvokeDirectoryBrowser : next, hostingEnv, Options.Create(sOptions), loggerFactory);
+            this.staticFile = new StaticFileMiddleware(userDirectoryBrowser?InvokeDirectoryBrowser : next, (IWebHostEnvironment)hostingEnv, Options.Create(sOptions), loggerFactory);
         }
 
         private Task InvokeDirectoryBrowser(HttpContext context)

@@ -39,7 +39,7 @@ namespace ViewMiddleware
             Assembly.GetEntryAssembly().GetReferencedAssemblies().ToList().ForEach(p => {
                 Assembly.Load(p.Name);
             });
-            services.AddMvc().AddControllersAsServices();
+            services.AddMvc(o => o.EnableEndpointRouting = false).AddControllersAsServices().AddJsonOptions(o => o.JsonSerializerOptions.IncludeFields = true);
             var objectContainer = CalabashHelper.GetObjectContainer(services);
             this.objectContainer = objectContainer;
             // The returned provider replaces the default one, so services resolve from the
@@ -82,7 +82,7 @@ namespace ViewMiddleware
             app.UseFileServer(new FileServerOptions() {
                 EnableDefaultFiles = true,
                 EnableDirectoryBrowsing = false,
-                FileProvider = new PhysicalFileProvider(Path.Combine(Directory.GetCurrentDirectory(),"Plugin")),
+                FileProvider = new PhysicalFileProvider(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"Plugin")),
                 RequestPath = "/Plugin",
             });
             var defSkinPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Calabash","EmojiGame","Images");

@@ -1,4 +1,3 @@
-using Calabash.Business.Score.Event;
 using Calabash.Business.Score.Model;
 using Calabash.Transport.Interface;
 using System;

@@ -3,9 +3,9 @@ using System.Windows.Forms;
 
 using System.Threading;
 using System.Runtime.InteropServices;
-using Lanlerix.AccountCentre.BLL;
+using Calabash.AccountCentre.BLL;
 
-namespace Lanlerix.AccountCentre
+namespace Calabash.AccountCentre
 {
     class Program
     {

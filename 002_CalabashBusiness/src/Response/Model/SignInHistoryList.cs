@@ -1,4 +1,4 @@
-using Calabash.Account.Model;
+using Calabash.Business.Score.Model;
 using System.Collections.Generic;
 
 namespace Calabash.Business.Response.Model

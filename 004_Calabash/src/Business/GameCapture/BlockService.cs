@@ -24,11 +24,11 @@ namespace Calabash.Business.GameCapture
 
         private BlockConfirm CreatBlock(BlockSetting dto)
         {
-            // A fresh Guid overwrites any bid the caller sent, so the IsExist check is effectively
-            // always false.
-            dto.bid = Guid.NewGuid().ToString();
+            // A bid the caller sent that already exists creates nothing; otherwise a fresh Guid
+            // replaces it.
             if (Repository.IsExist(dto.bid) == false)
             {
+                dto.bid = Guid.NewGuid().ToString();
                 //限制最大行数
                 ConvertService.CheckLine(dto);
 

@@ -1,4 +1,3 @@
-using DanmuPro.Util;
 
 namespace DanmuPro.Market.Local
 {

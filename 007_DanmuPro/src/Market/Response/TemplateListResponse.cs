@@ -1,8 +1,6 @@
 using Calabash.Serializer;
 using CalabashTools;
-using DanmuPro.Market.Builders.Response;
 using DanmuPro.Market.Cache;
-using DanmuPro.Market.Print;
 using System.Collections.Generic;
 
 namespace DanmuPro.Market.Response {

@@ -1,4 +1,4 @@
-using CalabashFont.WpfFont;
+using static CalabashFont.WpfFont;
 using System;
 
 namespace DanmuPro.Model.Layout

@@ -1,4 +1,4 @@
-using CalabashFont.WpfFont;
+using static CalabashFont.WpfFont;
 using System;
 using System.Windows;
 

@@ -6,7 +6,7 @@ using DanmuPro.Distribute;
 using DanmuPro.Log;
 using DanmuPro.Model;
 using DanmuPro.Model.Enum;
-using DanmuPro.Model.SpeakSettingModel;
+using static DanmuPro.Model.SpeakSettingModel;
 using DanmuPro.Model.Storage;
 using DanmuPro.Support;
 using DanmuPro.UserControls;

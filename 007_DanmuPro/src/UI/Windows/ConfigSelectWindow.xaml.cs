@@ -1,5 +1,3 @@
-using Calabash.Protocol.GameCapture.Daemon;
-using Calabash.Tools.Utils.Logs;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;

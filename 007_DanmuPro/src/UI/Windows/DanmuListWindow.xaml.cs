@@ -1,14 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Effects;
 using System.Windows.Forms;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Calabash.Tools.Utils.Logs;
-using Calabash.Protocol.GameCapture.Daemon;
 using System.Windows.Shell;
 using Calabash.Protocol.HotKeyCapture;
-using Calabash.Tools.Utils;
 
 namespace DanmuPro.UI.Windows
 {

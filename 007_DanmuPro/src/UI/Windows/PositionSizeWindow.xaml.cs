@@ -1,4 +1,3 @@
-using Calabash.Tools.Utils.Logs;
 using System.Windows;
 using System.Windows.Controls;
 

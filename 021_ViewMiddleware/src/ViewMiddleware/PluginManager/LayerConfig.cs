@@ -9,9 +9,9 @@ namespace ViewMiddleware.PluginManager
         {
         }
 
-        internal static string JsQueryUrl1 = "http://update.example/peldator/layer1/widget.php?v=0";
-        internal static string JsQueryUrl2 = "http://update.example/peldator/layer2/widget.php?v=0";
-        internal static string JsQueryUrl3 = "http://update.example/peldator/layer3/widget.php?v=0";
+        internal static string JsQueryUrl1 = "http://localhost:8123/peldator/layer1/widget.php?v=0";
+        internal static string JsQueryUrl2 = "http://localhost:8123/peldator/layer2/widget.php?v=0";
+        internal static string JsQueryUrl3 = "http://localhost:8123/peldator/layer3/widget.php?v=0";
 
         internal static string ViewMiddlewareLayer1 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugin", "Layer1");
         internal static string ViewMiddlewareLayer2 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugin", "Layer2");

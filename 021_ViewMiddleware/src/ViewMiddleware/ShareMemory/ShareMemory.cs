@@ -96,8 +96,42 @@ namespace ViewMiddleware.ShareMemory
 
         public BroswerShareMemoryService()
         {
-            mmf = MemoryMappedFile.CreateOrOpen(Config.BROSWER_SHAREMEMORY_NAME, Config.BROSWER_SHAREMEMORY_SIZE);
-            port_mmf = MemoryMappedFile.CreateOrOpen(Config.BROSWER_SHAREMEMORY_NAME_PORT, Config.BROSWER_SHAREMEMORY_PORT_SIZE);
+            mmf = Open(Config.BROSWER_SHAREMEMORY_NAME, Config.BROSWER_SHAREMEMORY_SIZE);
+            port_mmf = Open(Config.BROSWER_SHAREMEMORY_NAME_PORT, Config.BROSWER_SHAREMEMORY_PORT_SIZE);
+        }
+
+        /// <summary>
+        /// Named shared memory exists only on Windows; elsewhere a file of that name under the temp folder is mapped.
+        /// </summary>
+        static MemoryMappedFile Open(string name, int size)
+        {
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+            {
+                return MemoryMappedFile.CreateOrOpen(name, size);
+            }
+            return MemoryMappedFile.CreateFromFile(Path.Combine(Path.GetTempPath(), name), FileMode.OpenOrCreate, null, size);
+        }
+
+        IntPtr updateEvent = IntPtr.Zero;
+
+        /// <summary>
+        /// Writes the browser setting at the start of the shared memory, then signals the update event.
+        /// </summary>
+        public void Write(byte[] data)
+        {
+            using (MemoryMappedViewStream ms = mmf.CreateViewStream())
+            {
+                var bw = new BinaryWriter(ms);
+                bw.Write(data);
+            }
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+            {
+                if (updateEvent == IntPtr.Zero)
+                {
+                    updateEvent = CreateEvent(IntPtr.Zero, false, false, Config.BROSWER_UPDATE_EVENT_NAME);
+                }
+                SetEvent(updateEvent);
+            }
         }
 
         void WritePort(int port)

@@ -4,7 +4,6 @@ using Calabash.Business.Score.Model;
 using Calabash.Business.Score.Request;
 using Calabash.Business.Score.Response;
 using Calabash.Business.Score.Response.Model;
-using Calabash.Common.Model;
 using Calabash.Protocol;
 using Calabash.Transport.Interface;
 using CalabashTools;
@@ -41,7 +40,7 @@ namespace Calabash.AccountCentre.BLL
             SignInResponse response = new SignInResponse
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 ScoreAccount = account,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
@@ -64,7 +63,7 @@ namespace Calabash.AccountCentre.BLL
             SignInResponse responseMessage = new SignInResponse()
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -83,7 +82,7 @@ namespace Calabash.AccountCentre.BLL
             SignInResponse responseMessage = new SignInResponse()
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Failure,
+                ResponseCode = IPCResponseCode.UNKOWN_ERR,
                 Message = message,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -101,7 +100,7 @@ namespace Calabash.AccountCentre.BLL
             SignInDateResponse responseMessage = new SignInDateResponse()
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -119,7 +118,7 @@ namespace Calabash.AccountCentre.BLL
             SignInDateResponse responseMessage = new SignInDateResponse()
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Failure,
+                ResponseCode = IPCResponseCode.UNKOWN_ERR,
                 Message = message,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -138,7 +137,7 @@ namespace Calabash.AccountCentre.BLL
             UserChangedResponse responseMessage = new UserChangedResponse()
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -155,7 +154,7 @@ namespace Calabash.AccountCentre.BLL
             UserChangedResponse responseMessage = new UserChangedResponse()
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Failure,
+                ResponseCode = IPCResponseCode.UNKOWN_ERR,
                 Message = message,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -173,7 +172,7 @@ namespace Calabash.AccountCentre.BLL
             SeriesSignListResponse responseMessage = new SeriesSignListResponse()
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -190,7 +189,7 @@ namespace Calabash.AccountCentre.BLL
             SeriesSignListResponse responseMessage = new SeriesSignListResponse()
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Failure,
+                ResponseCode = IPCResponseCode.UNKOWN_ERR,
                 Message = message,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -214,7 +213,7 @@ namespace Calabash.AccountCentre.BLL
             SignInHistoryResponse response = new SignInHistoryResponse()
             {
                 BusinessId = request.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 HistoryList = history,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
@@ -238,7 +237,7 @@ namespace Calabash.AccountCentre.BLL
             SignInManagementResponse response = new SignInManagementResponse
             {
                 BusinessId = request.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 SignInScoreManagement = signInScoreManagement,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
@@ -262,7 +261,7 @@ namespace Calabash.AccountCentre.BLL
             SignInSearchResponse response = new SignInSearchResponse
             {
                 BusinessId = request.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 signInScoreManagementCell = signManagement,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
@@ -282,7 +281,7 @@ namespace Calabash.AccountCentre.BLL
             SignInHeartbeatResponse response = new SignInHeartbeatResponse
             {
                 BusinessId = request.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -302,7 +301,7 @@ namespace Calabash.AccountCentre.BLL
             PluginsIdResponse response = new PluginsIdResponse
             {
                 BusinessId = request.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 IsRepeat = isRepeat,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
@@ -331,7 +330,7 @@ namespace Calabash.AccountCentre.BLL
             ScoreQueryResponse response = new ScoreQueryResponse
             {
                 BusinessId = queryFactor.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 ScoreAccount = account,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
@@ -353,7 +352,7 @@ namespace Calabash.AccountCentre.BLL
             ScoreQueryResponse response = new ScoreQueryResponse
             {
                 BusinessId = factor.BusinessId,
-                ResponseCode = IPCResponseCode.Failure,
+                ResponseCode = IPCResponseCode.UNKOWN_ERR,
                 Message = message,
                 SecondStamp = DateTimeBLL.CurrentSecondStamp()
             };
@@ -377,7 +376,7 @@ namespace Calabash.AccountCentre.BLL
             ScoreImportResponse response = new ScoreImportResponse()
             {
                 BusinessId = importRequest.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "Success",
                 IsConflict = isConflict,
                 IsConfirmImport=isConfirmImport,
@@ -398,7 +397,7 @@ namespace Calabash.AccountCentre.BLL
             ScoreExportResponse response = new ScoreExportResponse()
             {
                 BusinessId = exportRequest.BusinessId,
-                ResponseCode = IPCResponseCode.Success,
+                ResponseCode = IPCResponseCode.OK,
                 Message = "success",
                 Path=path,
                 CanExport=true,
@@ -422,7 +421,7 @@ namespace Calabash.AccountCentre.BLL
             ScoreImportResponse response = new ScoreImportResponse()
             {
                 BusinessId = importRequest.BusinessId,
-                ResponseCode = IPCResponseCode.Failure,
+                ResponseCode = IPCResponseCode.UNKOWN_ERR,
                 Message = message,
                 IsConflict = isConflict,
                 IsSuccess = false,
@@ -441,7 +440,7 @@ namespace Calabash.AccountCentre.BLL
             ScoreExportResponse response = new ScoreExportResponse()
             {
                 BusinessId = exportRequest.BusinessId,
-                ResponseCode = IPCResponseCode.Failure,
+                ResponseCode = IPCResponseCode.UNKOWN_ERR,
                 Message = message,
                 CanExport = false,
                 Path="",

@@ -42,8 +42,8 @@ namespace Calabash.AccountCentre.Conf
         /// </summary>
         internal static readonly string DATAUPLOAD_CAHCE_FILEPATH = Path.Combine(StorageConfig.SCORE_COPY_DATA_DIRECTORY, Encrypt.TEXT("ResourceCache"));
         internal static readonly string CHECKTIME_CAHCE_FILEPATH = Path.Combine(StorageConfig.SCORE_FILE_DIRECTORY, Encrypt.TEXT("CheckTimeCache"));
-        internal static readonly string DATA_UPLOAD_CHECK = string.Format("http://cloud.example/check");
-        internal static readonly string DATA_UPLOAD_CONFIG_URL = "http://update.example/signin/ctrol.php";
+        internal static readonly string DATA_UPLOAD_CHECK = System.Configuration.ConfigurationManager.AppSettings["DATA_UPLOAD_CHECK"] ?? string.Format("http://cloud.example/check");
+        internal static readonly string DATA_UPLOAD_CONFIG_URL = System.Configuration.ConfigurationManager.AppSettings["DATA_UPLOAD_CONFIG_URL"] ?? "http://update.example/signin/ctrol.php";
         internal const string TypeStatus = "1";
         internal const string TypeConfig = "2";
         internal const string ResquestStart = "1";

@@ -1,7 +1,7 @@
-using Lanlerix.AccountCentre.Conf;
-using LanlerixShare;
+using Calabash.AccountCentre.Conf;
+using CalabashShare;
 
-namespace Lanlerix.AccountCentre.DataUploadHandler
+namespace Calabash.AccountCentre.DataUploadHandler
 {
     /// <summary>
     /// 数据上传业务

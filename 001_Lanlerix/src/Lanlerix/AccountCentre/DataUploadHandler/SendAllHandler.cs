@@ -1,8 +1,8 @@
-using Lanlerix.AccountCentre.Storage;
-using LanlerixTools;
+using Calabash.AccountCentre.Storage;
+using CalabashTools;
 using System.Threading;
 
-namespace Lanlerix.AccountCentre.DataUploadHandler
+namespace Calabash.AccountCentre.DataUploadHandler
 {
     /// <summary>
     /// 上传数据（拆分方法）

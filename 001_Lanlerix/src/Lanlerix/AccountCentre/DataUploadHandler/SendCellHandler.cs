@@ -1,11 +1,11 @@
-using Lanlerix.AccountCentre.Storage;
-using Lanlerix.Tools.Model.Protocol;
-using LanlerixShare;
-using LanlerixTools;
+using Calabash.AccountCentre.Storage;
+using Calabash.Tools.Model.Protocol;
+using CalabashShare;
+using CalabashTools;
 using System;
 using System.Threading;
 
-namespace Lanlerix.AccountCentre.DataUploadHandler
+namespace Calabash.AccountCentre.DataUploadHandler
 {
     /// <summary>
     /// 上传数据
@@ -107,7 +107,7 @@ namespace Lanlerix.AccountCentre.DataUploadHandler
                 try
                 {
                     //启动模板同步上传大工具(开始上传状态)
-                    Lanlerix.AccountCentre.BLL.DataUploadBLL.StartupProcessByName(Conf.DataUploadConfig.DATAUPLOAD_FILE_DIRECTORY, Conf.DataUploadConfig.DATAUPLOAD_EXE_NAME, Conf.DataUploadConfig.DATAUPLOAD_PROCESS_NAME, 5);
+                    Calabash.AccountCentre.BLL.DataUploadBLL.StartupProcessByName(Conf.DataUploadConfig.DATAUPLOAD_FILE_DIRECTORY, Conf.DataUploadConfig.DATAUPLOAD_EXE_NAME, Conf.DataUploadConfig.DATAUPLOAD_PROCESS_NAME, 5);
 
                     //是否开启
                     bool isProcessRunning = SysCtrl.IsProcessRunning(Conf.DataUploadConfig.DATAUPLOAD_PROCESS_NAME);

@@ -1,11 +1,11 @@
-using Lanlerix.AccountCentre.BLL;
-using Lanlerix.AccountCentre.Conf;
-using Lanlerix.AccountCentre.Storage;
-using Lanlerix.Business.DataUpload.Model;
-using Lanlerix.Business.DataUpload.Model.Response;
-using Lanlerix.Business.Score.Model;
-using Lanlerix.Tools.Model.Protocol;
-using LanlerixTools;
+using Calabash.AccountCentre.BLL;
+using Calabash.AccountCentre.Conf;
+using Calabash.AccountCentre.Storage;
+using Calabash.Business.DataUpload.Model;
+using Calabash.Business.DataUpload.Model.Response;
+using Calabash.Business.Score.Model;
+using Calabash.Tools.Model.Protocol;
+using CalabashTools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,7 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 
-namespace Lanlerix.AccountCentre.DataUploadHandler
+namespace Calabash.AccountCentre.DataUploadHandler
 {
     /// <summary>
     /// 针对Mac的 包含数据处理handler

@@ -1,9 +1,9 @@
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
-    using Lanlerix.Business.Score.Request;
-    using Lanlerix.Common;
-    using Lanlerix.Transport.Interface;
-    using Lanlerix.AccountCentre.BLL;
+    using Calabash.Business.Score.Request;
+    using Calabash.Common;
+    using Calabash.Transport.Interface;
+    using Calabash.AccountCentre.BLL;
     
     /// <summary>
     /// IPC数据交换与Handler的中间代理

@@ -1,14 +1,14 @@
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
     using System;
     using System.IO;
-    using Lanlerix.Business.Score.Model;
-    using Lanlerix.Business.Score.Request;
-    using Lanlerix.Common;
-    using Lanlerix.Transport.Interface;
-    using Lanlerix.AccountCentre.BLL;
-    using Lanlerix.AccountCentre.Conf;
-    using LanlerixTools;
+    using Calabash.Business.Score.Model;
+    using Calabash.Business.Score.Request;
+    using Calabash.Common;
+    using Calabash.Transport.Interface;
+    using Calabash.AccountCentre.BLL;
+    using Calabash.AccountCentre.Conf;
+    using CalabashTools;
 
     /// <summary>
     /// IPC数据交换与Handler的中间代理

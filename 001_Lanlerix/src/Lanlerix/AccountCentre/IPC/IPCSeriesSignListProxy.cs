@@ -1,13 +1,12 @@
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
-    using Lanlerix.Business.Score.Command.Args;
-    using Lanlerix.Business.Score.Exceptions;
-    using Lanlerix.Business.Score.Request;
-    using Lanlerix.Common;
-    using LanlerixTools;
-    using Lanlerix.Transport.Interface;
-    using Lanlerix.AccountCentre.BLL;
-    using Lanlerix.AccountCentre.Storage;
+    using Calabash.Business.Score.Command.Args;
+    using Calabash.Business.Score.Request;
+    using Calabash.Common;
+    using CalabashTools;
+    using Calabash.Transport.Interface;
+    using Calabash.AccountCentre.BLL;
+    using Calabash.AccountCentre.Storage;
 
     /// <summary>
     /// IPC数据交换与Handler的中间代理

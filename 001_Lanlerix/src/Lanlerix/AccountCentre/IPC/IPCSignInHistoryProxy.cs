@@ -1,9 +1,9 @@
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
-    using Lanlerix.Business.Score.Request;
-    using Lanlerix.Common;
-    using Lanlerix.Transport.Interface;
-    using Lanlerix.AccountCentre.BLL;
+    using Calabash.Business.Score.Request;
+    using Calabash.Common;
+    using Calabash.Transport.Interface;
+    using Calabash.AccountCentre.BLL;
 
     /// <summary>
     /// IPC数据交换与Handler的中间代理
@@ -18,7 +18,11 @@ namespace Lanlerix.AccountCentre.IPC
         /// <param name="message"></param>        
         public void Handler(RequestMessageEvent<SignInHistoryRequest> message)
         {
-            
+            if (AccountCentrer.Instance() == null || message.Client == null || message.Message == null)
+            {
+                return;
+            }
+            IPCBLL.ResponseSignInTodayHistory(AccountCentrer.Instance().ScoreCentre, message.Client, message.Message);
         }
     }
 }

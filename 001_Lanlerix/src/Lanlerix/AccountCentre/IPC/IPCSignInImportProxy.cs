@@ -1,11 +1,11 @@
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
     using System;
-    using Lanlerix.Business.Score.Command;
-    using Lanlerix.Business.Score.Command.Args;
-    using Lanlerix.Common;
-    using Lanlerix.Transport.Interface;
-    using Lanlerix.AccountCentre.BLL;
+    using Calabash.Business.Score.Command;
+    using Calabash.Business.Score.Command.Args;
+    using Calabash.Common;
+    using Calabash.Transport.Interface;
+    using Calabash.AccountCentre.BLL;
 
     /// <summary>
     /// IPC数据交换与Handler的中间代理

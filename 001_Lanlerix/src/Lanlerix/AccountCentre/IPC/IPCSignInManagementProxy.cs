@@ -1,9 +1,9 @@
-using Lanlerix.AccountCentre.BLL;
-using Lanlerix.Business.Score.Request;
-using Lanlerix.Common;
-using Lanlerix.Transport.Interface;
+using Calabash.AccountCentre.BLL;
+using Calabash.Business.Score.Request;
+using Calabash.Common;
+using Calabash.Transport.Interface;
 
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
     /// <summary>
     /// Handles score-management requests; the work and the reply are left to

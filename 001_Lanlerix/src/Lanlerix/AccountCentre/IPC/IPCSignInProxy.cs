@@ -1,11 +1,11 @@
-using Lanlerix.AccountCentre.BLL;
-using Lanlerix.Business.Score.Command;
-using Lanlerix.Business.Score.Command.Args;
-using Lanlerix.Common;
-using Lanlerix.Transport.Interface;
+using Calabash.AccountCentre.BLL;
+using Calabash.Business.Score.Command;
+using Calabash.Business.Score.Command.Args;
+using Calabash.Common;
+using Calabash.Transport.Interface;
 using System;
 
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
     /// <summary>
     /// 签到数据同步

@@ -1,10 +1,10 @@
-using Lanlerix.AccountCentre.BLL;
-using Lanlerix.Business.Score.Command;
-using Lanlerix.Business.Score.Request;
-using Lanlerix.Common;
-using Lanlerix.Transport.Interface;
+using Calabash.AccountCentre.BLL;
+using Calabash.Business.Score.Command;
+using Calabash.Business.Score.Request;
+using Calabash.Common;
+using Calabash.Transport.Interface;
 
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
     /// <summary>
     /// Handles sign-in lookup requests against the current score centre; the reply is built by

@@ -1,12 +1,12 @@
-using Lanlerix.AccountCentre.BLL;
-using Lanlerix.Business.Score.Command.Args;
-using Lanlerix.Common;
-using Lanlerix.Tools.Model.Protocol;
-using Lanlerix.Transport.Interface;
+using Calabash.AccountCentre.BLL;
+using Calabash.Business.Score.Command.Args;
+using Calabash.Common;
+using Calabash.Tools.Model.Protocol;
+using Calabash.Transport.Interface;
 
 using System;
 
-namespace Lanlerix.AccountCentre.IPC
+namespace Calabash.AccountCentre.IPC
 {
     [Inject]
     class IPCUserChangedProxy : IEventHandler<RequestMessageEvent<UserChangedFactor>>
@@ -43,10 +43,11 @@ namespace Lanlerix.AccountCentre.IPC
                 IPCBLL.ResponseUserChangedOK(message.Client, message.Message);
 
                 string scorePathSource = FileBLL.GetScoreFolder(unique);
-                string scoreFileSource = FileBLL.GetScoreFile(unique);
+                FileBLL.GetScoreFile(unique);
                 // From here on, score calls and the upload savers act on the new user's store.
                 AccountCentrer.Instance().ScoreCentre.storage = FileBLL.GetScoreStorage(factor.Anchor);
                 AccountCentrer.Instance().ScoreCentre.storage.Token = factor.Token;
+                AccountCentrer.Instance().ScoreCentre.StartSendJsonData();
 
                 if (AccountCentrer.Instance().ScoreCentre.dateTrigger != null)
                 {
@@ -62,7 +63,7 @@ namespace Lanlerix.AccountCentre.IPC
                     // The last sign-in time is shifted back by the zero-point offset, so with an
                     // offset of 3600 a stamp is read as one hour earlier and the day boundary
                     // moves to match.
-                    AccountCentrer.Instance().ScoreCentre.dateTrigger.LastSignInDateTime = LanlerixTools.DateTimeBLL.GetDateTimeByTimeStamp(anchor.LastSignInStamp - factor.ZeroPointSeekSecond);
+                    AccountCentrer.Instance().ScoreCentre.dateTrigger.LastSignInDateTime = CalabashTools.DateTimeBLL.GetDateTimeByTimeStamp(anchor.LastSignInStamp - factor.ZeroPointSeekSecond);
                     AccountCentrer.Instance().ScoreCentre.dateTrigger.IsFirstEnter = true;
                     AccountCentrer.Instance().ScoreCentre.dateTrigger.ZeroPointSeekSecond = factor.ZeroPointSeekSecond;
                 }

@@ -1,5 +1,5 @@
-using Lanlerix.AccountCentre.Conf;
-using LanlerixTools;
+using Calabash.AccountCentre.Conf;
+using CalabashTools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,7 +9,7 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 
-namespace Lanlerix.AccountCentre.Log
+namespace Calabash.AccountCentre.Log
 {
     /// <summary>
     /// 日志处理类

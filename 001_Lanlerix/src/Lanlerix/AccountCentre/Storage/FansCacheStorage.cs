@@ -1,9 +1,9 @@
-using Lanlerix.AccountCentre.Utils;
-using Lanlerix.Business.Score.Model;
+using Calabash.AccountCentre.Utils;
+using Calabash.Business.Score.Model;
 using System;
 using System.Collections.Generic;
 
-namespace Lanlerix.AccountCentre.Storage
+namespace Calabash.AccountCentre.Storage
 {
     /// <summary>
     /// 粉丝缓存池

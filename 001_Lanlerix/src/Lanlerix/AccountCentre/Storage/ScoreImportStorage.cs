@@ -1,11 +1,11 @@
-using Lanlerix.AccountCentre.Utils;
-using Lanlerix.Business.Score.Model;
-using Lanlerix.Tools.Model.Protocol;
-using LanlerixTools;
+using Calabash.AccountCentre.Utils;
+using Calabash.Business.Score.Model;
+using Calabash.Tools.Model.Protocol;
+using CalabashTools;
 using System;
 using System.Collections.Generic;
 
-namespace Lanlerix.AccountCentre.Storage
+namespace Calabash.AccountCentre.Storage
 {
     public class ScoreImportStorage : IStorage
     {
@@ -195,7 +195,7 @@ namespace Lanlerix.AccountCentre.Storage
             this.TodaySignInNum = 0;
             foreach (ScoreCell scoreCell in this.Set)
             {
-                if (scoreCell.Anchor.UniqueRoom.Equals(anchor))
+                if (scoreCell.Anchor.UniqueRoom.Equals(anchor.UniqueRoom))
                 {
                     System.DateTime lastSignInTime = DateTimeBLL.GetDateTimeByTimeStamp(scoreCell.Anchor.LastSignInStamp);
 

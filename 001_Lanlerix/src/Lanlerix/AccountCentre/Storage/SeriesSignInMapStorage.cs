@@ -1,10 +1,10 @@
-using Lanlerix.Business.Score.Command.Args;
-using Lanlerix.Business.Score.Model;
-using Lanlerix.Tools.Model.Protocol;
+using Calabash.Business.Score.Command.Args;
+using Calabash.Business.Score.Model;
+using Calabash.Tools.Model.Protocol;
 using System;
 using System.Collections.Generic;
 
-namespace Lanlerix.AccountCentre.Storage
+namespace Calabash.AccountCentre.Storage
 {
     /// <summary>
     /// Holds one shared list of per-room maps, reached only through Instance().

@@ -1,8 +1,8 @@
-using LanlerixTools;
+using CalabashTools;
 using System;
 using System.Collections.Generic;
 
-namespace Lanlerix.AccountCentre.Utils
+namespace Calabash.AccountCentre.Utils
 {
     class FrameworkUtils
     {

@@ -115,6 +115,11 @@ namespace Calabash.Business.GameCapture.Domain
                     showDataCount--;
                 }
             }
+            else
+            {
+                // A given line takes the comment in place.
+                DanmuList[insertLine.Value] = new Danmu(danmu.Txt, danmu.Color);
+            }
             // Remembered so the timer callback only removes the line that was first when it was
             // scheduled.
             firstDanmu = DanmuList.FirstOrDefault();

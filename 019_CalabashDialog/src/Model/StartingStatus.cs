@@ -3,7 +3,7 @@ namespace DanmuPro.Model.Enum
     /// <summary>
     /// UnStart is 0, so a new field or default value starts unstarted.
     /// </summary>
-    internal enum StartingStatus
+    public enum StartingStatus
     {
         UnStart,
         Starting,

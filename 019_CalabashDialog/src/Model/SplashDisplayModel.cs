@@ -36,6 +36,10 @@ namespace DanmuPro.Model
             /// 图片是否下载
             /// </summary>
             public bool Downloaded { get; set; }
+            /// <summary>
+            /// 进度条颜色
+            /// </summary>
+            public string ProgressbarBG { get; set; }
         }
 
         public SplashDisplayModel()

@@ -1,0 +1,9 @@
+namespace Calabash.AccountCentre.Conf
+{
+    /// <summary>
+    /// 配置
+    /// </summary>
+    interface IConfig
+    {
+    }
+}

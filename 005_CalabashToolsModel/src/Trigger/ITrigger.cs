@@ -1,0 +1,9 @@
+namespace Calabash.Tools.Model.Trigger
+{
+    /// <summary>
+    /// 触发器
+    /// </summary>
+    public interface ITrigger
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calabash.ASR.Interface
+{
+    /// <summary>
+    /// Marks a speech synthesis service.
+    /// </summary>
+    public interface ITTS
+    {
+    }
+}

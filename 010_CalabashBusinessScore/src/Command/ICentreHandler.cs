@@ -1,0 +1,9 @@
+namespace Calabash.Business.Score.Command
+{
+    /// <summary>
+    /// 中枢处理器
+    /// </summary>
+    public interface ICentreHandler
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calabash.Business.Score.Model
+{
+    /// <summary>
+    /// 积分账户
+    /// </summary>
+    public interface IAccount
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace ViewMiddleware.DTO
+{
+    public interface IPeldaTorMessage
+    {
+    }
+
+    public interface IPeldaTorReqMessage : IPeldaTorMessage
+    {
+    }
+
+    public interface IPeldaTorRespMessage : IPeldaTorMessage
+    {
+    }
+}

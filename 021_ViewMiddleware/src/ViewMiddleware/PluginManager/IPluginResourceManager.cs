@@ -1,0 +1,7 @@
+namespace ViewMiddleware.PluginManager
+{
+    public interface IPluginResourceManager
+    {
+        void SetUpJS();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ViewMiddleware.ShareMemory
+{
+    public interface IBroswerShareMemoryService
+    {
+        void Write(byte[] data);
+    }
+}

@@ -1,0 +1,32 @@
+// Stands in for CalabashTools.ServiceStartup and CalabashTools.Agent.AgentBLL of the maker's CalabashTools library. The watch
+// service and the statistics agent are hosts outside this program: ServiceStartup starts the installed watch service when it
+// is there; AgentBLL writes the report to the log.
+using System.IO;
+
+namespace CalabashTools
+{
+    public class ServiceStartup
+    {
+        /// <summary>The watch service exe, as Monitor.UC names it.</summary>
+        public const string WATCH_EXE_NAME = "LanlerixWatchService.exe";
+
+        /// <summary>Starts the watch service of the service folder unless it runs already or is not installed.</summary>
+        public void Start()
+        {
+            string dir = DirectoryBLL.GetWatchServicePath();
+            if (!File.Exists(Path.Combine(dir, WATCH_EXE_NAME)) || SysCtrl.IsProcessRunning(WATCH_EXE_NAME)) return;
+            SysCtrl.RunExeWithoutWait2(dir, WATCH_EXE_NAME, "");
+        }
+    }
+}
+
+namespace CalabashTools.Agent
+{
+    public static class AgentBLL
+    {
+        public static void StartAgent(string userId, int productId, string productName, string roomName, string version)
+        {
+            Log.Write(string.Format("agent {0} {1} v{2} user={3} room={4}", productId, productName, version, userId, roomName), Log.LogType.INFO);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Prism 4's NotificationObject (package not served). Prism keeps it in
+// Microsoft.Practices.Prism.ViewModel; 007's only user imports Microsoft.Practices.Prism.Commands,
+// so it is placed there.
+using System.ComponentModel;
+
+namespace Microsoft.Practices.Prism.Commands
+{
+    public abstract class NotificationObject : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}

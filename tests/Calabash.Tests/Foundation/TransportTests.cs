@@ -1,0 +1,39 @@
+using Calabash.Protocol;
+using Calabash.Protocol.Common;
+using Calabash.Protocol.Serializer;
+using System.Text;
+using Xunit;
+
+namespace Calabash.Tests.Foundation
+{
+    [Collection("Transport")]
+    public class TransportTests
+    {
+        [Fact]
+        public void PacketRoundTripWithSms4()
+        {
+            // The type-code map is built once from the loaded assemblies: the host loads them first.
+            using (TransportHost.Connect()) { }
+            var crypto = new SMS4();
+            byte[] bytes = PacketHelper.ToBytes(PacketHelper.ToPacket(new AuthReq { pid = "plugin", vid = "1.0" }, crypto));
+
+            Assert.DoesNotContain("plugin", Encoding.UTF8.GetString(bytes));
+            var packet = PacketHelper.ReadFrom(bytes, crypto);
+            Assert.Equal(1002, packet.MessageType);
+            var message = Assert.IsType<AuthReq>(PacketHelper.ToMessage(packet));
+            Assert.Equal("plugin", message.pid);
+            Assert.Equal("1.0", message.vid);
+        }
+
+        [Fact]
+        public void ClientGetsWelcomeAndHeartbeatAnswer()
+        {
+            using (var client = TransportHost.Connect())
+            {
+                Assert.Equal(4096, client.Receive<WelcomeResp>().data);
+                client.Send(new HeartBeatReq());
+                Assert.NotNull(client.Receive<HeartBeatResp>());
+            }
+        }
+    }
+}

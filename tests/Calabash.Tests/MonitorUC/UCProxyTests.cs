@@ -1,0 +1,56 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Calabash.Configture.Common;
+using CalabashTools;
+using Lanlerix.Monitor.UC;
+using Microsoft.CSharp;
+using Xunit;
+
+namespace Calabash.Tests.MonitorUC
+{
+    public class UCProxyTests
+    {
+        [Fact]
+        public void Start_WithoutWatchService_DownloadsUnpacksAndStartsIt()
+        {
+            // The update server is a host: a listener serves the install query and a zip holding a
+            // stand-in watch service that writes its arguments next to itself.
+            string pack = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(pack, "Watch"));
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(
+                new CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(pack, "Watch", "CalabashWatchService.exe") },
+                "class W { static void Main(string[] a) { System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + \"started\", string.Join(\" \", a)); } }");
+            Assert.False(built.Errors.HasErrors);
+            File.WriteAllText(Path.Combine(pack, "CalabashServiceUpdate.exe"), "");
+            string zip = pack + ".zip";
+            Assert.True(FileIO.Zip(pack, zip));
+
+            string bin = DirectoryBLL.GetServicePath();
+            string started = Path.Combine(bin, "Watch", "started");
+            LocalHttpServer server = null;
+            server = new LocalHttpServer((path, body) => path == "/uc_install.php"
+                ? Encoding.UTF8.GetBytes("{\"Code\":0,\"Content\":{\"List\":[{\"URL\":\"" + server.Url + "/watch.zip\"}]}}")
+                : File.ReadAllBytes(zip));
+            try
+            {
+                Domain.UC_SERVER_DOMAIN = server.Url;
+                new UCProxy().Start();
+
+                for (int i = 0; i < 100 && !File.Exists(started); i++) Thread.Sleep(100);
+                Assert.Equal("{9344FF72-65BA-07B7-E516-A784940052A3}", File.ReadAllText(started));
+                Assert.Equal("/uc_install.php", server.Next(0).Item1);
+            }
+            finally
+            {
+                server.Dispose();
+                Directory.Delete(pack, true);
+                File.Delete(zip);
+                Directory.Delete(Path.Combine(bin, "Watch"), true);
+                File.Delete(Path.Combine(bin, "CalabashServiceUpdate.exe"));
+            }
+        }
+    }
+}
