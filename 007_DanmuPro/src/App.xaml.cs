@@ -54,7 +54,7 @@ namespace DanmuPro
 
         private void Current_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            Log.Write(e.Exception.Message + Environment.NewLine + e.Exception.StackTrace, Log.LogType.ERROR);
+            CalabashTools.Log.Write(e.Exception.Message + Environment.NewLine + e.Exception.StackTrace, CalabashTools.Log.LogType.ERROR);
             // Setting Handled keeps the app running after a UI-thread exception; the error is only
             // written to the log.
             e.Handled = true;

@@ -102,7 +102,7 @@ namespace DanmuPro
                 }
                 catch (Exception ex)
                 {
-                    Log.Write(ex.Message, Log.LogType.Error);
+                    CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.Error);
                 }
             };
             //屏蔽弹幕区的鼠标滚轮事件
@@ -116,7 +116,7 @@ namespace DanmuPro
                 }
                 catch (Exception ex)
                 {
-                    Log.Write(ex.Message, Log.LogType.Error);
+                    CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.Error);
                 }
             };
         }
@@ -132,7 +132,7 @@ namespace DanmuPro
             }
             catch (Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.Error);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.Error);
             }
         }
 
@@ -149,7 +149,7 @@ namespace DanmuPro
             }
             catch (Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.Error);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.Error);
             }
             finally
             {
@@ -733,7 +733,7 @@ namespace DanmuPro
             }
             catch (Exception e)
             {
-                Log.Write(e.Message, Log.LogType.Error);
+                CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.Error);
             }
         }
 
@@ -2569,7 +2569,7 @@ namespace DanmuPro
             }
             catch (Exception e)
             {
-                Log.Write(e.Message, Log.LogType.Error);
+                CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.Error);
             }
         }
 
@@ -2701,7 +2701,7 @@ namespace DanmuPro
             }
             catch (Exception e)
             {
-                Log.Write(e.Message, Log.LogType.Error);
+                CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.Error);
             }
         }
 
@@ -3258,7 +3258,7 @@ namespace DanmuPro
             }
             catch (Exception e)
             {
-                Log.Write(e.Message, Log.LogType.Error);
+                CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.Error);
             }
         }
 
@@ -3355,7 +3355,7 @@ namespace DanmuPro
             }
             catch (Exception e)
             {
-                Log.Write(e.Message, Log.LogType.Error);
+                CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.Error);
             }
         }
 
@@ -3412,7 +3412,7 @@ namespace DanmuPro
             }
             catch (Exception e)
             {
-                Log.Write(e.Message, Log.LogType.Error);
+                CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.Error);
             }
         }
 

@@ -24,7 +24,7 @@ namespace DanmuPro
         /// CancelButton_Click sets it; RefreshLeftImage and RefreshLoopImageByIsStop read it to
         /// choose what to show.
         /// </summary>
-        public static bool isStop = true;
+        public static bool isStop { get { return global::Calabash.Dialog.FindOBSWindow.isStop; } set { global::Calabash.Dialog.FindOBSWindow.isStop = value; } }
 
         private Logger _logger;
 

@@ -25,7 +25,7 @@ namespace DanmuPro
         /// Static, so every instance of this window shares it. LoopDirectory sets it false and
         /// CancelButton_Click sets it true.
         /// </summary>
-        public static bool isStop = true;
+        public static bool isStop { get { return global::Calabash.Dialog.FindOBSWindow.isStop; } set { global::Calabash.Dialog.FindOBSWindow.isStop = value; } }
         string defaultxOBSC86 = string.Empty;
         string defaultxOBSC64 = string.Empty;
         string defaultxOBSS86 = string.Empty;

@@ -561,6 +561,7 @@ namespace DanmuPro
                     {
                         // Each shown distributor copies what it keeps into its own list and leaves
                         // this batch as it is, so every distributor sees the same full batch.
+                        TycoonDanmuListDistribute(danmus);
                         DeskdalneLorListDistribute(danmus);
                         OBSDanmuListDistribute(danmus);
                         FullScreenDanmuListDistribute(danmus);

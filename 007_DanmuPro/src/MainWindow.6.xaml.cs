@@ -1,6 +1,8 @@
 #region
 
 using Lanlerix.Monitor;
+using CalabashTools;
+using Calabash.Cef;
 using DanmuPro.BLL;
 using DanmuPro.Conf;
 using DanmuPro.Log;
@@ -515,7 +517,7 @@ namespace DanmuPro
             // list.
             if (itemCount == 2) //列表总览  +
             {
-                desktopName = LanlerixTools.Encrypt.TEXT("列表1");
+                desktopName = CalabashTools.Encrypt.TEXT("列表1");
             }
             else
             {
@@ -526,7 +528,7 @@ namespace DanmuPro
                 // still passed to AddDesktopListItem.
                 if (int.TryParse((((TabItem)items[itemCount - 2]).Header as string).Substring(2), out num))
                 {
-                    desktopName = LanlerixTools.Encrypt.TEXT("列表") + (num + 1);
+                    desktopName = CalabashTools.Encrypt.TEXT("列表") + (num + 1);
                 }
             }
 
@@ -607,7 +609,7 @@ namespace DanmuPro
                 // Content stays null and loading is tried again on the next selection.
                 if (item != null && item.Content == null)
                 {
-                    if (item.Header.Equals(LanlerixTools.Encrypt.TEXT("土豪")))
+                    if (item.Header.Equals(CalabashTools.Encrypt.TEXT("土豪")))
                     {
                         LoadTycoonUserControl(item);
                     }
@@ -619,7 +621,7 @@ namespace DanmuPro
 
                 if (item != null && DesktopTotalStackPanel != null)
                 {
-                    DesktopTotalStackPanel.Visibility = item.Header.Equals(LanlerixTools.Encrypt.TEXT("列表总览")) ? Visibility.Visible : Visibility.Collapsed;
+                    DesktopTotalStackPanel.Visibility = item.Header.Equals(CalabashTools.Encrypt.TEXT("列表总览")) ? Visibility.Visible : Visibility.Collapsed;
                 }
             }
         }
@@ -665,7 +667,7 @@ namespace DanmuPro
             LanlerixLogin();
         }
 
-        private void CalabashLogin()
+        private void LanlerixLogin()
         {
             BelraNoLogin();
         }
@@ -828,7 +830,7 @@ namespace DanmuPro
             var loadHandler = new ChargeLoadHandler();
             browser = new CefBrowser()
                 .LifeSpanFlag(true)
-                .Retitle(LanlerixTools.Encrypt.TEXT("购买VIP"))
+                .Retitle(CalabashTools.Encrypt.TEXT("购买VIP"))
                 .Rewidth(960)
                 .Reheight(600)
                 .SetRequestHandler(handler)

@@ -145,7 +145,7 @@ namespace DanmuPro
 			}
 			else
 			{
-				CalabashLogin();
+				LanlerixLogin();
 			}
 		}
 		#endregion
@@ -701,7 +701,7 @@ namespace DanmuPro
 		#region 登录相关
 		private void CalabashAccountButton_Click(object sender, RoutedEventArgs e)
 		{
-			CalabashLogin();
+			LanlerixLogin();
 		}
 
 		private void AddressChanged(string url)

@@ -69,7 +69,7 @@ namespace DanmuPro
             }
             catch (Exception ex)
             {
-                Log.Write(ex, Log.LogType.Error);
+                CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.Error);
                 BLL.DialogBLL.Error(28003001, "设置窗口消失逻辑错误" + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }

@@ -60,7 +60,7 @@ namespace DanmuPro
 			}
 			catch (System.Exception ex)
 			{
-				Log.Write(ex, Log.LogType.NORMAL);
+				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
 				DialogError dialogError = new DialogError(27002001, Encrypt.TEXT("打开主窗口异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
 				dialogError.ShowDialog();
 			}
@@ -82,7 +82,7 @@ namespace DanmuPro
 			}
 			catch (System.Exception ex)
 			{
-				Log.Write(ex, Log.LogType.NORMAL);
+				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
 				DialogError dialogError = new DialogError(27002002, Encrypt.TEXT("查检更新异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
 				dialogError.ShowDialog();
 			}
@@ -104,7 +104,7 @@ namespace DanmuPro
 			}
 			catch (System.Exception ex)
 			{
-				Log.Write(ex, Log.LogType.NORMAL);
+				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
 				DialogError dialogError = new DialogError(27002003, Encrypt.TEXT("点击关于按钮异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
 				dialogError.ShowDialog();
 			}
@@ -126,7 +126,7 @@ namespace DanmuPro
 			}
 			catch (System.Exception ex)
 			{
-				Log.Write(ex, Log.LogType.NORMAL);
+				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
 				DialogError dialogError = new DialogError(27002004, Encrypt.TEXT("退出异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
 				dialogError.ShowDialog();
 			}
@@ -152,7 +152,7 @@ namespace DanmuPro
 			}
 			catch (System.Exception ex)
 			{
-				Log.Write(ex, Log.LogType.NORMAL);
+				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
 				DialogError dialogError = new DialogError(26002001, Encrypt.TEXT("其他异常"), ex);
 				dialogError.ShowDialog();
 			}
@@ -174,7 +174,7 @@ namespace DanmuPro
 			}
 			catch (System.Exception ex)
 			{
-				Log.Write(ex, Log.LogType.NORMAL);
+				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
 				DialogError dialogError = new DialogError(27002005, Encrypt.TEXT("设置窗口消失逻辑错误") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
 				dialogError.ShowDialog();
 			}
@@ -201,7 +201,7 @@ namespace DanmuPro
 			}
 			catch (System.Exception ex)
 			{
-				Log.Write(ex, Log.LogType.NORMAL);
+				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
 				DialogError dialogError = new DialogError(27002006, Encrypt.TEXT("注销登录出现异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
 				dialogError.ShowDialog();
 			}

@@ -107,7 +107,7 @@ namespace DanmuPro
                 }
                 catch (Exception ex) 
                 {
-                    Log.Write(ex.Message,Log.LogType.ERROR);
+                    CalabashTools.Log.Write(ex.Message,CalabashTools.Log.LogType.ERROR);
                 }
 
             };
@@ -121,7 +121,7 @@ namespace DanmuPro
                 }
                 catch (Exception ex)
                 {
-                    Log.Write(ex.Message, Log.LogType.ERROR);
+                    CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
                 }
             };
         }
@@ -137,7 +137,7 @@ namespace DanmuPro
             }
             catch(Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.ERROR);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
             }
         }
 
@@ -155,7 +155,7 @@ namespace DanmuPro
             }
             catch(Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.ERROR);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
             }
             finally
             {
@@ -1892,7 +1892,7 @@ namespace DanmuPro
         /// "[title]" are stripped and remembered in Tag, and any other url is treated as an
         /// animated face. AddTextBlockToPanel later reads the Tag to decide on the round clip.
         /// </summary>
-        private Image GetNewImage(string imgUrl, Thickness margin)
+        private System.Windows.Controls.Image GetNewImage(string imgUrl, Thickness margin)
         {
             Image img = new Image();
             try
@@ -3016,7 +3016,7 @@ namespace DanmuPro
             }
             catch (Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.ERROR);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
                 Console.WriteLine("-------------------AddTextBlockToPanle:" + ex.StackTrace);
             }
         }
@@ -3049,7 +3049,7 @@ namespace DanmuPro
             }
             catch (Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.ERROR);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
             }
         }
 
@@ -3202,7 +3202,7 @@ namespace DanmuPro
             }
             catch(Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.ERROR);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
             }
         }
 
@@ -3764,7 +3764,7 @@ namespace DanmuPro
             }
             catch (Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.ERROR);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
             }
         }
 
@@ -3858,7 +3858,7 @@ namespace DanmuPro
             }
             catch (Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.ERROR);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
             }
 
         }
@@ -3903,7 +3903,7 @@ namespace DanmuPro
             }
             catch (Exception ex)
             {
-                Log.Write(ex.Message, Log.LogType.ERROR);
+                CalabashTools.Log.Write(ex.Message, CalabashTools.Log.LogType.ERROR);
             }
         }
         #endregion

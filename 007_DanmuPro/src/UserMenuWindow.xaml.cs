@@ -51,7 +51,7 @@ namespace DanmuPro
             catch (Exception ex)
             {
                 //异常上报
-                Log.Write(ex, Log.LogType.Error);
+                CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.Error);
                 DialogBLL.Error(28003001, $"设置窗口消失逻辑错误{Environment.NewLine}{ex.Message}{Environment.NewLine}{ex.StackTrace}");
             }
         }

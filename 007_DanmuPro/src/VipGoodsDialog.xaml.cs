@@ -25,7 +25,7 @@ namespace DanmuPro
     /// </summary>
     public partial class VipGoodsDialog : Window
     {
-        public EventHandler OnPaySuccess;
+        public System.EventHandler OnPaySuccess;
 
         private List<VipGoodsItem> goods;
         private string checkedProductId;

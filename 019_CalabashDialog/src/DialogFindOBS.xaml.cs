@@ -2,7 +2,6 @@ using Calabash.Dialog.BLL;
 using DanmuPro.BLL;
 using Calabash.Dialog.Model;
 using CalabashTools;
-using CalabashTools.View;
 using ReportProcess;
 using System;
 using System.IO;

@@ -227,7 +227,7 @@ namespace Calabash.Dialog
 
                     // File names are millisecond stamps; two images in the same millisecond would
                     // share a path.
-                    string timestamp = CalabashTools.DateTimeBLL.CurrentMillisStamp();
+                    string timestamp = CalabashTools.DateTimeBLL.CurrentMillisStamp().ToString();
                     string path = Path.Combine(DirectoryBLL.CurrentDirectory, IMAGES_DIR, string.Format("{0}.jpg", timestamp));
                     if (Network.DownloadImage(cell.Image, path))
                     {

@@ -1,6 +1,4 @@
 // Stand-in for CefSharp.Cookie (CefSharp not served): a browser cookie as the cookie events hand it on.
-using System;
-
 namespace CefSharp
 {
     public class Cookie
@@ -9,6 +7,5 @@ namespace CefSharp
         public string Value { get; set; }
         public string Domain { get; set; }
         public string Path { get; set; }
-        public DateTime? Expires { get; set; }
     }
 }

@@ -13,7 +13,6 @@ namespace Calabash.Platform.Model
 
     public class Currency
     {
-        public string Id { get; set; }
         public string Name { get; set; }
     }
 

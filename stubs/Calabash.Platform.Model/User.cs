@@ -53,7 +53,7 @@ namespace Calabash.Platform.Model
     public class UserTitle
     {
         public string Title { get; set; }
-        public int Level { get; set; }
+        public string Level { get; set; }
         /// <summary>e.g. "图片头衔" for a title shown as pictures.</summary>
         public string TitleType { get; set; }
         public List<Image> Images { get; set; } = new List<Image>();

@@ -1,5 +1,5 @@
-// Stand-in for CalabashFont.HSLColor (maker's library, not shipped): hue, saturation and
-// luminosity of a colour on the 0..240 scale of the colour-pick plate (240 x 240 pixels).
+// Stand-in for CalabashFont.HSLColor (maker's library, not shipped): hue and
+// saturation of a colour on the 0..240 scale of the colour-pick plate (240 x 240 pixels).
 using System;
 using System.Windows.Media;
 
@@ -11,7 +11,6 @@ namespace CalabashFont
 
         public double _hue;
         public double _saturation;
-        public double _luminosity;
 
         public HSLColor(Color color)
         {
@@ -33,7 +32,6 @@ namespace CalabashFont
             }
             _hue = h * SCALE;
             _saturation = s * SCALE;
-            _luminosity = l * SCALE;
         }
     }
 }

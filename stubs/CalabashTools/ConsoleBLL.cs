@@ -48,7 +48,9 @@ namespace CalabashTools
             ERROR,
             error,
             Exception,
-            FatalError
+            FatalError,
+            错误,
+            大漠
         }
 
         private static readonly object Sync = new object();

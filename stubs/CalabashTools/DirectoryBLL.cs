@@ -71,24 +71,24 @@ namespace CalabashTools
             return !string.IsNullOrEmpty(path) && Directory.Exists(path);
         }
 
-        /// <summary>Creates the folder when missing and gives it the attributes; false when it cannot be made.</summary>
-        public static bool CreateFolder(string path, FileAttributes attributes = FileAttributes.Normal)
+        /// <summary>Creates the folder when missing and gives it the attributes; returns the folder's path, null when it cannot be made.</summary>
+        public static string CreateFolder(string path, FileAttributes attributes = FileAttributes.Normal)
         {
             try
             {
                 var dir = Directory.CreateDirectory(path);
                 if (attributes != FileAttributes.Normal) dir.Attributes |= attributes;
-                return true;
+                return path;
             }
             catch (Exception)
             {
-                return false;
+                return null;
             }
         }
 
         public static bool CreateHideFolder(string path)
         {
-            return CreateFolder(path, FileAttributes.Hidden);
+            return CreateFolder(path, FileAttributes.Hidden) != null;
         }
 
         public static void DelectDirChild(string path)

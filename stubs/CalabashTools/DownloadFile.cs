@@ -1,12 +1,11 @@
-// Stands in for CalabashTools.DownloadFile, DownloadResult and ProgressChangedHandler of the maker's CalabashTools library (HttpWebRequest download with progress and MD5 check).
+// Stands in for CalabashTools.DownloadFile and DownloadResult of the maker's CalabashTools library (HttpWebRequest download with progress and MD5 check),
+// and for Calabash.Net.Download of the maker's libraries (the same download on a background thread).
 using System;
 using System.IO;
 using System.Net;
 
 namespace CalabashTools
 {
-    public delegate void ProgressChangedHandler(object sender, double progress);
-
     public enum DownloadResult
     {
         OK,
@@ -25,7 +24,7 @@ namespace CalabashTools
         public string md5;
 
         /// <summary>Progress in percent (0..100) while the file comes in.</summary>
-        public event ProgressChangedHandler OnProgressChanged;
+        public event Action<object, double> OnProgressChanged;
 
         public DownloadFile(string url, string directory, string fileName, string md5 = "")
         {
@@ -76,6 +75,40 @@ namespace CalabashTools
             if (!string.IsNullOrEmpty(md5) && !MD5.Md5File2(fullname).Equals(md5, StringComparison.OrdinalIgnoreCase))
                 return DownloadResult.ErrorInMD5;
             return DownloadResult.OK;
+        }
+    }
+}
+
+namespace Calabash.Net
+{
+    /// <summary>Stands in for Calabash.Net.Download of the maker's libraries: a download on a background thread that reports progress
+    /// (percent) and, once the file is complete, its path.</summary>
+    public class Download
+    {
+        public Action<object, double> OnProgressChanged;
+        public Action<object, string> OnDownloadCompleted;
+
+        private readonly string _url;
+        private readonly string _fullname;
+
+        public Download(string url, string directory, string fileName)
+        {
+            _url = url;
+            _fullname = Path.Combine(directory, fileName);
+        }
+
+        /// <summary>Starts the download; the file is written as name.tmp and renamed when complete.</summary>
+        public void Start()
+        {
+            new System.Threading.Thread(() =>
+            {
+                var file = new CalabashTools.DownloadFile(_url, Path.GetDirectoryName(_fullname), Path.GetFileName(_fullname) + ".tmp");
+                file.OnProgressChanged += (s, p) => OnProgressChanged?.Invoke(this, p);
+                if (file.Download() != CalabashTools.DownloadResult.OK) return;
+                if (File.Exists(_fullname)) File.Delete(_fullname);
+                File.Move(file.fullname, _fullname);
+                OnDownloadCompleted?.Invoke(this, _fullname);
+            }) { IsBackground = true }.Start();
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CalabashTools
     public static class Encrypt
     {
         /// <summary>Wraps text that is already plain in the source: returns it as given.</summary>
-        public static string TEXT(string text)
+        public static string TEXT(this string text)
         {
             return text;
         }

@@ -164,21 +164,27 @@ namespace CalabashTools
             DelectDirChild2(path, null);
         }
 
-        /// <summary>Empties a folder except the entries whose name is in keep.</summary>
+        /// <summary>Empties a folder except the entries named (by full path or by name) in keep.</summary>
         public static void DelectDirChild2(string path, List<string> keep)
         {
             if (!ExistFolder(path)) return;
             var dir = new DirectoryInfo(path);
             foreach (var file in dir.GetFiles())
             {
-                if (keep != null && keep.Contains(file.Name)) continue;
+                if (Listed(keep, file)) continue;
                 try { DeleteFile(file.FullName); } catch (Exception) { }
             }
             foreach (var sub in dir.GetDirectories())
             {
-                if (keep != null && keep.Contains(sub.Name)) continue;
+                if (Listed(keep, sub)) continue;
                 try { DeleteDirectory(sub.FullName); } catch (Exception) { }
             }
+        }
+
+        private static bool Listed(List<string> list, FileSystemInfo entry)
+        {
+            return list != null && list.Any(x => x != null && (x == entry.Name
+                || string.Equals(Path.GetFullPath(x).TrimEnd(Path.DirectorySeparatorChar), entry.FullName.TrimEnd(Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase)));
         }
 
         /// <summary>Files directly in the folder.</summary>
@@ -187,10 +193,20 @@ namespace CalabashTools
             return ExistFolder(path) ? new DirectoryInfo(path).GetFiles() : new FileInfo[0];
         }
 
-        /// <summary>Files in the folder and all its subfolders.</summary>
-        public static List<FileInfo> ListAllFiles(string path)
+        /// <summary>Files in the folder and all its subfolders (callers take them as a list or as an array).</summary>
+        public static FileInfoList ListAllFiles(string path)
         {
-            return ExistFolder(path) ? new DirectoryInfo(path).GetFiles("*", SearchOption.AllDirectories).ToList() : new List<FileInfo>();
+            var list = new FileInfoList();
+            if (ExistFolder(path)) list.AddRange(new DirectoryInfo(path).GetFiles("*", SearchOption.AllDirectories));
+            return list;
+        }
+
+        public class FileInfoList : List<FileInfo>
+        {
+            public static implicit operator FileInfo[](FileInfoList list)
+            {
+                return list.ToArray();
+            }
         }
 
         /// <summary>Direct subfolders of the folder.</summary>
@@ -211,7 +227,7 @@ namespace CalabashTools
             return CopyFolderPart(source, dest, null, overwrite);
         }
 
-        /// <summary>Copies a folder into dest, leaving out the entries whose name is in skip.</summary>
+        /// <summary>Copies a folder into dest, leaving out the entries named (by full path or by name) in skip.</summary>
         public static bool CopyFolderPart(string source, string dest, List<string> skip, bool overwrite)
         {
             try
@@ -219,14 +235,14 @@ namespace CalabashTools
                 CreateFolder(dest);
                 foreach (var file in new DirectoryInfo(source).GetFiles())
                 {
-                    if (skip != null && skip.Contains(file.Name)) continue;
+                    if (Listed(skip, file)) continue;
                     string target = Path.Combine(dest, file.Name);
                     if (overwrite || !File.Exists(target)) file.CopyTo(target, true);
                 }
                 foreach (var sub in new DirectoryInfo(source).GetDirectories())
                 {
-                    if (skip != null && skip.Contains(sub.Name)) continue;
-                    CopyFolderPart(sub.FullName, Path.Combine(dest, sub.Name), null, overwrite);
+                    if (Listed(skip, sub)) continue;
+                    CopyFolderPart(sub.FullName, Path.Combine(dest, sub.Name), skip, overwrite);
                 }
                 return true;
             }

@@ -30,6 +30,23 @@ namespace CalabashTools
             }
         }
 
+        /// <summary>Body of a GET to url sent with the bearer token; "" when the request fails.</summary>
+        public static string HttpGetConnectToServer(string url, string token, int timeout)
+        {
+            try
+            {
+                var request = (HttpWebRequest)WebRequest.Create(url);
+                request.Method = "GET";
+                request.Timeout = timeout;
+                if (!string.IsNullOrEmpty(token)) request.Headers[HttpRequestHeader.Authorization] = "Bearer " + token;
+                return ReadResponse(request, Encoding.UTF8);
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
         /// <summary>POSTs the fields as a url-encoded form; the reply's text, "" when the request fails.</summary>
         public static string PostWebRequest(string url, Dictionary<string, string> fields)
         {

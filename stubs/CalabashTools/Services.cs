@@ -1,6 +1,6 @@
-// Stands in for CalabashTools.ServiceStartup and CalabashTools.Agent.AgentBLL of the maker's CalabashTools library. The watch
-// service and the statistics agent are hosts outside this program: ServiceStartup starts the installed watch service when it
-// is there; AgentBLL writes the report to the log.
+// Stands in for CalabashTools.ServiceStartup, USCAsrTest and CalabashTools.Agent.AgentBLL of the maker's CalabashTools library.
+// The watch service, the cloud speech servers and the statistics agent are hosts outside this program: ServiceStartup starts
+// the installed watch service when it is there; USCAsrTest and AgentBLL write to the console/log.
 using System.IO;
 
 namespace CalabashTools
@@ -16,6 +16,17 @@ namespace CalabashTools
             string dir = DirectoryBLL.GetWatchServicePath();
             if (!File.Exists(Path.Combine(dir, WATCH_EXE_NAME)) || SysCtrl.IsProcessRunning(WATCH_EXE_NAME)) return;
             SysCtrl.RunExeWithoutWait2(dir, WATCH_EXE_NAME, "");
+        }
+    }
+}
+
+namespace CalabashTools
+{
+    public class USCAsrTest
+    {
+        public void Test()
+        {
+            ConsoleBLL.WriteLine("USC speech recognition test: the speech server is not part of this program.", System.ConsoleColor.Yellow);
         }
     }
 }

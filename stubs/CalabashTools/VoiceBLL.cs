@@ -1,23 +1,12 @@
-// Stands in for CalabashTools.VoiceBLL, SynthStatus and ErrorCode of the maker's CalabashTools library: the iFlytek
+// Stands in for CalabashTools.VoiceBLL of the maker's CalabashTools library: the iFlytek
 // speech SDK calls (msc.dll, shipped with the program on Windows), the WAV header and the speaker lists of the three TTS services.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Calabash.Platform.Model;
 
 namespace CalabashTools
 {
-    /// <summary>Synthesis status of QTTSAudioGet.</summary>
-    public enum SynthStatus
-    {
-        MSP_TTS_FLAG_STILL_HAVE_DATA = 1,
-        MSP_TTS_FLAG_DATA_END = 2
-    }
-
-    public enum ErrorCode
-    {
-        MSP_SUCCESS = 0
-    }
-
     public static class VoiceBLL
     {
         [StructLayout(LayoutKind.Sequential, Pack = 1)]

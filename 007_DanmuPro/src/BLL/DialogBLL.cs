@@ -71,7 +71,7 @@ namespace DanmuPro.BLL
         /// Non-modal by default: with mode false the call returns at once and the action runs later
         /// from the OK click, not before this method ends.
         /// </summary>
-        internal static void Tip(string content, string title = "提示", bool mode = false, string buttonContent = "", Action action = null)
+        internal static void Tip(string content, string title = "提示", bool mode = false, string buttonContent = "", System.Action action = null)
         {
             DialogTip dt = DialogFactory.CreateDialog(typeof(Calabash.Dialog.DialogTip)) as DialogTip;
             dt.Title = title;
@@ -266,7 +266,7 @@ namespace DanmuPro.BLL
         /// Always modal: the call blocks until the update dialog closes, and closeCallBack runs
         /// from the close button.
         /// </summary>
-        internal static void Update(string content, string url, Action closeCallBack = null)
+        internal static void Update(string content, string url, System.Action closeCallBack = null)
         {
             DialogUpdate dialog = DialogFactory.CreateDialog(typeof(Calabash.Dialog.DialogUpdate)) as DialogUpdate;
             dialog.IsShowImage = true;

@@ -9,6 +9,7 @@ using System.Windows.Media.Animation;
 
 namespace DanmuPro.EventHandler
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     /// <summary>
     /// Routes each incoming danmu into one list per display setting and, on a 50 ms tick, moves new
     /// items into that setting's window and drops expired ones.

@@ -4,6 +4,7 @@ using DanmuPro.BLL;
 using DanmuPro.Distribute;
 using DanmuPro.Model;
 using static DanmuPro.Model.FullScreenSettingModel;
+using NoticeMenu = DanmuPro.Model.FullScreenSettingModel.ItemFullScreenListSetting.ShowItem.Function.Notice;
 using DanmuPro.Model.Storage;
 using DanmuPro.ViewBLL;
 using Newtonsoft.Json;
@@ -18,6 +19,7 @@ using System.Windows;
 
 namespace DanmuPro.Handler
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     /// <summary>
     /// 全屏弹幕列表处理线程
     /// </summary>
@@ -1145,14 +1147,14 @@ namespace DanmuPro.Handler
                     #region PC信息
                     string pcInfo = string.Empty;
                     bool isCPURate = m.fullScreenSetting.FunctSetting.InfoSetting.IsCpuRate;
-                    string CPURate = PCInfoBLL.GetCPUData();
+                    string CPURate = BLL.PCInfoBLL.GetCPUData();
                     string cpu = string.Format(Encrypt.TEXT("CPU:{0}"), CPURate);
                     if (isCPURate)
                     {
                         pcInfo += cpu + Encrypt.TEXT("   ");
                     }
                     bool isMemRate = m.fullScreenSetting.FunctSetting.InfoSetting.IsMemoryRate;
-                    string memoryRate = PCInfoBLL.GetMemoryData();
+                    string memoryRate = BLL.PCInfoBLL.GetMemoryData();
                     string mem = string.Format(Encrypt.TEXT("内存:{0}"), memoryRate);
                     if (isMemRate)
                     {

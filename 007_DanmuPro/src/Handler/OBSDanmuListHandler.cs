@@ -18,6 +18,7 @@ using DanmuPro.Conf;
 
 namespace DanmuPro.Handler
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     public class OBSDanmuListHandler
     {
         private const int MAX_SHOWLIST_COUNT = 100;
@@ -760,7 +761,7 @@ namespace DanmuPro.Handler
                     string bitrateMerge = "<span class='bitrate' style='color:" + framelossColor + "'>{0}</span>";
                     infoOBS.bitrate = string.Format(bitrateMerge, bitrateText);
                     ObsInfoPC infoPC = new ObsInfoPC();
-                    string cpuRate = PCInfoBLL.GetCPUData();
+                    string cpuRate = BLL.PCInfoBLL.GetCPUData();
                     string cpuRaw = Encrypt.TEXT("CPU：") + cpuRate;
                     string cpuColor = string.Empty;
                     if (cpuRate.EndsWith("%"))
@@ -780,7 +781,7 @@ namespace DanmuPro.Handler
                     }
                     string cpuMerge = "<span class='cpurate' style='color:" + cpuColor + "'>{0}</span>";
                     infoPC.cpurate = string.Format(cpuMerge, cpuRaw);
-                    string memoryRate = PCInfoBLL.GetMemoryData();
+                    string memoryRate = BLL.PCInfoBLL.GetMemoryData();
                     string memoryRaw = Encrypt.TEXT("内存：") + memoryRate;
                     string memoryColor = string.Empty;
                     if (memoryRate.EndsWith("%"))

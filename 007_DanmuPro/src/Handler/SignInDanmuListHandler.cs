@@ -19,6 +19,7 @@ using Calabash.Tools.Model.Event;
 
 namespace DanmuPro.Handler
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     public class SignInDanmuListHandler
     {
         MainWindow mainWindow;

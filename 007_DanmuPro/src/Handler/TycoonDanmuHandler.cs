@@ -490,7 +490,7 @@ namespace DanmuPro.Handler
                         int fps = MainWindow.obsInfo == null ? 0 : MainWindow.obsInfo.fps;
                         int speed = MainWindow.obsInfo == null ? 0 : MainWindow.obsInfo.speed;
                         danmuShow.tycoonDanmuWindow.SetOBSInfo(settings.tycoonSetting.tycoonSetting, totalFrame, lostFrame, fps, speed);
-                        danmuShow.tycoonDanmuWindow.SetPCInfo(settings.tycoonSetting.tycoonSetting, PCInfoBLL.GetCPUData(), PCInfoBLL.GetMemoryData());
+                        danmuShow.tycoonDanmuWindow.SetPCInfo(settings.tycoonSetting.tycoonSetting, BLL.PCInfoBLL.GetCPUData(), BLL.PCInfoBLL.GetMemoryData());
                         danmuShow.tycoonDanmuWindow.SetVALVOZOInfo(settings.tycoonSetting.tycoonSetting, TimerStorage.Instance().GetStartDuration(), DateTimeBLL.GetTimeHHMMNow(), ClientProxy.Instance().DanmuInfo);
                         danmuShow.lastSetInfo = nowStamp;
                     }

@@ -4,6 +4,7 @@ using CalabashTools;
 
 namespace DanmuPro.Model
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     public class DesktopSettingModel
     {
         public class ItemDesktopTotalSetting

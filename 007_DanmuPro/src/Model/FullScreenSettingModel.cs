@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace DanmuPro.Model
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     class FullScreenSettingModel
     {
         /// <summary>

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace DanmuPro.Model
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     public class ObsSettingModel
     {
         internal static readonly string NODE_READ = Encrypt.TEXT("obs");

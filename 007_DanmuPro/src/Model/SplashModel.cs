@@ -35,7 +35,7 @@ namespace DanmuPro.Model
         /// <summary>
         /// 窗体相关配置缓存
         /// </summary>
-        private Settings _settings;
+        private DanmuPro.Settings _settings;
 
         /// <summary>
         /// 服饰场景资源

@@ -11,7 +11,6 @@ using Calabash.Business.Score.Response.Model;
 using DanmuPro.OtherModule.SignIn;
 using Calabash.Serializer;
 using CalabashIni;
-using static CalabashTools.SerializeXml<DanmuPro.CalabashScoreElementsSerialiser>;
 
 namespace DanmuPro.Model
 {

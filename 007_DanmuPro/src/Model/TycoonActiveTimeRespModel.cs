@@ -3,7 +3,6 @@ using CalabashIni;
 using CalabashTools;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using static CalabashTools.SerializeXml<DanmuPro.CalabashScoreElementsSerialiser>;
 
 namespace DanmuPro.Model
 {

@@ -35,7 +35,7 @@ namespace DanmuPro.Model
         /// </summary>
         public List<string> tycoonRecommendCache;
         private TycoonProxy _tycoonProxy;
-        private Settings _settings;
+        private DanmuPro.Settings _settings;
 
         public static  TycoonRecommendHandleModel Instance() 
         {

@@ -32,7 +32,7 @@ namespace DanmuPro.UserControls
         /// <summary>
         /// 动画播放完触发
         /// </summary>
-        public event EventHandler OnAnimationCompleted;
+        public event System.EventHandler OnAnimationCompleted;
         /// <summary>
         /// 开始动画
         /// </summary>

@@ -8,6 +8,7 @@ using DanmuPro.Model;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     public partial class FullScreenTabItem : UserControl
     {
         /// <summary>

@@ -7,6 +7,7 @@ using static DanmuPro.Model.FullScreenSettingModel.ItemFullScreenListSetting.Sho
 using CalabashTools;
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     /// <summary>
     /// FullScreenTabItem.xaml 的交互逻辑
     /// </summary>

@@ -22,6 +22,7 @@ using Calabash.Protocol.GameCapture;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     /// <summary>
     /// FullScreenTabItem.xaml 的交互逻辑
     /// </summary>

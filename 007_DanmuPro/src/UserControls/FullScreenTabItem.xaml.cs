@@ -19,7 +19,7 @@ namespace DanmuPro.UserControls
     public partial class FullScreenTabItem : UserControl
     {
         private Settings settings = null;
-        private ShowItem currentSetting = null;
+        private DanmuPro.Model.FullScreenSettingModel.ItemFullScreenListSetting.ShowItem currentSetting = null;
         /// <summary>
         /// Default font name for overlay text.
         /// </summary>

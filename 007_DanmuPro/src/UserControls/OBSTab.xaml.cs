@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
-using CalabashDialog.SWChildWin;
 
 namespace DanmuPro.UserControls
 {
@@ -13,7 +12,6 @@ namespace DanmuPro.UserControls
     /// </summary>
     public partial class OBSTabItem : UserControl
     {
-        private ShowStyleFormatViewModel _shanshanVM = ContainerHelper.Resolve<ShowStyleFormatViewModel>();
 
         public OBSTabItem()
         {

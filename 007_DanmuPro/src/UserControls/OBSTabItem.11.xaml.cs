@@ -16,6 +16,7 @@ using Type = DanmuPro.Model.ObsJsonModel.Type;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
 	public partial class OBSTabItem : UserControl
 	{
 		/// <summary>

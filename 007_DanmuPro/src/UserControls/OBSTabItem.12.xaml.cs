@@ -9,6 +9,7 @@ using static DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     public partial class OBSTabItem : System.Windows.Controls.UserControl, IComponentConnector
     {
         /// <summary>

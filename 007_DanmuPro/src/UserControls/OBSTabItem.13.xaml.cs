@@ -14,7 +14,6 @@ using Calabash.Tools.Model;
 using Calabash.Widget;
 using Calabash.Platform.Model;
 
-using Calabash.Statistical;
 using CalabashTools;
 using Calabash.Protocol.Daemon;
 using Newtonsoft.Json;
@@ -27,6 +26,7 @@ using static DanmuPro.Model.DefaultConfigModel;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     /// <summary>
     /// OBSTabItem.xaml 的交互逻辑
     /// </summary>

@@ -10,6 +10,7 @@ using static DanmuPro.Model.ObsSettingModel.ItemObsListSetting;
 using BLL = DanmuPro.BLL;
 
 namespace DanmuPro.UserControls {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     public partial class OBSTabItem : UserControl {
 
         #region 事件 =======================================================================================

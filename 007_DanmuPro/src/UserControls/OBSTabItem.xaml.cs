@@ -15,7 +15,7 @@ namespace DanmuPro.UserControls
     public partial class OBSTabItem : UserControl
     {
         private Settings settings;
-        private ShowItem currentSetting;
+        private DanmuPro.Model.ObsSettingModel.ItemObsListSetting.ShowItem currentSetting;
         /// <summary>
         /// Public field, not a property, so WPF bindings cannot target it.
         /// </summary>

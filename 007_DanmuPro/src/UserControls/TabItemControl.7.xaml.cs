@@ -8,6 +8,7 @@ using Fleck;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     /// <summary>
     /// TabItemControl.xaml 的交互逻辑
     /// </summary>

@@ -10,6 +10,7 @@ using System.Windows.Controls;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
 	/// <summary>
 	/// TabItemControl.xaml 的交互逻辑
 	/// </summary>

@@ -14,6 +14,7 @@ using System.Drawing;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     /// <summary>
     /// 大妈所使用的控件
     /// </summary>

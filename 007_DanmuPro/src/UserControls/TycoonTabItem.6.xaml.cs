@@ -17,6 +17,7 @@ using Rectangle = System.Windows.Shapes.Rectangle;
 
 namespace DanmuPro.UserControls
 {
+    using Log = CalabashTools.Log; // inside namespace DanmuPro.*, Log would bind to the namespace DanmuPro.Log
     /// <summary>
     /// TycoonTabItem.xaml 的交互逻辑
     /// </summary>

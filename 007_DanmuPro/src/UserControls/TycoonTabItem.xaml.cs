@@ -36,8 +36,8 @@ namespace DanmuPro.UserControls
         {
             InitializeComponent();
             Logger.Info("当前定制平台：" + Utility.CommandLineUtil.PlatformFolderName);
-            this.clientProxy = ClientProxy.Instance;
-            this.tycoonProxy = TycoonProxy.Instance;
+            this.clientProxy = ClientProxy.Instance();
+            this.tycoonProxy = TycoonProxy.Instance();
             // The three loaders run after InitializeComponent because they set properties on
             // controls the XAML creates. ClientProxy and TycoonProxy are taken as shared
             // instances, so this tab uses the same proxies as the rest of the app.

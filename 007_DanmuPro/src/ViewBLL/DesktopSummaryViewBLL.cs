@@ -11,7 +11,7 @@ namespace DanmuPro.ViewBLL
 {
     class DesktopSummaryViewBLL
     {
-        internal static void InitDesktopSummaryButtonEvent(DanmuPro.UserControls.DesktopSummaryControl desktopSummaryControl, DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem item, DanmuPro.Handler.DeskdalneLorListHandler handler, System.Windows.Controls.TextBlock startTextBlock, System.Windows.Controls.TextBlock selfStartTextBlock, DanmuPro.Model.Settings setting)
+        internal static void InitDesktopSummaryButtonEvent(DanmuPro.UserControls.DesktopSummaryControl desktopSummaryControl, DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem item, DanmuPro.Handler.DeskdalneLorListHandler handler, System.Windows.Controls.TextBlock startTextBlock, System.Windows.Controls.TextBlock selfStartTextBlock, DanmuPro.Settings setting)
         {
             // When any of these is null, no handler is attached and the buttons do nothing. The
             // text blocks are not checked here.
@@ -111,7 +111,7 @@ namespace DanmuPro.ViewBLL
             });
         }
 
-        internal static void InitTycoonSummaryButtonEvent(DanmuPro.UserControls.TycoonSummaryControl tycoonSummaryControl, DanmuPro.Model.TycoonSettingModel.TycoonSetting item, DanmuPro.Handler.TycoonDanmuHandler handler, System.Windows.Controls.TextBlock startTextBlock, System.Windows.Controls.TextBlock selfStartTextBlock, DanmuPro.Model.Settings setting)
+        internal static void InitTycoonSummaryButtonEvent(DanmuPro.UserControls.TycoonSummaryControl tycoonSummaryControl, DanmuPro.Model.TycoonSettingModel.TycoonSetting item, DanmuPro.Handler.TycoonDanmuHandler handler, System.Windows.Controls.TextBlock startTextBlock, System.Windows.Controls.TextBlock selfStartTextBlock, DanmuPro.Settings setting)
         {
             // On a null argument the buttons are left unwired.
             if (tycoonSummaryControl == null || item == null || handler == null || setting == null)

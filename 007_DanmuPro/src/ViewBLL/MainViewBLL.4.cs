@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using CalabashTools.Login;
 using System.Threading;
 using System.Windows.Media.Animation;
-using Calabash.Statistical;
 using Newtonsoft.Json;
 using System.Windows.Media;
 

@@ -1,5 +1,6 @@
 using DanmuPro.BLL;
 using DanmuPro.Controls;
+using NumberTextBox = DanmuPro.Controls.NumberTextBox;
 using DanmuPro.Log;
 using static DanmuPro.Model.SignInSettingModel.RuleSetting;
 using static DanmuPro.Model.SignInSettingModel.ScoreSetting;

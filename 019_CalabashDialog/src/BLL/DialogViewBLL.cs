@@ -31,7 +31,7 @@ namespace Calabash.Dialog.BLL
         }
 
         /// <summary>
-        /// 样式载入应用程序资源，供各对话框 FindResource
+        /// 样式载入应用程序资源，供各对话框 FindResource；可在后台线程调用（在 UI 线程载入）
         /// </summary>
         public static void LoadResources()
         {
@@ -39,7 +39,10 @@ namespace Calabash.Dialog.BLL
             {
                 return;
             }
-            Application.Current.Resources.MergedDictionaries.Add(CreateResources());
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                Application.Current.Resources.MergedDictionaries.Add(CreateResources());
+            }));
         }
 
         /// <summary>

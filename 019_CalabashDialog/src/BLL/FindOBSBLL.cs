@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using CalabashTools;
+using Calabash.Dialog;
 
 namespace DanmuPro.BLL
 {

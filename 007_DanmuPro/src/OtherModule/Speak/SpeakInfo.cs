@@ -7,6 +7,7 @@ using DanmuPro.Log;
 using DanmuPro.Model;
 using DanmuPro.Model.Enum;
 using static DanmuPro.Model.SpeakSettingModel;
+using ContentElement = DanmuPro.Model.SpeakSettingModel.ContentElement;
 using DanmuPro.Model.Storage;
 using DanmuPro.Support;
 using DanmuPro.UserControls;

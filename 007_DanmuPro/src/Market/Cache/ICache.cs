@@ -1,0 +1,7 @@
+// Marker of the template-market caches.
+namespace DanmuPro.Market.Cache
+{
+    interface ICache
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Marker of the window support classes.
+namespace DanmuPro.Support
+{
+    interface ISupport
+    {
+    }
+}
