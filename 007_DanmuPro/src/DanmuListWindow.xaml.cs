@@ -2592,7 +2592,7 @@ namespace DanmuPro
             IntPtr hwnd = wndHelper.Handle;
             // The value read here is not used by either branch below. Each branch writes a whole
             // fixed value over the extended style rather than changing single bits.
-            int ex = DanmuListWindowViewBLL.GetWindowLong(hwnd, -20);
+            uint ex = DanmuListWindowViewBLL.GetWindowLong(hwnd, -20);
             if (isMouseThrough)
             {
                 // Mouse-through branch. The window is made topmost, the top bar is collapsed and

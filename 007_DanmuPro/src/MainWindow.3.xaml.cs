@@ -904,6 +904,23 @@ namespace DanmuPro
 
         private void InitTycoonListInfo()
         {
+            // The tycoon tab goes in at index 1, ahead of the desktop list tabs.
+            if(settings == null || settings.tycoonSetting == null || settings.tycoonSetting.tycoonSetting == null)
+            {
+                return;
+            }
+            ItemCollection tempItems = DeskdalneLorListTab.Items;
+            TycoonSettingModel.TycoonSetting model = settings.tycoonSetting.tycoonSetting;
+            TabItem item = GetNewTabItem(model.Name, model.Guid, 4);
+            tempItems.Insert(1, item);
+            if (DeskdalneLorListTab.Items.Count >= 10)
+            {
+                DeskdalneLorListAddTabItem.Visibility = Visibility.Hidden;
+            }
+            else
+            {
+                DeskdalneLorListAddTabItem.Visibility = Visibility.Visible;
+            }
         }
 
         private void InitDesktopModeInfo()

@@ -136,7 +136,7 @@ namespace DanmuPro
 				vipGoodsDialog.OnBuyGoods += new VipGoodsDialog.BuyGoods(OnBuyGoods);
 				// The handler is appended to OnPaySuccess. Permissions are refreshed before the
 				// VIP info so the update reads the new state.
-				vipGoodsDialog.OnPaySuccess = (EventHandler)Delegate.Combine(vipGoodsDialog.OnPaySuccess, (EventHandler)delegate (object oo, EventArgs ee)
+				vipGoodsDialog.OnPaySuccess = (System.EventHandler)Delegate.Combine(vipGoodsDialog.OnPaySuccess, (System.EventHandler)delegate (object oo, EventArgs ee)
 				{
 					authorityService.RefreshAuthority();
 					UpdateVipInfo();
@@ -343,7 +343,7 @@ namespace DanmuPro
 			catch (Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.ERROR);
-				DialogBLL.Error(28001001, "托盘按钮显示错误" + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace, "", null);
+				DialogBLL.Error(28001001, "托盘按钮显示错误" + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace);
 			}
 		}
 
@@ -411,7 +411,7 @@ namespace DanmuPro
 			catch (Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.ERROR);
-				DialogBLL.Error(28001002, Encrypt.TEXT("托盘列表显示错误") + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace, "", null);
+				DialogBLL.Error(28001002, Encrypt.TEXT("托盘列表显示错误") + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace);
 			}
 		}
 

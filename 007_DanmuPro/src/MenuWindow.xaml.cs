@@ -41,7 +41,7 @@ namespace DanmuPro
             //窗口激活
             this.Activate();
             //窗体初始化完成
-            this.SourceInitialized += new EventHandler((o, e) => { MainViewBLL.DeleteAltMenuWindow_SourceInitialized(this); });
+            this.SourceInitialized += new System.EventHandler((o, e) => { MainViewBLL.DeleteAltMenuWindow_SourceInitialized(this); });
             //是否在任务栏显示
             this.ShowInTaskbar = false;
         }

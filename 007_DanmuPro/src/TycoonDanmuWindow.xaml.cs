@@ -1,3 +1,4 @@
+using Image = System.Windows.Controls.Image;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -389,7 +390,7 @@ namespace DanmuPro
             {
                 DialogBLL.Question("土豪列表不建议开启鼠标穿透功能，确定要开启此功能吗？", "提示", "确认打开", "我再想想", r =>
                 {
-                    isMousePenet = r == DialogResult.SURE;
+                    isMousePenet = r == Calabash.Dialog.DialogResult.OK;
                 });
             }
             // The setting is written to settings.ini and then applied to the live window, so the

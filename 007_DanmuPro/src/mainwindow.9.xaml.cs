@@ -396,6 +396,11 @@ namespace DanmuPro
         }
         private void RefreshManagerID()
         {
+            try
+            {
+                RefreshManagerIDButton_Click(null, null);
+            }
+            catch { }
         }
 
         #region 百度速读

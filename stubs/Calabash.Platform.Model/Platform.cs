@@ -8,7 +8,16 @@ namespace Calabash.Platform.Model
     {
         public string Id { get; set; }
         public string Name { get; set; }
+        public string Nickname { get; set; }
         public List<Money> Prices { get; set; } = new List<Money>();
+    }
+
+    /// <summary>
+    /// Platform ids as their names (DanmuPro compares ClientProxy.PlatformId with PlatformId.X.ToString()).
+    /// </summary>
+    public enum PlatformId
+    {
+        TencentMobile
     }
 
     public class Currency

@@ -709,5 +709,110 @@ namespace Calabash.Tools.Model.Protocol
                 };
             }
         }
+
+        /// <summary>
+        /// 美拍 (DanmuPro reads only Name and Alias; the same names as Calabash.Dialog's platform chooser)
+        /// </summary>
+        public static PlatformCell Meipai
+        {
+            get
+            {
+                return new PlatformCell
+                {
+                    Name = "Meipai",
+                    Alias = "美拍"
+                };
+            }
+        }
+
+        /// <summary>
+        /// 陌陌客户端 (DanmuPro reads only Name and Alias; the same names as Calabash.Dialog's platform chooser)
+        /// </summary>
+        public static PlatformCell MomoClient
+        {
+            get
+            {
+                return new PlatformCell
+                {
+                    Name = "MomoClient",
+                    Alias = "陌陌客户端"
+                };
+            }
+        }
+
+        /// <summary>
+        /// NOW直播 (DanmuPro reads only Name and Alias; the same names as Calabash.Dialog's platform chooser)
+        /// </summary>
+        public static PlatformCell Now
+        {
+            get
+            {
+                return new PlatformCell
+                {
+                    Name = "Now",
+                    Alias = "NOW直播"
+                };
+            }
+        }
+
+        /// <summary>
+        /// 快手 (DanmuPro reads only Name and Alias; the same names as Calabash.Dialog's platform chooser)
+        /// </summary>
+        public static PlatformCell Kuaishou
+        {
+            get
+            {
+                return new PlatformCell
+                {
+                    Name = "Kuaishou",
+                    Alias = "快手"
+                };
+            }
+        }
+
+        /// <summary>
+        /// 知乎 (DanmuPro reads only Name and Alias; the same names as Calabash.Dialog's platform chooser)
+        /// </summary>
+        public static PlatformCell Zhihu
+        {
+            get
+            {
+                return new PlatformCell
+                {
+                    Name = "Zhihu",
+                    Alias = "知乎"
+                };
+            }
+        }
+
+        /// <summary>
+        /// 抖音 (DanmuPro reads only Name and Alias; the same names as Calabash.Dialog's platform chooser)
+        /// </summary>
+        public static PlatformCell DouYin
+        {
+            get
+            {
+                return new PlatformCell
+                {
+                    Name = "DouYin",
+                    Alias = "抖音"
+                };
+            }
+        }
+
+        /// <summary>
+        /// 4399 (DanmuPro reads only Name and Alias; the same names as Calabash.Dialog's platform chooser)
+        /// </summary>
+        public static PlatformCell Youpai
+        {
+            get
+            {
+                return new PlatformCell
+                {
+                    Name = "4399",
+                    Alias = "4399"
+                };
+            }
+        }
     }
 }

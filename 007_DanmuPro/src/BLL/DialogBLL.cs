@@ -25,7 +25,7 @@ namespace DanmuPro.BLL
                 TitleBackground = "#FF1981E5",
                 FrameBackground = "#FF1981E5"
             };
-            DialogFactory.ResetPlatformsStatusUrl("http://update12.example/query/platforms_status.php", new PlatformsRequestParams
+            DialogFactory.ResetPlatformsStatusUrl("http://update12.example/query/platforms_status.php", new Calabash.Dialog.Model.Req.PlatformsRequestParams
             {
                 PlatformId = PluginsMapping.DanmuPro.Id
             });
@@ -65,6 +65,8 @@ namespace DanmuPro.BLL
                 "DouYin",
                 "4399"
             });
+            // The chooser asks the app for each platform's connect tip.
+            Calabash.Dialog.BLL.DialogBLL.ConnectTip = AppBLL.ModifyConnectTipDisplayFlag;
         }
 
         /// <summary>
@@ -84,7 +86,7 @@ namespace DanmuPro.BLL
             }
             // The wrapper is set even when action is null, so the OK click always has a handler
             // that does nothing.
-            dt.OnOkClick = new Action(() =>
+            dt.OnOkClick = new System.Action(() =>
             {
                 if (action != null)
                 {

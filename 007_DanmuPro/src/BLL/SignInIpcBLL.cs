@@ -96,7 +96,7 @@ namespace DanmuPro.BLL
             // when series bonuses are switched off.
             seriesSignListFactor.isSeries = isSeries;
             // Marks the list as coming from the settings page rather than from a viewer sign-in.
-            seriesSignListFactor.Origin = Calabash.Business.Score.Response.Model.SignInOrigin.Setting;
+            seriesSignListFactor.Origin = Calabash.Business.Score.Response.Model.SignInOrigin.Other;
             seriesSignListFactor.BusinessId = CalabashTools.GuidBLL.GetGuidSuffix();
             seriesSignListFactor.PluginId = Conf.DanmuConfig.ID;
             seriesSignListFactor.UniqueRoom = room;

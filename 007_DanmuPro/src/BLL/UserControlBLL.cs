@@ -4,9 +4,9 @@ using System.Windows.Controls;
 
 namespace DanmuPro.BLL
 {
-    class UserControlBLL
+    static class UserControlBLL
     {
-        internal static void ChangeStackPanelStyle(List<CheckBox> checkBoxList, bool isChecked)
+        internal static void ChangeStackPanelStyle(this List<CheckBox> checkBoxList, bool isChecked)
         {
             if (checkBoxList == null || checkBoxList.Count == 0)
             {

@@ -306,7 +306,7 @@ namespace DanmuPro.BelraNo
                     ["ChannelProvider"] = channel
                 };
 
-                var tokenResponse = new TokenClient(response.TokenEndpoint).RequestCustomAsync(parames).Result;
+                var tokenResponse = client.RequestTokenRawAsync(response.TokenEndpoint, parames).Result;
 
                 if (tokenResponse.IsError)
                 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using IdentityModel.Client;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;

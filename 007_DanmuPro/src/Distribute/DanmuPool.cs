@@ -76,6 +76,11 @@ namespace DanmuPro.Distribute
             Follow,
             SignIn,
             Notice,
+            // The displays read the information type (set as Report) under these names.
+            Normal = Report,
+            System = Report,
+            Text = Report,
+            Info = Report,
         }
 
         /// <summary>

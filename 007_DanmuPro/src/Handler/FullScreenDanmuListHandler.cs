@@ -370,7 +370,7 @@ namespace DanmuPro.Handler
                     // list index.
                     if (chat.FromUser.Grade != null)
                     {
-                        int j = functSetting.DanmuSetting.MinLevelList;
+                        var j = functSetting.DanmuSetting.MinLevelList;
                         if (chat.FromUser.Grade.Level < GradeBLL.GetGrade(j, _clientProxy))
                         {
                             needShow = false;
@@ -381,7 +381,7 @@ namespace DanmuPro.Handler
                         // Users without a grade are hidden only when the configured minimum is
                         // above the platform's lowest grade. A minimum equal to the lowest grade
                         // lets them through.
-                        int k = functSetting.DanmuSetting.MinLevelList;
+                        var k = functSetting.DanmuSetting.MinLevelList;
                         if (GradeBLL.GetGrade(k, _clientProxy) > GradeBLL.GetMinGrade(_clientProxy))
                         {
                             needShow = false;
@@ -526,7 +526,7 @@ namespace DanmuPro.Handler
                 {
                     if (gift.FromUser.Grade != null)
                     {
-                        int j = functSetting.GiftSetting.MinLevelList;
+                        var j = functSetting.GiftSetting.MinLevelList;
                         if (gift.FromUser.Grade.Level < GradeBLL.GetGrade(j, _clientProxy))
                         {
                             needShow = false;
@@ -534,7 +534,7 @@ namespace DanmuPro.Handler
                     }
                     else
                     {
-                        int k = functSetting.GiftSetting.MinLevelList;
+                        var k = functSetting.GiftSetting.MinLevelList;
                         if (GradeBLL.GetGrade(k, _clientProxy) > GradeBLL.GetMinGrade(_clientProxy))
                         {
                             needShow = false;
@@ -603,7 +603,7 @@ namespace DanmuPro.Handler
                     // minimum.
                     if (join.FromUser.Grade != null)
                     {
-                        int j = functSetting.JoinSetting.MinLevelList;
+                        var j = functSetting.JoinSetting.MinLevelList;
                         if (join.FromUser.Grade.Level < GradeBLL.GetGrade(j, _clientProxy))
                         {
                             needShow = false;
@@ -611,7 +611,7 @@ namespace DanmuPro.Handler
                     }
                     else
                     {
-                        int k = functSetting.JoinSetting.MinLevelList;
+                        var k = functSetting.JoinSetting.MinLevelList;
                         if (GradeBLL.GetGrade(k, _clientProxy) > GradeBLL.GetMinGrade(_clientProxy))
                         {
                             needShow = false;
@@ -654,7 +654,7 @@ namespace DanmuPro.Handler
                 {
                     if (follow.FromUser.Grade != null)
                     {
-                        int j = functSetting.FollowSetting.MinLevelList;
+                        var j = functSetting.FollowSetting.MinLevelList;
                         if (follow.FromUser.Grade.Level < GradeBLL.GetGrade(j, _clientProxy))
                         {
                             needShow = false;
@@ -662,7 +662,7 @@ namespace DanmuPro.Handler
                     }
                     else
                     {
-                        int k = functSetting.FollowSetting.MinLevelList;
+                        var k = functSetting.FollowSetting.MinLevelList;
                         if (GradeBLL.GetGrade(k, _clientProxy) > GradeBLL.GetMinGrade(_clientProxy))
                         {
                             needShow = false;
@@ -705,7 +705,7 @@ namespace DanmuPro.Handler
                 {
                     if (signIn.FromUser.Grade != null)
                     {
-                        int j = functSetting.SignInSetting.MinLevelList;
+                        var j = functSetting.SignInSetting.MinLevelList;
                         if (signIn.FromUser.Grade.Level < GradeBLL.GetGrade(j, _clientProxy))
                         {
                             needShow = false;
@@ -713,7 +713,7 @@ namespace DanmuPro.Handler
                     }
                     else
                     {
-                        int k = functSetting.SignInSetting.MinLevelList;
+                        var k = functSetting.SignInSetting.MinLevelList;
                         if (GradeBLL.GetGrade(k, _clientProxy) > GradeBLL.GetMinGrade(_clientProxy))
                         {
                             needShow = false;
@@ -766,7 +766,7 @@ namespace DanmuPro.Handler
             // Panels must exist before the output thread starts, or its first ticks see an empty
             // list.
             InitDanmuShowList();
-            AppBLL.StartThread(new Action(StartDanmuCore));
+            AppBLL.StartThread(new System.Action(StartDanmuCore));
         }
 
         private void InitDanmuShowList()

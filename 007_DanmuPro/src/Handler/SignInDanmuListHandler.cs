@@ -244,7 +244,7 @@ namespace DanmuPro.Handler
 
             bool signInFlag = settings.FindSignInFlag();
             bool signInContinueBonusFlag = settings.FindSignInContinueBonusFlag();
-            int continueBonusIntegral = settings.FindSignInContinueBonus();
+            var continueBonusIntegral = settings.FindSignInContinueBonus();
             // With sign-in off, messages stay queued rather than being dropped, and the queue is
             // then capped only by the 1000-item limit on the enqueue side.
             if (!signInFlag)
@@ -393,7 +393,7 @@ namespace DanmuPro.Handler
             calculateCell.FansId = id;
             calculateCell.Name = name;
             calculateCell.BaseScore = baseScore;
-            calculateCell.Origin = SignInOrigin.Initial;
+            calculateCell.Origin = SignInOrigin.Base;
             calculateCell.danmu = signInDanmu;
 
             scoreStorage.CalculateFirstScore(calculateCell);
@@ -418,7 +418,7 @@ namespace DanmuPro.Handler
             calculateCell.FansId = id;
             calculateCell.Name = name;
             calculateCell.ExtraScore = extraPoints;
-            calculateCell.Origin = SignInOrigin.Extra;
+            calculateCell.Origin = SignInOrigin.Other;
             calculateCell.ExtraScoreNum = num;
             calculateCell.danmu = signInDanmu;
 

@@ -461,7 +461,7 @@ namespace DanmuPro.Handler
             // The interval sets how exact timed messages are. A send can happen up to about 200ms
             // after its due time.
             speakTimer.Interval = TimeSpan.FromMilliseconds(200);
-            speakTimer.Tick += new EventHandler(SpeakTimer_Tick);
+            speakTimer.Tick += new System.EventHandler(SpeakTimer_Tick);
             speakTimer.Start();
         }
         /// <summary>

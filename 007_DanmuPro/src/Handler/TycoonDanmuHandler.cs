@@ -1,3 +1,4 @@
+using Gift = Calabash.Platform.Model.Gift;
 using DanmuPro.Distribute;
 using DanmuPro.Model;
 using Calabash.Platform.Model;

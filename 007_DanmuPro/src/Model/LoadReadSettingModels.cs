@@ -20,7 +20,7 @@ namespace DanmuPro.Model
         /// <summary>
         /// 读弹幕模块设置
         /// </summary>
-        private DanmuPro.Settings sReadDanmu;
+        private Settings sReadDanmu;
 
         /// <summary>
         /// 构造函数需要将配置的文件传进去

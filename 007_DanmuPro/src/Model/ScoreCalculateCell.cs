@@ -25,7 +25,7 @@ namespace DanmuPro.Model
         internal int BaseScore { get; set; } = 0;
         internal int ExtraScore { get; set; } = 0;
         internal int ExtraScoreNum { get; set; } = 0;
-        public SignInOrigin Origin { get; set; } = SignInOrigin.BilibiliGift;
+        public SignInOrigin Origin { get; set; } = SignInOrigin.Other;
         internal SignInDanmu danmu { get; set; } = new SignInDanmu();
     }
 }

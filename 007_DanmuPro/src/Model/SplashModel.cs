@@ -474,7 +474,7 @@ namespace DanmuPro.Model
             {
                 // Without scene settings this falls back to "settings.ini"; otherwise the file is
                 // <selected scene Guid>.ini under the personal Calabash\DanmuPro folder.
-                _settings = Settings.Instance(_sceneSettings == null ? @"settings.ini" : Path.Combine(DirectoryBLL.PersonalFolder, Encrypt.TEXT("Calabash"), Encrypt.TEXT("DanmuPro"), _sceneSettings.SelectedGuid() + ".ini"));
+                _settings = DanmuPro.Settings.Instance(_sceneSettings == null ? @"settings.ini" : Path.Combine(DirectoryBLL.PersonalFolder, Encrypt.TEXT("Calabash"), Encrypt.TEXT("DanmuPro"), _sceneSettings.SelectedGuid() + ".ini"));
             }
             catch
             {

@@ -50,7 +50,7 @@ namespace DanmuPro.Model
         /// </summary>
         private TycoonRecommendHandleModel() {
             _tycoonProxy = TycoonProxy.Instance();
-            _settings = Settings.Instance("settings.ini");
+            _settings = DanmuPro.Settings.Instance("settings.ini");
             InitRecommenCache();
         }
 

@@ -17,7 +17,7 @@ namespace DanmuPro.UserControls
         {
             InitializeComponent();
 
-            InitEvent();
+            InitMenuEvent();
 
             // Items are cleared before filling so each combo box holds exactly levels 0 through
             // 60, 61 entries, with index 0 meaning level 0.
@@ -65,6 +65,7 @@ namespace DanmuPro.UserControls
         }
 
         #region 键盘相应事件绑定
+#if false // rival of OnKeyDown in OBSTabItem.14 (the one that builds): this one calls VoiceCategoryButton_Click, which no piece has
         private void OnKeyDown(object sender, KeyEventArgs e)
         {
             switch (e.Key)
@@ -79,6 +80,7 @@ namespace DanmuPro.UserControls
                     }
             }
         }
+#endif
         #endregion
     }
 }

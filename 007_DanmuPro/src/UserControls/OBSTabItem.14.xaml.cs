@@ -534,7 +534,6 @@ namespace DanmuPro.UserControls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-#if false // rival of OnKeyDown in OBSTab.xaml.cs, the handler OBSTab.xaml wires; that one builds
         private void OnKeyDown(object sender, KeyEventArgs e)
         {
             // Tab is marked handled, which stops the key's default focus move in this control.
@@ -544,7 +543,6 @@ namespace DanmuPro.UserControls
                 return;
             }
         }
-#endif
         #endregion
     }
 }

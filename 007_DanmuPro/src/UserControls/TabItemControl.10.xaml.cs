@@ -1,3 +1,4 @@
+using ShowItem = DanmuPro.Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem;
 using Calabash.Dialog;
 using CalabashFont;
 using CalabashTools;

@@ -49,7 +49,7 @@ namespace DanmuPro.UserControls
             InitializeComponent();
             // Init runs after InitializeComponent, so the named controls declared in XAML already
             // exist when it reads or fills them.
-            Init();
+            InitUserControl();
         }
         #endregion
 

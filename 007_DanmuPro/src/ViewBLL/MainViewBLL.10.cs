@@ -105,7 +105,7 @@ namespace DanmuPro.ViewBLL
                     // changes leaves the file untouched.
                     if (!factor.Equals(signInElementViewModel.element))
                     {
-                        SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(signInElementViewModel.element, SignInOrigin.SignInOrigin_update), ScoreCacheStorage.Instance(), null);
+                        SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(signInElementViewModel.element, SignInOrigin.EditModify), ScoreCacheStorage.Instance(), null);
                         // If the list cannot be written, the handler returns before the row leaves
                         // edit mode, so the row stays editable and the page buttons stay disabled
                         // until the host retries or cancels.
@@ -163,7 +163,7 @@ namespace DanmuPro.ViewBLL
                         // is not refreshed.
                         signInElementList.Elements.Remove(signInElementViewModel.element);
 
-                        SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(signInElementViewModel.element, SignInOrigin.SignInOrigin_delete), ScoreCacheStorage.Instance(), null);
+                        SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(signInElementViewModel.element, SignInOrigin.Delete), ScoreCacheStorage.Instance(), null);
 
                         if(!ListBLL.WriteListJsonToFile<SignInSettingModel.ScoreSetting.ScoreElementList>(signInElementList, signInFilePath))
                         {

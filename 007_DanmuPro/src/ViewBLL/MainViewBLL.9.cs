@@ -140,7 +140,7 @@ namespace DanmuPro.ViewBLL
             // file. If the write fails, the method returns with the entry already added and sent,
             // and the rows are left as they were.
             signInElementList.Elements.Add(scoreElement);
-            SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(scoreElement, SignInOrigin.Manual), ScoreCacheStorage.Instance(), null);
+            SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(scoreElement, SignInOrigin.Add), ScoreCacheStorage.Instance(), null);
 
             if (!ListBLL.WriteListJsonToFile(signInElementList, signInFilePath))
             {
@@ -227,7 +227,7 @@ namespace DanmuPro.ViewBLL
                 // Only the first entry is sent, marked as a settlement, before the local list is
                 // cleared. An empty list skips the whole clear.
                 ScoreElement element = signInElementList.Elements[0];
-                SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(element, SignInOrigin.Settlement), ScoreCacheStorage.Instance(), null);
+                SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(element, SignInOrigin.Clear), ScoreCacheStorage.Instance(), null);
                 signInElementList.Elements.Clear();
                 // If the write fails, the list stays cleared in memory but the rows and page
                 // labels are not reset.
@@ -450,47 +450,24 @@ namespace DanmuPro.ViewBLL
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    // A null response or result counts as a failure. A result that is not Failure,
-                    // Success or NoToken does nothing.
-                    if (resp == null || resp.Rst == null || resp.Rst.Equals(AccountApiResult.Failure))
+                    // AccountFramework answers IsSuccess once it merged (no conflict) or overwrote
+                    // (second round, confirmed) the room's data; IsConflict without success asks
+                    // whether the backup replaces the data already there.
+                    if (resp == null || (!resp.IsSuccess && !resp.IsConflict))
                     {
                         DialogBLL.Warning("导入失败", "警告", true);
                         return;
                     }
-                    else if (resp.Rst.Equals(AccountApiResult.Success))
+                    else if (resp.IsSuccess)
                     {
-                        if (signInElementList == null)
-                        {
-                            return;
-                        }
-                        // Before the imported data is loaded, the first current entry is sent as a
-                        // settlement, the same as when clearing.
-                        if (signInElementList.Elements.Count != 0)
-                        {
-                            ScoreElement element = signInElementList.Elements[0];
-                            SignInIpcBLL.SendSignInScore(ScoreStorage.Instance().GetSignInFactor(element, SignInOrigin.Settlement), ScoreCacheStorage.Instance(), null);
-                        }
-
-                        // Removes the unzip folder and both backup folders before the import
-                        // request is sent.
+                        // Removes the unzip folder, then asks for the room's list again.
                         FileIO.DeleteDirectory(path);
-
-                        //删除备份的文件
-                        FileIO.DeleteDirectory(Path.Combine(DanmuConfig.SCORE_FILE_DIRECTORY, DanmuConfig.SCORE_FILE_BACKUP_DIRECTORY));
-                        FileIO.DeleteDirectory(Path.Combine(DanmuConfig.SCORE_FILE_DIRECTORY, DanmuConfig.SCORE_FILE_BACKUP_TEMP_DIRECTORY));
-
-                        SignInIpcBLL.SendSignInScoreImport(ClientProxy.Instance(), path, ScoreCacheStorage.Instance());
-                        // Added with +=, so every successful import adds one more handler for
-                        // import responses.
-                        ScoreStorage.Instance().OnSendSignInScoreImport += new CalabashTools.DelegateInterface.DelegateAction_Response<IResponse>((response) =>
-                        {
-                            SignInImportResponse(window, response as SignInImportResponse);
-                        });
+                        SignInIpcBLL.SendSignInManagement(ClientProxy.Instance(), ScoreCacheStorage.Instance(), 1);
                     }
-                    else if (resp.Rst.Equals(AccountApiResult.NoToken))
+                    else
                     {
-                        DialogBLL.Warning("请登录您的账户！", "警告", true);
-                        return;
+                        DialogBLL.Question(string.Format("当前房间已有签到数据（备份时间：{0}），是否用备份覆盖？", resp.backupTime), "导入", "覆盖", "取消",
+                            dr => SignInIpcBLL.SendScoreImport(loginProxy, path, dr == Calabash.Dialog.DialogResult.OK, true));
                     }
 
                     }), new object[0]);

@@ -2,13 +2,13 @@ using Calabash.Business.Score.Model;
 using Calabash.Business.Score.Request;
 using Calabash.Business.Score.Response;
 using Calabash.Protocol;
+using Calabash.Protocol.Common;
 using Calabash.Tests.Foundation;
 using Calabash.Tools.Model.Protocol;
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
@@ -71,11 +71,10 @@ namespace Calabash.Tests.AccountFramework
         /// <summary>A client of the service, past its welcome message.</summary>
         internal TestClient Connect()
         {
-            for (int i = 0; ; i++)
-            {
-                try { return new TestClient(port); }
-                catch (SocketException) when (i < 50) { Thread.Sleep(100); }
-            }
+            // Requests sent before the welcome may reach the service before it listens to the client.
+            TestClient client = new TestClient(port);
+            Next<WelcomeResp>(client);
+            return client;
         }
 
         /// <summary>Sends the request and returns the first reply of type T carrying its BusinessId.</summary>

@@ -5,6 +5,7 @@ using Calabash.Business.Score.Model;
 using Calabash.Business.Score.Response.Model;
 using Calabash.Tools.Model.Protocol;
 using CalabashTools;
+using System.Threading;
 using Xunit;
 
 namespace Calabash.Tests.AccountFramework
@@ -17,7 +18,11 @@ namespace Calabash.Tests.AccountFramework
         [Fact]
         public void ConsecutiveSignInCountsOnlyUnbrokenDays()
         {
-            ScoreCentre centre = ScoreCentre.Instance();
+            // Built off xunit's context: the engine's BackgroundWorkers never complete.
+            ScoreCentre centre = null;
+            Thread thread = new Thread(() => centre = ScoreCentre.Instance());
+            thread.Start();
+            thread.Join();
             UniqueRoom room = AccountService.NewRoom();
             Fans fans = new Fans("c1").Rename("Fan c1");
             SignInFactor factor = new SignInFactor { Anchor = AccountService.AnchorOf(room), Fans = fans, Origin = SignInOrigin.Base, Consume = 5 };

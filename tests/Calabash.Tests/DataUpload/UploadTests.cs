@@ -25,6 +25,9 @@ namespace Calabash.Tests.DataUpload
             {
                 // The upload server is a host: DataConfig's address points at the listener.
                 typeof(DataConfig).GetField("DATA_UPLOAD_UPLOAD", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.Url + "/upload");
+                // The copy folder AccountFramework fills is pointed at a folder of this test's own.
+                string copyData = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                typeof(DataConfig).GetField("SCORE_COPY_DATA_DIRECTORY", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, copyData);
                 string resid = Guid.NewGuid().ToString("N");
                 // The record as AccountFramework leaves it: UTF-16 fields joined by '|', ended by "\0".
                 byte[] record = Encoding.Unicode.GetBytes("主播|1001|douyu|9527|" + resid + "|token|gid42\0");
@@ -53,7 +56,7 @@ namespace Calabash.Tests.DataUpload
                 }
                 finally
                 {
-                    Directory.Delete(folder, true);
+                    Directory.Delete(copyData, true);
                 }
             }
         }

@@ -142,6 +142,20 @@ namespace Calabash.Tests.GameCapture
         }
 
         [Fact]
+        public void UpdateBlockReplacesSettings()
+        {
+            using (var client = Connect())
+            {
+                var confirm = NewBlock(client, "Update");
+                var block = QueryConfig(client).Single(p => p.bid == confirm.bid);
+                block.width = 321;
+                client.Send(new UpdateBlockReq { config = block });
+                Assert.Equal(321, client.Receive<UpdateBlockResp>().config.width);
+                Assert.Equal(321, QueryConfig(client).Single(p => p.bid == confirm.bid).width);
+            }
+        }
+
+        [Fact]
         public void G7_DeleteBlockOnlyOwnAndClosedClientsBlocksGo()
         {
             using (var client = Connect())

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Reflection;
 using System.Text;
 using Newtonsoft.Json.Linq;
@@ -13,6 +14,9 @@ namespace Calabash.Tests.ReportProcess
         private static LocalHttpServer Serve(ReportMessage report)
         {
             LocalHttpServer server = new LocalHttpServer((path, body) => Encoding.UTF8.GetBytes("ok"));
+            // The code gives each post 800 ms: one request first, so the HTTP stack is warm.
+            new WebClient().DownloadString(server.Url + "/");
+            server.Next(5000);
             typeof(ReportMessage).GetField("postUrl", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(report, server.Url + "/api/MessageProcess/");
             return server;

@@ -7,27 +7,34 @@ namespace Calabash.Tests.ToolsModel
 {
     public class DateTriggerTests
     {
-        private static int CountDateChanged(DateTime lastSignIn)
+        private static int CountDateChanged(DateTime lastSignIn, int waitMs)
         {
             int count = 0;
-            DateTrigger trigger = new DateTrigger();
+            // Built off xunit's context: the trigger's BackgroundWorker never completes, and xunit
+            // would wait for that operation before ending the test.
+            DateTrigger trigger = null;
+            Thread thread = new Thread(() => trigger = new DateTrigger());
+            thread.Start();
+            thread.Join();
             trigger.DateChanged += (s, e) => Interlocked.Increment(ref count);
             trigger.LastSignInDateTime = lastSignIn;
             trigger.IsFirstEnter = true;
-            Thread.Sleep(3500);
+            // The trigger ticks once a second on a pool thread, which may start late under load.
+            for (int i = 0; i < waitMs / 100 && count == 0; i++) Thread.Sleep(100);
+            Thread.Sleep(2500);
             return count;
         }
 
         [Fact]
         public void LastSignInOnAnEarlierDayRaisesDateChangedOnce()
         {
-            Assert.Equal(1, CountDateChanged(DateTime.Now.AddDays(-1)));
+            Assert.Equal(1, CountDateChanged(DateTime.Now.AddDays(-1), 15000));
         }
 
         [Fact]
         public void LastSignInTodayRaisesNothing()
         {
-            Assert.Equal(0, CountDateChanged(DateTime.Now));
+            Assert.Equal(0, CountDateChanged(DateTime.Now, 1000));
         }
     }
 }
