@@ -563,7 +563,7 @@ namespace DanmuPro
 
             summaryControl.DeleteButton.Click += (o, e) =>
             {
-                DialogBLL.Question("确定删除吗？", "删除", "确定", "取消", dr =>
+                DialogBLL.QuestionOk("确定删除吗？", "删除", "确定", "取消", dr =>
                 {
                     MainViewBLL.desktopSummaryDelete(this, settings, summaryControl);
                 });

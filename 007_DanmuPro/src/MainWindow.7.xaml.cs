@@ -217,7 +217,7 @@ namespace DanmuPro
             {
                 // The delete button asks for confirmation before MainViewBLL.OBSSummaryDelete
                 // runs.
-                DialogBLL.Question("确定删除吗？", "删除", "确定", "取消",
+                DialogBLL.QuestionOk("确定删除吗？", "删除", "确定", "取消",
                                  (dr) =>
                                  {
                                      MainViewBLL.OBSSummaryDelete(this, settings, OBSSummaryControl);
@@ -392,7 +392,7 @@ namespace DanmuPro
             FullSummaryControl FullSummaryControl = new FullSummaryControl(newItem, newItem.Guid);
             FullSummaryControl.DeleteButton.Click += new RoutedEventHandler((o, e) =>
             {
-                DialogBLL.Question("确定删除吗？", "删除", "确定", "取消",
+                DialogBLL.QuestionOk("确定删除吗？", "删除", "确定", "取消",
                                  (dr) =>
                                  {
                                      MainViewBLL.FullSummaryDelete(this, settings, FullSummaryControl);
