@@ -1,77 +1,12 @@
-// Stands in for CalabashTools.VoiceBLL of the maker's CalabashTools library: the iFlytek
-// speech SDK calls (msc.dll, shipped with the program on Windows), the WAV header and the speaker lists of the three TTS services.
+// Stands in for CalabashTools.VoiceBLL of the maker's CalabashTools library: the speaker lists of
+// the three TTS services. The speech SDK calls and the WAV header are Calabash.ASR.Common.SpeechBLL's (009).
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
-using Calabash.Platform.Model;
 
 namespace CalabashTools
 {
     public static class VoiceBLL
     {
-        [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        public struct WAVE_Header
-        {
-            public int RIFF_ID;
-            public int File_Size;
-            public int RIFF_Type;
-            public int FMT_ID;
-            public int FMT_Size;
-            public short FMT_Tag;
-            public ushort FMT_Channel;
-            public int FMT_SamplesPerSec;
-            public int AvgBytesPerSec;
-            public ushort BlockAlign;
-            public ushort BitsPerSample;
-            public int DATA_ID;
-            public int DATA_Size;
-        }
-
-        [DllImport("msc.dll")]
-        public static extern int MSPLogin(string user, string password, string loginParams);
-
-        [DllImport("msc.dll")]
-        public static extern int MSPLogout();
-
-        [DllImport("msc.dll")]
-        public static extern IntPtr QTTSSessionBegin(string sessionParams, ref int errorCode);
-
-        [DllImport("msc.dll")]
-        public static extern int QTTSTextPut(string sessionId, string text, int textLength, string textParams);
-
-        [DllImport("msc.dll")]
-        public static extern IntPtr QTTSAudioGet(string sessionId, ref int audioLength, ref SynthStatus synthStatus, ref int errorCode);
-
-        [DllImport("msc.dll")]
-        public static extern int QTTSSessionEnd(string sessionId, string hints);
-
-        /// <summary>The ANSI string a native call returned; null for a zero pointer.</summary>
-        public static string Ptr2Str(IntPtr p)
-        {
-            return p == IntPtr.Zero ? null : Marshal.PtrToStringAnsi(p);
-        }
-
-        /// <summary>44-byte WAV header for dataLength bytes of 16 kHz, 16 bit, mono PCM.</summary>
-        public static WAVE_Header getWave_Header(int dataLength)
-        {
-            return new WAVE_Header
-            {
-                RIFF_ID = 0x46464952,   // "RIFF"
-                File_Size = dataLength + 36,
-                RIFF_Type = 0x45564157, // "WAVE"
-                FMT_ID = 0x20746D66,    // "fmt "
-                FMT_Size = 16,
-                FMT_Tag = 1,            // PCM
-                FMT_Channel = 1,
-                FMT_SamplesPerSec = 16000,
-                AvgBytesPerSec = 32000,
-                BlockAlign = 2,
-                BitsPerSample = 16,
-                DATA_ID = 0x61746164,   // "data"
-                DATA_Size = dataLength
-            };
-        }
-
         /// <summary>The TTS services, keyed by the TTSServer names.</summary>
         public static Dictionary<string, string> GetTTSSever()
         {
