@@ -301,6 +301,10 @@ namespace DanmuPro.Model
             }, 2);
             _dialogSplash.Add(delegate(object s)
             {
+                _ucProxy.RunViewMiddleware();
+            }, 2);
+            _dialogSplash.Add(delegate(object s)
+            {
                 DanmuPro.BLL.IPCBLL.StartupIPCClientCore();
             }, 1);
             _dialogSplash.Add(delegate(object s)
