@@ -36,17 +36,22 @@ namespace Calabash.Dialog
         {
             // Runs at SourceInitialized because the native handle and system menu exist only from
             // then.
-            window.SourceInitialized += (object o, EventArgs e) =>
+            window.SourceInitialized += (object o, EventArgs e) => RemoveSystemMenu(window);
+        }
+
+        /// <summary>
+        /// 移除窗口系统菜单，窗口句柄已建立后调用
+        /// </summary>
+        internal static void RemoveSystemMenu(Window window)
+        {
+            var hmenu = GetSystemMenu(new WindowInteropHelper(window).Handle, 0);
+            var ncount = GetMenuItemCount(hmenu);
+            // Removes from the last item down so earlier positions stay valid while items are
+            // deleted.
+            for (int i = ncount - 1; i >= 0; --i)
             {
-                var hmenu = GetSystemMenu(new WindowInteropHelper(window).Handle, 0);
-                var ncount = GetMenuItemCount(hmenu);
-                // Removes from the last item down so earlier positions stay valid while items are
-                // deleted.
-                for (int i = ncount - 1; i >= 0; --i)
-                {
-                    RemoveMenu(hmenu, i, MF_BYPOSITION | MF_DISABLED);
-                }
-            };
+                RemoveMenu(hmenu, i, MF_BYPOSITION | MF_DISABLED);
+            }
         }
 
         /// <summary>

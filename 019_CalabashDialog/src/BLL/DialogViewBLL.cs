@@ -1,7 +1,5 @@
 using System;
-using System.Runtime.InteropServices;
 using System.Windows;
-using System.Windows.Interop;
 
 namespace Calabash.Dialog.BLL
 {
@@ -10,18 +8,6 @@ namespace Calabash.Dialog.BLL
     /// </summary>
     public class DialogViewBLL
     {
-        private const int MF_BYPOSITION = 0X0400;
-        private const int MF_DISABLED = 0X0002;
-
-        [DllImport("user32.dll")]
-        private static extern IntPtr GetSystemMenu(IntPtr hwnd, int revert);
-
-        [DllImport("user32.dll")]
-        private static extern int RemoveMenu(IntPtr hmenu, int npos, int wflags);
-
-        [DllImport("user32.dll")]
-        private static extern int GetMenuItemCount(IntPtr hmenu);
-
         /// <summary>
         /// 对话框样式（按钮、场景页卡）
         /// </summary>
@@ -58,12 +44,7 @@ namespace Calabash.Dialog.BLL
         /// </summary>
         public static void DeleteAltMenuWindow_SourceInitialized(Window window)
         {
-            IntPtr hmenu = GetSystemMenu(new WindowInteropHelper(window).Handle, 0);
-            int ncount = GetMenuItemCount(hmenu);
-            for (int i = ncount - 1; i >= 0; --i)
-            {
-                RemoveMenu(hmenu, i, MF_BYPOSITION | MF_DISABLED);
-            }
+            WindowExtention.RemoveSystemMenu(window);
         }
     }
 }
