@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using global::Calabash.Dialog;
 using global::CalabashTools;
+using DanmuPro.BLL;
 
 namespace DanmuPro
 {
@@ -61,8 +62,7 @@ namespace DanmuPro
 			catch (System.Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
-				DialogError dialogError = new DialogError(27002001, Encrypt.TEXT("打开主窗口异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
-				dialogError.ShowDialog();
+				DialogBLL.Error(27002001, Encrypt.TEXT("打开主窗口异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace);
 			}
 		}
 
@@ -83,8 +83,7 @@ namespace DanmuPro
 			catch (System.Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
-				DialogError dialogError = new DialogError(27002002, Encrypt.TEXT("查检更新异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
-				dialogError.ShowDialog();
+				DialogBLL.Error(27002002, Encrypt.TEXT("查检更新异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace);
 			}
 		}
 
@@ -105,8 +104,7 @@ namespace DanmuPro
 			catch (System.Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
-				DialogError dialogError = new DialogError(27002003, Encrypt.TEXT("点击关于按钮异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
-				dialogError.ShowDialog();
+				DialogBLL.Error(27002003, Encrypt.TEXT("点击关于按钮异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace);
 			}
 		}
 
@@ -127,8 +125,7 @@ namespace DanmuPro
 			catch (System.Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
-				DialogError dialogError = new DialogError(27002004, Encrypt.TEXT("退出异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
-				dialogError.ShowDialog();
+				DialogBLL.Error(27002004, Encrypt.TEXT("退出异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace);
 			}
 		}
 
@@ -140,21 +137,12 @@ namespace DanmuPro
 		{
 			try
 			{
-				System.IntPtr hwnd = new WindowInteropHelper(this).Handle;
-				System.IntPtr systemMenu = DialogBLL.GetSystemMenu(hwnd, 0);
-				int menuItemCount = DialogBLL.GetMenuItemCount(systemMenu);
-				// Removal runs from the last index down, because removing by position shifts the
-				// later items and an upward loop would skip every other one.
-				for (int num = menuItemCount - 1; num >= 0; num--)
-				{
-					DialogBLL.RemoveMenu(systemMenu, num, 1026);
-				}
+				global::Calabash.Dialog.BLL.DialogViewBLL.DeleteAltMenuWindow_SourceInitialized(this);
 			}
 			catch (System.Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
-				DialogError dialogError = new DialogError(26002001, Encrypt.TEXT("其他异常"), ex);
-				dialogError.ShowDialog();
+				DialogBLL.Error(26002001, Encrypt.TEXT("其他异常"));
 			}
 		}
 
@@ -175,8 +163,7 @@ namespace DanmuPro
 			catch (System.Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
-				DialogError dialogError = new DialogError(27002005, Encrypt.TEXT("设置窗口消失逻辑错误") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
-				dialogError.ShowDialog();
+				DialogBLL.Error(27002005, Encrypt.TEXT("设置窗口消失逻辑错误") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace);
 			}
 		}
 
@@ -202,8 +189,7 @@ namespace DanmuPro
 			catch (System.Exception ex)
 			{
 				CalabashTools.Log.Write(ex, CalabashTools.Log.LogType.NORMAL);
-				DialogError dialogError = new DialogError(27002006, Encrypt.TEXT("注销登录出现异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace, null);
-				dialogError.ShowDialog();
+				DialogBLL.Error(27002006, Encrypt.TEXT("注销登录出现异常") + System.Environment.NewLine + ex.Message + System.Environment.NewLine + ex.StackTrace);
 			}
 		}
 	}

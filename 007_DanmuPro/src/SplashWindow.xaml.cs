@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using CalabashIni;
+using Calabash.Tools.Model.Protocol;
 using DanmuPro.Conf;
 using DanmuPro.Model;
 using DanmuPro.UserControls;
@@ -74,8 +75,7 @@ public partial class SplashWindow
 
 	private void InitSettings()
 	{
-		_settings = new Settings(DanmuConfig.INI_PATH);
-		_settings.LoadAllSettings();
+		_settings = Settings.ReloadSettings(DanmuConfig.INI_PATH);
 	}
 
 	/// <summary>
@@ -110,7 +110,7 @@ public partial class SplashWindow
 			Button button = sender as Button;
 			Console.WriteLine(button.Name);
 		}
-		MainWindow mainWindow = new MainWindow(_settings);
+		MainWindow mainWindow = new MainWindow(new UniqueRoom(_settings.FindPlatformId(), _settings.FindRoomName()));
 		mainWindow.Show();
 		Close();
 	}
@@ -125,9 +125,8 @@ public partial class SplashWindow
 		desktopSettingModel.InitSettings();
 		if (desktopSettingModel != null)
 		{
-			_settings = new Settings(DanmuConfig.INI_PATH);
-			_settings.LoadAllSettings();
-			_settings.SaveDesktopList(desktopSettingModel.desktoplistSetting.ToJson());
+			_settings = Settings.ReloadSettings(DanmuConfig.INI_PATH);
+			_settings.SaveDesktopList(desktopSettingModel.desktopListSetting.ToJson());
 			string json = _settings.FindDesktopList();
 			SerializeJson<DesktopSettingModel.ItemDesktopListSetting>.Instance(json);
 		}
