@@ -320,9 +320,11 @@ namespace CalabashTools
             }
         }
 
+        /// <summary>Paths of the files the user picks; null when cancelled.</summary>
         public static string[] GetOpenFileDialogReturnFileFullName(bool multiselect)
         {
-            return OpenFiles("All files|*.*", multiselect);
+            string[] files = OpenFiles("All files|*.*", multiselect);
+            return files.Length > 0 ? files : null;
         }
 
         public static string[] GetOpenZipFileDialogReturnFileFullName(bool multiselect)
@@ -330,11 +332,11 @@ namespace CalabashTools
             return OpenFiles("Zip|*.zip", multiselect);
         }
 
-        /// <summary>Path of a .txt or .json file the user picks; "" when cancelled.</summary>
+        /// <summary>Text of a .txt or .json file the user picks; "" when cancelled.</summary>
         public static string GetImportTxtAndJson()
         {
             string[] files = OpenFiles("Text|*.txt;*.json", false);
-            return files.Length > 0 ? files[0] : "";
+            return files.Length > 0 ? ReadFromFile(files[0]) : "";
         }
 
         /// <summary>Text of a .txt file the user picks; "" when cancelled.</summary>
