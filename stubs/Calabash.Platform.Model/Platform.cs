@@ -81,13 +81,6 @@ namespace Calabash.Platform.Model
         public const int Desktop_Total = 1001;
     }
 
-    /// <summary>Synthesis status of the speech engine's QTTSAudioGet.</summary>
-    public enum SynthStatus
-    {
-        MSP_TTS_FLAG_STILL_HAVE_DATA = 1,
-        MSP_TTS_FLAG_DATA_END = 2
-    }
-
     /// <summary>Return codes of the speech engine.</summary>
     public enum ErrorCode
     {

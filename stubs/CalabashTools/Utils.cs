@@ -1,5 +1,5 @@
 // Stands in for small helpers of the maker's CalabashTools library: GuidBLL, NumberUtils, StringBLL, OSVersionBLL, Contact,
-// TimeKEY, BannerAdvlistModel, AccountApiResult, LoginTypeEnum, DelegateInterface.
+// TimeKEY, BannerAdvlistModel.
 using System;
 using System.Linq;
 
@@ -117,23 +117,5 @@ namespace CalabashTools
     {
         public string Text { get; set; }
         public string Herf { get; set; }
-    }
-
-    /// <summary>Results of the account service.</summary>
-    public static class AccountApiResult
-    {
-        public const string Success = "Success";
-        public const string Failure = "Failure";
-        public const string NoToken = "NoToken";
-    }
-
-    public enum LoginTypeEnum
-    {
-        WeChat = 1
-    }
-
-    public class DelegateInterface
-    {
-        public delegate void DelegateAction_Response<T>(T response);
     }
 }
