@@ -718,9 +718,11 @@ namespace DanmuPro
                     // Session start in seconds, stamped before any distribution begins.
                     TimerStorage.Instance().startTime = CalabashTools.DateTimeBLL.CurrentSecondStamp();
 
-                    // Distribution and the four list handlers are started before ConnectRoom, so
-                    // they are already running when the room starts producing messages.
+                    // Distribution and the five list handlers are started before ConnectRoom, so
+                    // they are already running when the room starts producing messages. The tycoon
+                    // window comes first: the desktop lists snap to it.
                     StartDanmuDistribute();
+                    tycoonDanmuHandler.StartDeskdalneLorList();
                     deskdalneLorListHandler.StartDeskdalneLorList();
                     obsDanmuListHandler.StartObsDanmuList();
                     fullScreenDanmuListHandler.StartFullScreenDanmuList();
