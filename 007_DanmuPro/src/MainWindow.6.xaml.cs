@@ -513,9 +513,9 @@ namespace DanmuPro
             var items = DeskdalneLorListTab.Items;
             var itemCount = items.Count;
             string desktopName = string.Empty;
-            // The two fixed tabs are "列表总览" and "+". With only those present, this is the first
-            // list.
-            if (itemCount == 2) //列表总览  +
+            // The fixed tabs are "列表总览", the tycoon tab and "+". With only those present, this is
+            // the first list.
+            if (itemCount == 3) //列表总览 土豪 +
             {
                 desktopName = CalabashTools.Encrypt.TEXT("列表1");
             }

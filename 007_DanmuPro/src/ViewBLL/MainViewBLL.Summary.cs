@@ -17,6 +17,15 @@ namespace DanmuPro.ViewBLL
             if (window == null || settings == null || settings.desktopSetting == null || settings.desktopSetting.desktopListSetting == null)
                 return;
             window.SummaryPanel.Children.Clear();
+            // The tycoon panel's card comes first, as its tab does; CountListNumber counts it too.
+            var tycoon = settings.tycoonSetting == null ? null : settings.tycoonSetting.tycoonSetting;
+            if (tycoon != null)
+            {
+                TycoonSummaryControl tycoonControl = new TycoonSummaryControl(tycoon, tycoon.Guid);
+                window.SummaryPanel.Children.Add(tycoonControl);
+                DesktopSummaryViewBLL.InitTycoonSummaryButtonEvent(tycoonControl, tycoon, window.tycoonDanmuHandler, window.StartListCount, window.SelfStartListCount, settings);
+                DesktopSummaryViewBLL.InitTycoonSummaryImportButton(tycoonControl, window.DeskdalneLorListTab);
+            }
             foreach (var item in settings.desktopSetting.desktopListSetting.list)
             {
                 DesktopSummaryControl summaryControl = new DesktopSummaryControl(item, item.Guid);
