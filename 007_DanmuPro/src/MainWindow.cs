@@ -845,6 +845,16 @@ namespace DanmuPro
 				DialogBLL.QuestionOk("您确定要退出账号吗？", "提示", "确定", "取消", delegate (Calabash.Dialog.DialogResult dr)
 				{
 					OnLoginOut();
+					// As from the tray: the tycoon data is rebuilt; a guest gets an empty list.
+					TycoonBLL.InitTycoonData(room, LoginProxy);
+					if (LoginProxy.LoginUserInfo.Anonymous)
+					{
+						MainViewBLL.ClearTycoon(this);
+					}
+					else
+					{
+						MainViewBLL.InitTycoonList(this, LoginProxy);
+					}
 				});
 			};
 			userMenuWindow.Show();
