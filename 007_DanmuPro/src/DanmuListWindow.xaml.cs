@@ -1893,7 +1893,6 @@ namespace DanmuPro
                     if (style.IsRole)
                     {
                         Color roleColor = ColorUtils.Convert(style.RoleColor);
-                        // The role shows as the enum member name, not a translated label.
                         string roomRole = System.Convert.ToString((UserRole)join.FromUser.Role);
                         string role = string.Format(Encrypt.TEXT("[{0}]"), roomRole);
                         runs.Add(new RunParam(role, new SolidColorBrush(roleColor), null));

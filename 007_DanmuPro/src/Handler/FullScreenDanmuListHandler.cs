@@ -1897,8 +1897,6 @@ namespace DanmuPro.Handler
                 {
                     if (joinSetting.IsRole)
                     {
-                        // Role is printed with the enum's own name, not a localized label as in
-                        // the chat formats.
                         string role = string.Format("[{0}]", join.FromUser.Role.ToString());
                         danmu += role;
                     }
