@@ -71,6 +71,8 @@ namespace Calabash.Transport.Service.Common
             if (request == null)
                 return;
 
+            clientLastRequestTime.AddOrUpdate(client.Id, key => DateTime.Now, (key, value) => DateTime.Now);
+
             var messageType = typeMap.GetOrAdd(request.GetType(), key =>
             {
                 return clientMessageType.MakeGenericType(key);

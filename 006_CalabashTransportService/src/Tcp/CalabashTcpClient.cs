@@ -29,7 +29,6 @@ namespace Calabash.Transport.Service.Tcp
         protected override void Close()
         {
             client.Close();
-            client.Client.Close();
 
             cancellationTokenSource.Cancel();
             //等待启动的Task退出
@@ -78,6 +77,7 @@ namespace Calabash.Transport.Service.Tcp
                     break;
                 }
             }
+            client.Close();
         }
 
         
