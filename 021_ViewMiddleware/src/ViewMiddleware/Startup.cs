@@ -85,7 +85,7 @@ namespace ViewMiddleware
                 FileProvider = new PhysicalFileProvider(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"Plugin")),
                 RequestPath = "/Plugin",
             });
-            var defSkinPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Calabash","EmojiGame","Images");
+            var defSkinPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "Calabash","EmojiGame","Images");
             if (!Directory.Exists(defSkinPath))
             {
                 Directory.CreateDirectory(defSkinPath);

@@ -82,5 +82,38 @@ namespace ViewMiddleware.Tests
                 Assert.Equal("hello", (string)package["data"]["text"]);
             }
         }
+
+        [Fact]
+        public void Plugin_heartbeat_is_answered()
+        {
+            using (var tcp = new TcpPeer(host.TcpPort))
+            {
+                tcp.Send(6001, new { pluginId = "p-beat", pluginName = "Beat", version = "1.0" });
+                tcp.Receive(6002);
+                tcp.Send(6010, new { });
+                Assert.Equal(6011, tcp.Receive().code);
+            }
+        }
+
+        [Fact]
+        public void Second_plugin_on_one_connection_gets_its_commands()
+        {
+            using (var ws = new WsPeer(host.HttpBase))
+            using (var tcp = new TcpPeer(host.TcpPort))
+            {
+                ws.Send(new { type = "register", subscriberId = "p-second", pluginName = "Second", version = "1.0" });
+                Thread.Sleep(300);
+                tcp.Send(6001, new { pluginId = "p-first", pluginName = "First", version = "1.0" });
+                var connectId = (string)tcp.Receive(6002)["connectId"];
+                tcp.Send(6001, new { pluginId = "p-second", pluginName = "Second", version = "1.0" });
+                tcp.Receive(6002);
+                Assert.Equal("register", (string)ws.Receive()["type"]);
+
+                tcp.Send(6003, new { pluginId = "p-second", type = "danmu", command = "show", data = "{\"text\":\"second\"}" });
+                Assert.Equal("second", (string)ws.Receive()["data"]["text"]);
+                var connection = JObject.Parse(Get("/api/Status"))["pluginList"].Single(c => (string)c["connectId"] == connectId);
+                Assert.Equal(new[] { "p-first", "p-second" }, connection["pluginList"].Select(p => (string)p["pluginId"]));
+            }
+        }
     }
 }

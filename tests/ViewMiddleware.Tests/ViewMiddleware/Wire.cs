@@ -17,7 +17,7 @@ namespace ViewMiddleware.Tests
 {
     /// <summary>
     /// A plugin's side of the Calabash transport: 24-byte header, SM4 (ECB, PKCS7) body of JSON,
-    /// with the key the serializer derives (Util.GetKey).
+    /// with the key the serializer derives (Util.GetKey). It waits for the welcome before it sends, as a plugin does.
     /// </summary>
     public sealed class TcpPeer : IDisposable
     {
@@ -30,6 +30,7 @@ namespace ViewMiddleware.Tests
             client = new TcpClient("127.0.0.1", port);
             stream = client.GetStream();
             stream.ReadTimeout = 10000;
+            Receive(1001);
         }
 
         static byte[] Key()

@@ -34,6 +34,7 @@ namespace ViewMiddleware.Domain
 
         internal void ReceiveHeartBeatReq()
         {
+            Client.Send(new PeldaTorHeartBeatResp());
         }
     }
 }

@@ -25,10 +25,10 @@ namespace ViewMiddleware.TCPHandler
             {
                 message.Client.OnClosed += Client_OnClosed;
 
-                var pluginTupple = new Tuple<Guid, Domain.TcpClientConnection>(message.Client.Id, new Domain.TcpClientConnection(message.Client.Id.ToString(), message.Client));
+                var pluginTupple = _pluginRepository.Query().FirstOrDefault(x => x.Item1 == message.Client.Id) ?? new Tuple<Guid, Domain.TcpClientConnection>(message.Client.Id, new Domain.TcpClientConnection(message.Client.Id.ToString(), message.Client));
                 Plugin plugin = new Plugin { pluginId = message.Message.pluginId, pluginName = message.Message.pluginName, version = message.Message.version };
 
-                pluginTupple.Item2.PluginList.Add(plugin);
+                pluginTupple.Item2.Add(plugin);
 
                 _pluginRepository.Add(pluginTupple);
 
