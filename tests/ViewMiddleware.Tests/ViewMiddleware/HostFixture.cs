@@ -18,6 +18,7 @@ namespace ViewMiddleware.Tests
         static readonly string portFile = Path.Combine(Path.GetTempPath(), "Calabash.Business.ViewMiddleware");
 
         readonly Process process;
+        readonly Process updateHost;
         public string BinDir { get; }
         public string HttpBase { get; }
         public int TcpPort { get; }
@@ -31,7 +32,13 @@ namespace ViewMiddleware.Tests
             File.Delete(SettingFile);
             File.Delete(portFile);
 
+            var layer1 = Path.Combine(BinDir, "Plugin", "Layer1");
+            if (Directory.Exists(layer1)) Directory.Delete(layer1, true);
+
+            // The update-host stand-in, served as the README says, and the JS package addresses pointed at it.
+            updateHost = Process.Start(new ProcessStartInfo("python3", "-m http.server 8123 --bind 127.0.0.1 -d " + Path.Combine(root.FullName, "stubs", "UpdateHost")) { RedirectStandardError = true });
             var psi = new ProcessStartInfo("dotnet", "ViewMiddleware.dll") { WorkingDirectory = BinDir, RedirectStandardOutput = true, RedirectStandardError = true };
+            for (int i = 1; i <= 3; i++) psi.Environment["JsQueryUrl" + i] = $"http://localhost:8123/peldator/layer{i}/widget.php?v=0";
             process = Process.Start(psi);
             process.OutputDataReceived += (s, e) => { };
             process.ErrorDataReceived += (s, e) => { };
@@ -78,6 +85,7 @@ namespace ViewMiddleware.Tests
         {
             process.Kill();
             process.WaitForExit(10000);
+            updateHost.Kill();
         }
     }
 }

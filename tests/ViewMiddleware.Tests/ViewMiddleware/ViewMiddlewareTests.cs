@@ -51,6 +51,14 @@ namespace ViewMiddleware.Tests
         }
 
         [Fact]
+        public void Js_package_from_the_update_host_is_set_up_under_Plugin()
+        {
+            var until = DateTime.Now.AddSeconds(20);
+            while (http.GetAsync(host.HttpBase + "/Plugin/Layer1/danmu.js").Result.StatusCode != HttpStatusCode.OK && DateTime.Now < until) Thread.Sleep(200);
+            Assert.Contains("danmu layer", Get("/Plugin/Layer1/danmu.js"));
+        }
+
+        [Fact]
         public void Websocket_register_shows_in_status()
         {
             using (var ws = new WsPeer(host.HttpBase))
