@@ -28,13 +28,19 @@ namespace Calabash.Business.Score.Command
         {
             if (_commands == null)
                 return;
-            // If a command throws, the rest are skipped and the Clear never runs, so the whole
-            // queue, including commands already run, runs again on the next submit.
-            foreach (var command in _commands)
+            // If a command throws, the rest are skipped and the error goes to the caller; the
+            // queue is cleared all the same, so no command runs on a later submit again.
+            try
             {
-                command.execute();
+                foreach (var command in _commands)
+                {
+                    command.execute();
+                }
             }
-            _commands.Clear();
+            finally
+            {
+                _commands.Clear();
+            }
         }
 
     }
