@@ -341,13 +341,13 @@ namespace Calabash.AccountCentre
         }
 
         /// <summary>
-        /// 日期变更：清零当日积分与签到状态
+        /// 日期变更：清零当日积分与签到状态（当日已签到的房间不清零：进入新房间也会触发）
         /// </summary>
         private void OnDateChanged(object sender, DateEventArgs args)
         {
             lock (_lock)
             {
-                foreach (ScoreAccount account in storage.Set.Where(c => c != null).SelectMany(c => c.FansAccounts))
+                foreach (ScoreAccount account in storage.Set.Where(c => c != null && (c.Anchor == null || Day(c.Anchor.LastSignInStamp) != args.Date.Date)).SelectMany(c => c.FansAccounts))
                 {
                     account.TodayTotalScore.Modify(0);
                     account.TodaySignInScore.Modify(0);
