@@ -81,17 +81,10 @@ namespace Calabash.AccountCentre.BLL
                         // A cell that has no owner gets the caller's anchor.
                         if (scoreCell.Anchor == null) { scoreCell.Anchor = anchor; }
                     }
-                // Only the first anchor seen is kept on the storage; later calls register that
-                // stored anchor again instead of the new one.
-                if (scoreStorage.Anchor == null) 
-                { 
-                    scoreStorage.Anchor = anchor;
-                    AccountCentrer.Instance().ScoreCentre.AddAnchor(anchor);
-                }
-                else
-                {
-                    AccountCentrer.Instance().ScoreCentre.AddAnchor(scoreStorage.Anchor);
-                }
+                // The storage carries the anchor of the latest user change: the data upload copies
+                // that room.
+                scoreStorage.Anchor = anchor;
+                AccountCentrer.Instance().ScoreCentre.AddAnchor(anchor);
                 return  scoreStorage;
             }
             catch (Exception)
