@@ -157,7 +157,7 @@ namespace Calabash.AccountCentre.DataUploadHandler
                     return;
                 }
 
-                DataUploadBLL.SendTextContent(_shareModel.sendCellShare, resCacheModel);//发送消息到共享内存
+                DataUploadBLL.SendTextContent(_shareModel.sendCellShare, resCacheModel, _gid);//发送消息到共享内存
                 //启动webservice上传进程
                 DataUploadBLL.StartupProcessByName(DataUploadConfig.DATAUPLOAD_FILE_DIRECTORY, DataUploadConfig.DATAUPLOAD_EXE_NAME, DataUploadConfig.DATAUPLOAD_PROCESS_NAME, 5);
             }
