@@ -88,15 +88,16 @@ namespace Calabash.Tools.Model.Trigger
         /// </summary>
         private void StartTiming()
         {
-            // Baseline for the week, month and year checks. It uses the shifted clock, so a
-            // non-zero ZeroPointSeekSecond also moves this starting point.
-            DateTime Last = DateTimeZeroPointSeekSecond();
-            // Separate baseline for the day check, so a sign-in date can replace it without
-            // disturbing the other three checks.
-            DateTime LastDay = DateTimeZeroPointSeekSecond();
             BackgroundWorker b = new BackgroundWorker();
             b.DoWork += (sender, e) =>
             {
+                // Baseline for the week, month and year checks. It uses the shifted clock, so a
+                // non-zero ZeroPointSeekSecond also moves this starting point; it is taken here on
+                // the worker, after an object initializer of the constructor's caller has set it.
+                DateTime Last = DateTimeZeroPointSeekSecond();
+                // Separate baseline for the day check, so a sign-in date can replace it without
+                // disturbing the other three checks.
+                DateTime LastDay = DateTimeZeroPointSeekSecond();
                 // Events fire on this worker thread. UI handlers in Windows Forms or WPF must
                 // marshal to their own thread.
                 do
