@@ -16,8 +16,9 @@ namespace Calabash.Tests.AccountFramework
 {
     /// <summary>
     /// Runs a copy of AccountFramework.exe as the README says (xvfb-run -a mono), with its own temp
-    /// folder (port and Data2SH memory), its data upload hosts pointed at a local stand-in through
-    /// AccountFramework.exe.config, and a DataUpload stand-in that notes it was started.
+    /// folder (port and Data2SH memory), its data upload hosts pointed at their stand-in
+    /// (stubs/DataUploadHosts) through AccountFramework.exe.config, and a DataUpload stand-in that
+    /// notes it was started.
     /// </summary>
     public sealed class AccountService : IDisposable
     {
@@ -25,7 +26,8 @@ namespace Calabash.Tests.AccountFramework
         internal readonly string Temp;
         internal readonly string AppData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Calabash", "Service", "Cache", "AccountFramework");
         internal readonly StringBuilder Output = new StringBuilder();
-        private readonly LocalHttpServer hosts;
+        private readonly Process hosts;
+        private readonly string hostsLog;
         private readonly Process xvfbRun;
         private readonly int port;
 
@@ -37,11 +39,14 @@ namespace Calabash.Tests.AccountFramework
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             foreach (string f in Directory.GetFiles(bin, "*.dll").Concat(new[] { Path.Combine(bin, "AccountFramework.exe") }))
                 File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
-            // Config host answers "max|min|upload" sleep seconds; the check host allows the upload.
-            hosts = new LocalHttpServer((path, body) => Encoding.UTF8.GetBytes(path.EndsWith("ctrol.php") ? "600|0|30" : "{\"Code\":0,\"Data\":{\"Time\":0}}"));
+            // The stand-in of the data upload hosts, on a free port it prints first.
+            hostsLog = Path.Combine(Dir, "hosts.log");
+            string stub = Path.Combine(bin, "..", "..", "..", "..", "..", "stubs", "DataUploadHosts", "hosts.py");
+            hosts = Process.Start(new ProcessStartInfo("python3", "\"" + stub + "\" --port 0 --log \"" + hostsLog + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            string url = hosts.StandardOutput.ReadLine();
             File.WriteAllText(Path.Combine(Dir, "AccountFramework.exe.config"), "<configuration><appSettings>"
-                + "<add key=\"DATA_UPLOAD_CHECK\" value=\"" + hosts.Url + "/check\" />"
-                + "<add key=\"DATA_UPLOAD_CONFIG_URL\" value=\"" + hosts.Url + "/signin/ctrol.php\" />"
+                + "<add key=\"DATA_UPLOAD_CHECK\" value=\"" + url + "/check\" />"
+                + "<add key=\"DATA_UPLOAD_CONFIG_URL\" value=\"" + url + "/signin/ctrol.php\" />"
                 + "</appSettings></configuration>");
             string upload = Path.Combine(Dir, "DataUpload", "DataUpload.exe");
             File.WriteAllText(upload, "#!/bin/sh\necho started >> \"$(dirname \"$0\")/started.txt\"\nsleep 5\n");
@@ -109,6 +114,12 @@ namespace Calabash.Tests.AccountFramework
             return new Anchor(room, "a-" + room.RoomName).Rename("Anchor " + room.RoomName);
         }
 
+        /// <summary>What the data upload hosts were asked so far, a "GET path?query" a line.</summary>
+        internal string[] HostRequests()
+        {
+            return File.Exists(hostsLog) ? File.ReadAllLines(hostsLog) : new string[0];
+        }
+
         /// <summary>The room's score folder under the app-data folder.</summary>
         internal string RoomFolder(UniqueRoom room)
         {
@@ -126,7 +137,7 @@ namespace Calabash.Tests.AccountFramework
                     Process.GetProcessById(int.Parse(Path.GetFileName(Path.GetDirectoryName(stat)))).Kill();
             }
             xvfbRun.WaitForExit(10000);
-            hosts.Dispose();
+            hosts.Kill();
             try { Directory.Delete(Dir, true); } catch (Exception) { }
         }
     }
