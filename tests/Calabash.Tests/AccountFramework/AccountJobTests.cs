@@ -1,3 +1,4 @@
+using Calabash.AccountCentre.BLL;
 using Calabash.Business.Score.Command.Args;
 using Calabash.Business.Score.Model;
 using Calabash.Business.Score.Request;
@@ -10,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 using static Calabash.Tests.AccountFramework.AccountService;
@@ -44,6 +46,13 @@ namespace Calabash.Tests.AccountFramework
             for (int i = 0; i < seconds * 10; i++, Thread.Sleep(100))
                 if (done()) return true;
             return false;
+        }
+
+        /// <summary>Whether the upload check host was asked about the room, with the given gid or any.</summary>
+        private bool UploadChecked(UniqueRoom room, string gid = null)
+        {
+            return service.HostRequests().Select(r => new { r, gid = Regex.Match(r, "gid=([^&]*)").Groups[1].Value })
+                .Any(x => (gid == null || x.gid == gid) && x.r.EndsWith("&tag=" + DataUploadBLL.GetTag(x.gid, room.PlatformId, room.RoomName)));
         }
 
         [Fact]
@@ -207,9 +216,23 @@ namespace Calabash.Tests.AccountFramework
             string record = null;
             Assert.True(WaitFor(() => File.Exists(memory) && (record = Encoding.Unicode.GetString(File.ReadAllBytes(memory)).Split('\0')[0]).Contains(room.RoomName), 20));
             string[] fields = record.Split('|');
-            Assert.Equal(new[] { "Anchor " + room.RoomName, "a-" + room.RoomName, "Douyu", room.RoomName, "token-" + room.RoomName }, fields.Take(4).Concat(fields.Skip(5)));
+            Assert.Equal(new[] { "Anchor " + room.RoomName, "a-" + room.RoomName, "Douyu", room.RoomName, "token-" + room.RoomName }, fields.Take(4).Concat(fields.Skip(5).Take(1)));
+            // The record ends with the gid the upload was checked with: DataUpload tags its upload with it.
+            Assert.True(UploadChecked(room, fields[6]));
             Assert.Contains("Fan u1", File.ReadAllText(Directory.GetFiles(Path.Combine(service.AppData, "CopyData", fields[4])).Single()));
             Assert.True(WaitFor(() => File.Exists(Path.Combine(service.Dir, "DataUpload", "started.txt")), 10));
+        }
+
+        [Fact]
+        public void A12_UserChangedToAnEmptyRoomChecksThatRoomForUpload()
+        {
+            var room = NewRoom();
+            using (var client = service.Connect())
+            {
+                UserChanged(client, NewRoom());
+                UserChanged(client, room);
+            }
+            Assert.True(WaitFor(() => UploadChecked(room), 20));
         }
 
         [Fact]
@@ -230,6 +253,33 @@ namespace Calabash.Tests.AccountFramework
                 Assert.True(WaitFor(() => (nextLog = logWith(next.RoomName)) != null, 20));
                 Assert.Equal(int.Parse(log.Substring(log.Length - 7, 3)) + 1, int.Parse(nextLog.Substring(nextLog.Length - 7, 3)));
                 File.Delete(log);
+            }
+        }
+
+        [Fact]
+        public void Rule_AFailedSignInStopsNoLaterOne()
+        {
+            var room = NewRoom();
+            using (var client = service.Connect())
+            {
+                var bad = new SignInFactor { PluginId = "1001", Anchor = AnchorOf(room), Fans = new Fans(), Consume = 1 };
+                Assert.Equal(IPCResponseCode.UNKOWN_ERR, Ask<SignInResponse>(client, bad).ResponseCode);
+                Assert.Equal(5, Ask<SignInResponse>(client, SignIn(room, "n1", 5)).ScoreAccount.TotalScore.Value);
+            }
+        }
+
+        [Fact]
+        public void Rule_EnteringANewRoomKeepsTodaysSignInsOfTheOthers()
+        {
+            var room = NewRoom();
+            using (var client = service.Connect())
+            {
+                Ask<SignInResponse>(client, SignIn(room, "d1", 5));
+                // A room never signed in to makes the day trigger fire on its next tick.
+                UserChanged(client, NewRoom());
+                Thread.Sleep(2500);
+                UserChanged(client, room);
+                Assert.Equal(5, Ask<SignInResponse>(client, SignIn(room, "d1", 5)).ScoreAccount.TotalScore.Value);
             }
         }
 

@@ -7,18 +7,25 @@ namespace Calabash.Tests.ToolsModel
 {
     public class DateTriggerTests
     {
-        private static int CountDateChanged(DateTime lastSignIn, int waitMs)
+        private static int CountDateChanged(DateTime? lastSignIn, int waitMs, int zeroPointSeekSecond = 0)
         {
             int count = 0;
             // Built off xunit's context: the trigger's BackgroundWorker never completes, and xunit
-            // would wait for that operation before ending the test.
+            // would wait for that operation before ending the test. Built as DanmuPro's
+            // SignInDanmuListHandler builds it: the cutoff in an object initializer.
             DateTrigger trigger = null;
-            Thread thread = new Thread(() => trigger = new DateTrigger());
+            Thread thread = new Thread(() =>
+            {
+                trigger = new DateTrigger { ZeroPointSeekSecond = zeroPointSeekSecond };
+                trigger.DateChanged += (s, e) => Interlocked.Increment(ref count);
+            });
             thread.Start();
             thread.Join();
-            trigger.DateChanged += (s, e) => Interlocked.Increment(ref count);
-            trigger.LastSignInDateTime = lastSignIn;
-            trigger.IsFirstEnter = true;
+            if (lastSignIn != null)
+            {
+                trigger.LastSignInDateTime = lastSignIn.Value;
+                trigger.IsFirstEnter = true;
+            }
             // The trigger ticks once a second on a pool thread, which may start late under load.
             for (int i = 0; i < waitMs / 100 && count == 0; i++) Thread.Sleep(100);
             Thread.Sleep(2500);
@@ -35,6 +42,12 @@ namespace Calabash.Tests.ToolsModel
         public void LastSignInTodayRaisesNothing()
         {
             Assert.Equal(0, CountDateChanged(DateTime.Now, 1000));
+        }
+
+        [Fact]
+        public void ACutoffAnHourAheadRaisesNothingAtStart()
+        {
+            Assert.Equal(0, CountDateChanged(null, 1000, (int)DateTime.Now.TimeOfDay.TotalSeconds + 3600));
         }
     }
 }
