@@ -35,7 +35,24 @@ namespace Calabash.Tools.Model.Trigger
         /// <summary>
         /// 零点寻找秒数 默认为0 拓展为向秒数以前寻找零点
         /// </summary>
-        public int ZeroPointSeekSecond { get; set; }
+        public int ZeroPointSeekSecond
+        {
+            get { return _zeroPointSeekSecond; }
+            // The baselines follow the shifted clock: set after construction (by an object
+            // initializer), the new cutoff takes them again.
+            set { _zeroPointSeekSecond = value; Last = LastDay = DateTimeZeroPointSeekSecond(); }
+        }
+        private int _zeroPointSeekSecond;
+        /// <summary>
+        /// Baseline for the week, month and year checks. It uses the shifted clock, so a
+        /// non-zero ZeroPointSeekSecond also moves this starting point.
+        /// </summary>
+        private DateTime Last;
+        /// <summary>
+        /// Separate baseline for the day check, so a sign-in date can replace it without
+        /// disturbing the other three checks.
+        /// </summary>
+        private DateTime LastDay;
         /// <summary>
         /// Read and cleared by the worker thread on its next tick. Setting it makes the next day
         /// check compare against LastSignInDateTime instead of start-up time.
@@ -88,16 +105,11 @@ namespace Calabash.Tools.Model.Trigger
         /// </summary>
         private void StartTiming()
         {
+            Last = DateTimeZeroPointSeekSecond();
+            LastDay = DateTimeZeroPointSeekSecond();
             BackgroundWorker b = new BackgroundWorker();
             b.DoWork += (sender, e) =>
             {
-                // Baseline for the week, month and year checks. It uses the shifted clock, so a
-                // non-zero ZeroPointSeekSecond also moves this starting point; it is taken here on
-                // the worker, after an object initializer of the constructor's caller has set it.
-                DateTime Last = DateTimeZeroPointSeekSecond();
-                // Separate baseline for the day check, so a sign-in date can replace it without
-                // disturbing the other three checks.
-                DateTime LastDay = DateTimeZeroPointSeekSecond();
                 // Events fire on this worker thread. UI handlers in Windows Forms or WPF must
                 // marshal to their own thread.
                 do
