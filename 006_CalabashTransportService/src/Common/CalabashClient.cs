@@ -40,7 +40,8 @@ namespace Calabash.Transport.Service.Common
 
         private Action<IClient, ReqMessage> onMessage;
 
-        Action<IClient, ReqMessage> IClient.OnMessage { get => onMessage; set => onMessage = value; }
+        // The message task starts once a handler is set: a request read before that waits in the queue.
+        Action<IClient, ReqMessage> IClient.OnMessage { get => onMessage; set { onMessage = value; messageHanlderTask = messageHanlderTask ?? Task.Factory.StartNew(MessageHandler, cancellationTokenSource.Token, TaskCreationOptions.LongRunning, TaskScheduler.Current); } }
 
         //客户端关闭
 
@@ -82,7 +83,6 @@ namespace Calabash.Transport.Service.Common
         {
             crypto = new SMS4();
             dataHanlderTask = Task.Factory.StartNew(ClientDataHandler, cancellationTokenSource.Token, TaskCreationOptions.LongRunning, TaskScheduler.Current);
-            messageHanlderTask = Task.Factory.StartNew(MessageHandler, cancellationTokenSource.Token, TaskCreationOptions.LongRunning, TaskScheduler.Current);
         }
 
         void IClient.Send(RespMessage req)
@@ -107,7 +107,7 @@ namespace Calabash.Transport.Service.Common
             {
                 if (dataHanlderTask.Status == TaskStatus.Running)
                     dataHanlderTask.Wait();
-                if (messageHanlderTask.Status == TaskStatus.Running)
+                if (messageHanlderTask?.Status == TaskStatus.Running)
                     messageHanlderTask.Wait();
             }
             catch 

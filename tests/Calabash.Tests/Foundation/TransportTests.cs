@@ -35,5 +35,21 @@ namespace Calabash.Tests.Foundation
                 Assert.NotNull(client.Receive<HeartBeatResp>());
             }
         }
+
+        [Fact]
+        public void RequestSentAtConnectIsAnswered()
+        {
+            // Sent before the welcome arrives, the request may be read before the client manager
+            // has set the client's message handler.
+            for (int i = 0; i < 50; i++)
+            {
+                using (var client = TransportHost.Connect())
+                {
+                    client.Send(new HeartBeatReq());
+                    // The answer may come before or after the welcome.
+                    Assert.Contains(new[] { client.Receive<IMessage>(), client.Receive<IMessage>() }, m => m is HeartBeatResp);
+                }
+            }
+        }
     }
 }
