@@ -1,8 +1,6 @@
 using Calabash.Infrastructure;
 using AppContext = Calabash.Infrastructure.AppContext;
 using System;
-using System.IO;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -11,9 +9,6 @@ namespace Calabash.GameCapture
     internal static class Program
     {
         private static Mutex mutex;
-        private static FileStream instanceLock;
-        [DllImport("libc")]
-        private static extern int flock(int fd, int operation);
         [STAThread]
         private static void Main()
         {
@@ -21,13 +16,8 @@ namespace Calabash.GameCapture
             // Named after the app domain so a second copy of the process finds the mutex already
             // taken. The static field keeps the mutex referenced for the life of the process.
             mutex = new Mutex(true, AppDomain.CurrentDomain.FriendlyName, out createNew);
-            // Named mutexes do not reach other processes under Mono: elsewhere than Windows an
-            // exclusive lock (LOCK_EX | LOCK_NB) on a file under the temp folder marks the running copy.
-            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
-            {
-                instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), AppDomain.CurrentDomain.FriendlyName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-                createNew = flock(instanceLock.SafeFileHandle.DangerousGetHandle().ToInt32(), 6) == 0;
-            }
+            // Off Windows a file lock decides, as the mutex does not reach other processes there.
+            createNew = InstanceLock.IsOnly(AppDomain.CurrentDomain.FriendlyName, createNew);
             // A second instance exits here before starting the message service.
             if (!createNew) {
                 return;

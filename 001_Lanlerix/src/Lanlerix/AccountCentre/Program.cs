@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 
 using System.Threading;
@@ -10,10 +9,6 @@ namespace Calabash.AccountCentre
 {
     class Program
     {
-        private static FileStream instanceLock;
-        [DllImport("libc")]
-        private static extern int flock(int fd, int operation);
-
         #region Method-公共
 
         #region Function-静态入口
@@ -24,13 +19,8 @@ namespace Calabash.AccountCentre
             // once.
             Mutex Mtex = new Mutex(true,
                     "AccountFrameWork", out New);
-            // Named mutexes do not reach other processes under Mono: elsewhere than Windows an
-            // exclusive lock (LOCK_EX | LOCK_NB) on a file under the temp folder marks the running copy.
-            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
-            {
-                instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), "AccountFrameWork.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-                New = flock(instanceLock.SafeFileHandle.DangerousGetHandle().ToInt32(), 6) == 0;
-            }
+            // Off Windows a file lock decides, as the mutex does not reach other processes there.
+            New = Calabash.Infrastructure.InstanceLock.IsOnly("AccountFrameWork", New);
 
             if(New)
             { 
