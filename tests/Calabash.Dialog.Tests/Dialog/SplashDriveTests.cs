@@ -3,6 +3,9 @@ using System.Threading;
 using Calabash.Dialog.Splash.Core;
 using Xunit;
 
+// Under Mono the test classes run one at a time, as in Calabash.Tests.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Calabash.Tests.Dialog
 {
     public class SplashDriveTests

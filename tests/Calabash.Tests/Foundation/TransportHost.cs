@@ -9,6 +9,9 @@ using System.Net.Sockets;
 using System.Reflection;
 using AppContext = Calabash.Infrastructure.AppContext;
 
+// Mono has crashed resolving assembly references loaded from test classes run side by side: they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Calabash.Tests.Foundation
 {
     /// <summary>
