@@ -978,9 +978,9 @@ namespace DanmuPro
             {
                 DesktopSettingModel.ItemDesktopListSetting.ShowItem showItem = settings.desktopSetting.desktopListSetting.list[i];
                 TabItem item = GetNewTabItem(showItem.Name, showItem.Guid, 1);
-                // Inserts from index 1, so the fixed first tab stays in front and the saved lists
-                // keep their stored order after it.
-                itemCollection.Insert(i + 1, item);
+                // Inserts from index 2, so the fixed first tab and the tycoon tab stay in front and
+                // the saved lists keep their stored order after them.
+                itemCollection.Insert(i + 2, item);
             }
 
             // The limit of 10 counts every tab, including the fixed ones, so the add tab hides
