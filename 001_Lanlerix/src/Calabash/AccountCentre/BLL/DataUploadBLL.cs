@@ -23,13 +23,13 @@ namespace Calabash.AccountCentre.BLL
             // Any failure while checking or launching ends the loop silently.
             try
             {
-                // Launches until the process is seen running; with tryTimes 5 there are at most 6
-                // launch attempts, and the call does not wait, so a launch may only show up on a
-                // later check.
+                // Launches once if the process is not seen running; the call does not wait, so
+                // the launched process may not be visible yet and is not launched again.
                 do
                 {
                     if (SysCtrl.IsProcessRunning(pName)) break;
                     SysCtrl.StartupAppUnlockWithoutWait(dir, exeName, ""); 
+                    break;
                 }
                 while (tryTimes-- > 0);
             }
