@@ -68,7 +68,10 @@ namespace Calabash.AccountCentre.Log
             {
                 return;
             }
-            logQueue.Enqueue(msg);
+            lock (logQueue)
+            {
+                logQueue.Enqueue(msg);
+            }
         }
 
         private void StartupInitBuilderAsync()
@@ -77,7 +80,7 @@ namespace Calabash.AccountCentre.Log
             worker.DoWork += (object sender, DoWorkEventArgs arg) =>
             {
                 // Moves at most one queued line into the builder every 10 ms, so about 100 lines a
-                // second; the queue and builder are shared with other threads without a lock.
+                // second; the queue and builder are shared with other threads under their locks.
                 while (true)
                 {
                     InitLogBuilder();
@@ -101,7 +104,14 @@ namespace Calabash.AccountCentre.Log
                 {
                     return;
                 }
-                logBuilder.AppendLine(logQueue.Dequeue());
+                lock (logQueue)
+                lock (logBuilder)
+                {
+                    if (logQueue.Count > 0)
+                    {
+                        logBuilder.AppendLine(logQueue.Dequeue());
+                    }
+                }
             }
             catch (Exception ex)
             {
@@ -156,12 +166,12 @@ namespace Calabash.AccountCentre.Log
                 FileIO.CreateFolder(StorageConfig.LOG_FULL_DIRECTIORY);
                 FileIO.CreateFile(_localPath);
 
-                //3. 写入本地
-                FileIO.Write2FileAppend(_localPath, builder, false);
-
-                //4. 清得字符串
                 lock (builder)
                 {
+                    //3. 写入本地
+                    FileIO.Write2FileAppend(_localPath, builder, false);
+
+                    //4. 清得字符串
                     // Cleared only after the write succeeds; if the write throws, the text stays
                     // and goes out with the next tick.
                     builder.Clear();
