@@ -37,6 +37,7 @@ namespace Calabash.AccountCentre
 
                 // Keeps the process alive after the services start.
                 FrameworkBLL.UnExit();
+                GC.KeepAlive(Mtex);
                       
             }
         } 
