@@ -78,9 +78,9 @@ namespace Calabash.Business.GameCapture
         /// <param name="dto"></param>
         internal static void CheckLine(this BlockSetting dto)
         {
-            // dto.units must not be null here, or Sum throws.
+            // A null dto.units counts as no lines.
             int line = 0;
-            var unlimitUnits = dto.units;
+            var unlimitUnits = dto.units ?? new List<Unit>();
 
             //计算当前设置的行数
             line = unlimitUnits.Sum(x => x.maxCount);
