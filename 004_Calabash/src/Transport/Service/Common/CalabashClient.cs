@@ -51,7 +51,7 @@ namespace Calabash.Transport.Service.Common
                 {
                     dataHanlderTask.Wait();
                 }
-                if (messageHanlderTask.Status == TaskStatus.Running)
+                if (messageHanlderTask.Status == TaskStatus.Running && Task.CurrentId != messageHanlderTask.Id)
                 {
                     messageHanlderTask.Wait();
                 }
