@@ -44,9 +44,11 @@ namespace Calabash.Tools.Model.Protocol
             {
                 return false;
             }
-            // Equality is decided by comparing the hash of the joined string, so Equals and
+            // Equality compares both fields, treating null as empty, so Equals and
             // GetHashCode always agree for hashed collections.
-            return (obj as UniqueRoom).GetHashCode() == (this.GetHashCode());
+            UniqueRoom other = (UniqueRoom)obj;
+            return string.Equals(this.PlatformId ?? "", other.PlatformId ?? "")
+                && string.Equals(this.RoomName ?? "", other.RoomName ?? "");
         }
 
         /// <summary>
