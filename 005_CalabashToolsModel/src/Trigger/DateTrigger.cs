@@ -158,13 +158,12 @@ namespace Calabash.Tools.Model.Trigger
 
 
         /// <summary>
-        /// Compares only the day of the month. For example, 5 March and 5 April look the same here,
-        /// but the loop ticks every second, so a month never passes unseen.
+        /// Compares the whole calendar date, so 5 March and 5 April count as different days.
         /// </summary>
         private bool IsTriggerNewDate(DateTime Last)
         {
             DateTime now = this.DateTimeZeroPointSeekSecond();
-            if (Last.Day != now.Day)
+            if (Last.Date != now.Date)
             {
                 ConsoleBLL.WriteLine(ZeroPointSeekSecond + "  " + Last.Day + "  " + now.Day, ConsoleColor.White);
                 if (this.DateChanged != null)
@@ -186,8 +185,8 @@ namespace Calabash.Tools.Model.Trigger
         /// </summary>
         private bool IsTriggerNewWeek(DateTime Last)
         {
-            // This check uses the unshifted current time, unlike the day check.
-            if (!(DateTimeBLL.WeekStartStampByDate(Last) == DateTimeBLL.WeekStartStampByDate(DateTime.Now)))
+            // This check uses the shifted current time, like the day check.
+            if (!(DateTimeBLL.WeekStartStampByDate(Last) == DateTimeBLL.WeekStartStampByDate(this.DateTimeZeroPointSeekSecond())))
             {
                 if (this.WeekChanged != null)
                 {
@@ -205,7 +204,7 @@ namespace Calabash.Tools.Model.Trigger
         {
             // Compares month numbers only. A jump of exactly twelve months would not be seen, but
             // the year check catches that case.
-            if (Last.Month != DateTime.Now.Month)
+            if (Last.Month != this.DateTimeZeroPointSeekSecond().Month)
             {
                 if (this.MonthChanged != null)
                 {
@@ -221,7 +220,7 @@ namespace Calabash.Tools.Model.Trigger
 
         private bool IsTriggerNewYear(DateTime Last)
         {
-            if (Last.Year != DateTime.Now.Year)
+            if (Last.Year != this.DateTimeZeroPointSeekSecond().Year)
             {
                 if (this.YearChanged != null)
                 {
