@@ -1528,7 +1528,7 @@ namespace DanmuPro.BLL
             try
             {
                 string sPath = Encrypt.TEXT(@"Path");
-                string v = Environment.GetEnvironmentVariable(sPath);
+                string v = Environment.GetEnvironmentVariable(sPath, EnvironmentVariableTarget.Machine);
                 string cefPath = Path.Combine(DirectoryBLL.GetServicePath(), Encrypt.TEXT(@"Cef_P_40"));
                 if (v.Contains(cefPath))
                 {
