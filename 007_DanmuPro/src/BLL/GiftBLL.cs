@@ -9,12 +9,12 @@ namespace DanmuPro.BLL
     {
         internal static Gift GetGiftById(string giftId)
         {
-            // Only the platform gift list is searched; the room list is read but never added, so
-            // room-only gifts return null.
+            // The platform gift list is searched first, then the room gift list.
             List<Gift> loginRoomGiftList = ClientProxy.Instance().RoomGiftList;
             List<Gift> loginPlatformGiftList = ClientProxy.Instance().PlatformGiftList;
             List<Gift> giftlist = new List<Gift>();
             if (loginPlatformGiftList != null) { giftlist.AddRange(loginPlatformGiftList); }
+            if (loginRoomGiftList != null) { giftlist.AddRange(loginRoomGiftList); }
             if (giftlist == null || giftlist.Count == 0)
             {
                 return null;
