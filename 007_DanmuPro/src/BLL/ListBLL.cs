@@ -170,15 +170,14 @@ namespace DanmuPro.BLL
             }
             //check whether the file of current room exists
             bool IsFileExist = false;
-            // A path is taken as this room's file if it contains both the platform id and the room
-            // name as substrings. When several paths match, the last one wins.
+            // A path is taken as this room's file if its file name equals the room's file name.
+            // When several paths match, the last one wins.
             for (int i = 0; i < VipListFilePathList.Count; i++)
             {
                 string tempFilePath = VipListFilePathList[i];
                 //
                 if (!string.IsNullOrEmpty(tempFilePath)
-                    && tempFilePath.Contains(FILE_FOUND)
-                    && tempFilePath.Contains(FILE_ROOM_NAME))
+                    && string.Equals(Path.GetFileName(tempFilePath), Encrypt.TEXT(APP_VIPLIST_FILE_NAME), StringComparison.OrdinalIgnoreCase))
                 {
                     //
                     result = tempFilePath;
@@ -261,15 +260,14 @@ namespace DanmuPro.BLL
             }
             //check whether the file of current room exists
             bool IsFileExist = false;
-            // A path matches by substring on both the platform id and the room name. The last
+            // A path matches when its file name equals the room's file name. The last
             // match is used.
             for (int i = 0; i < BlackListFilePathList.Count; i++)
             {
                 string tempFilePath = BlackListFilePathList[i];
                 //
                 if (!string.IsNullOrEmpty(tempFilePath)
-                    && tempFilePath.Contains(FILE_FOUND)
-                    && tempFilePath.Contains(FILE_ROOM_NAME))
+                    && string.Equals(Path.GetFileName(tempFilePath), Encrypt.TEXT(APP_BLACKLIST_FILE_NAME), StringComparison.OrdinalIgnoreCase))
                 {
                     //
                     result = tempFilePath;
