@@ -57,6 +57,8 @@ namespace DanmuPro.BLL
                 json.is_info = item.FunctSetting.InfoSetting.IsInfoMenu;
             }
             
+            if(item.StyleSetting!=null)
+            {
             //列表：是否展示背景
             json.bg = new ObsJsonModel.ObsJsonConfig.ListBg();
             json.bg.show = item.StyleSetting.IsListBg;
@@ -96,6 +98,7 @@ namespace DanmuPro.BLL
             // DisapplearSeconds is copied unchanged. Any range check is left to the settings side
             // or the overlay.
             json.show_style.disapplear_seconds = item.StyleSetting.DisapplearSeconds;
+            }
 
             //信息：房间信息
             json.info_room = new ObsJsonModel.ObsJsonConfig.InfoRoom();
@@ -534,7 +537,7 @@ namespace DanmuPro.BLL
             json.gift_pay.pay_indi = new ObsJsonModel.ObsJsonConfig.ShowAndColor();
             json.gift_pay.pay_indi.show = item.FunctSetting.GiftSetting.IsPayIndividual;
             json.gift_pay.pay_indi.color = ConvertColorStringToRGBA(item.FunctSetting.GiftSetting.PayIndividualColor);
-            json.gift_pay.pay_format = item.FunctSetting.GiftSetting.FreeFormat;
+            json.gift_pay.pay_format = item.FunctSetting.GiftSetting.PayFormat;
 
             //进场：普通用户
             json.join_n = new ObsJsonModel.ObsJsonConfig.JoinNormal();
