@@ -40,7 +40,7 @@ namespace DanmuPro.BLL
         /// <param name="value">值，以字符串</param>
         internal void SetRegistryData(RegistryKey root, string subkey, string name, string value)
         {
-            RegistryKey myKey = root.OpenSubKey(subkey, true);
+            RegistryKey myKey = root.CreateSubKey(subkey);
             myKey.SetValue(name, value);
         }
 
@@ -76,6 +76,10 @@ namespace DanmuPro.BLL
         {
             bool ifExit = false;
             RegistryKey myKey = root.OpenSubKey(subkey, true);
+            if (myKey == null)
+            {
+                return ifExit;
+            }
             string[] mySubKeyNames = myKey.GetSubKeyNames();
             foreach (string str in mySubKeyNames)
             {
