@@ -425,7 +425,7 @@ namespace DanmuPro.BLL
                 {
                     if (!favAnchorViewModel.FavAnchorStylesDic.ContainsKey(favStyles[j]))
                     {
-                        favAnchorViewModel.FavAnchorStylesDic.Add(favStyles[j], favAnchorSet);
+                        favAnchorViewModel.FavAnchorStylesDic.Add(favStyles[j], new HashSet<TycoonFavAnchorViewModel.FavAnchor>(favAnchorSet));
                         favAnchorViewModel.FavAnchorStylesList.Add(favStyles[j]);
                     }
                     else
