@@ -25,7 +25,7 @@ namespace DanmuPro.Controls
 
         private void DateTimeTextBox_OnKeyDown(object sender, KeyEventArgs e)
         {
-            // Allows digits, editing and navigation keys, Oem1 and Shift; together with Shift,
+            // Allows digits, editing and navigation keys, minus, space, Oem1 and Shift; together with Shift,
             // Oem1 gives ':' on a common keyboard layout. Any other key is swallowed.
             if ((e.Key >= Key.D0 && e.Key <= Key.D9)
                 || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)
@@ -34,6 +34,9 @@ namespace DanmuPro.Controls
                 || e.Key == Key.Tab
                 || e.Key == Key.Enter
                 || e.Key == Key.Oem1
+                || e.Key == Key.OemMinus
+                || e.Key == Key.Subtract
+                || e.Key == Key.Space
                 || e.Key == Key.RightShift
                 || e.Key == Key.LeftShift)
             {
