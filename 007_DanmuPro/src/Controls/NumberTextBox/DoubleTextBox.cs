@@ -44,6 +44,7 @@ namespace DanmuPro.Controls.NumberTextBox
             // its previous value.
             if (string.IsNullOrEmpty(Text) || Text.Equals("-"))
             {
+                base.OnTextChanged(e);
                 return;
             }
 
