@@ -3,7 +3,8 @@ using System;
 namespace DanmuPro.Controls.NumberTextBox
 {
     /// <summary>
-    /// Float version of DoubleTextBox: out-of-range or unparsable input is reverted to LastText.
+    /// Float version of DoubleTextBox: out-of-range or unparsable input is reverted to LastText,
+    /// except a non-negative value below MinNumber, which further digits may still bring into range.
     /// </summary>
     public class FloatTextBox : NumberTextBox
     {
@@ -49,7 +50,8 @@ namespace DanmuPro.Controls.NumberTextBox
             try
             {
                 _number = float.Parse(Text);
-                if (Number > MaxNumber || Number < MinNumber)
+                // A non-negative value below MinNumber is kept, as more digits can still raise it.
+                if (Number > MaxNumber || (Number < MinNumber && Number < 0))
                 {
                     if (OnExceedLimit != null)
                     {
