@@ -48,9 +48,8 @@ namespace DanmuPro.Controls.NumberTextBox
             try
             {
                 _number = int.Parse(Text);
-                // Unlike the other number boxes, OnExceedLimit fires here for every parsed value,
-                // without a range check.
-                if (OnExceedLimit != null)
+                // OnExceedLimit fires only when the parsed value is outside the allowed range.
+                if ((Number > MaxNumber || Number < MinNumber) && OnExceedLimit != null)
                 {
                     OnExceedLimit(Text);
                 }
@@ -63,9 +62,10 @@ namespace DanmuPro.Controls.NumberTextBox
         }
         protected override void OnLostFocus(System.Windows.RoutedEventArgs e)
         {
-            // Returning early skips base.OnLostFocus for empty or "-" text.
+            // Empty or "-" text is left unparsed, but base.OnLostFocus still runs.
             if (string.IsNullOrEmpty(Text) || Text.Equals("-"))
             {
+                base.OnLostFocus(e);
                 return;
             }
 
@@ -75,7 +75,9 @@ namespace DanmuPro.Controls.NumberTextBox
                 _number = int.Parse(Text);
                 if (Number > MaxNumber || Number < MinNumber)
                 {
-                    ResetText();
+                    _number = Math.Min(Math.Max(Number, MinNumber), MaxNumber);
+                    Text = _number.ToString();
+                    SelectionStart = Text.Length;
                 }
             }
             catch
