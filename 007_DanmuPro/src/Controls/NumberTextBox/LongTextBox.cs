@@ -49,7 +49,8 @@ namespace DanmuPro.Controls.NumberTextBox
             try
             {
                 _number = long.Parse(Text);
-                if (Number > MaxNumber || Number < MinNumber)
+                // Only reject values that further typing cannot bring back into range.
+                if ((Number > MaxNumber && Number >= 0) || (Number < MinNumber && Number < 0))
                 {
                     if (OnExceedLimit != null)
                     {
