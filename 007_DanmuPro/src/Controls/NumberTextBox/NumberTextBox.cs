@@ -31,6 +31,7 @@ namespace DanmuPro.Controls.NumberTextBox
         protected override void OnGotFocus(RoutedEventArgs e)
         {
             LastText = Text;
+            base.OnGotFocus(e);
         }
 
         #endregion
