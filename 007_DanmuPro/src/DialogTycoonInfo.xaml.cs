@@ -387,7 +387,7 @@ namespace DanmuPro
             {
                 MainViewBLL.ChangeTycoonButtonStyle(_addButton, isAdd);
             }
-            RefreshAddAndRemark(element.IsAddToVip, DateTimeBLL.Format2DateFull((int)element.CreateStamp).ToString());
+            RefreshAddAndRemark(isAdd, DateTimeBLL.Format2DateFull((int)element.CreateStamp).ToString());
         }
 
         /// <summary>
@@ -453,6 +453,10 @@ namespace DanmuPro
             }
             _dialogTycoonInfo.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
             {
+                if (_element == null)
+                {
+                    return;
+                }
                 // Matches by id when both sides have one, otherwise by name, so a reply for a
                 // different viewer is ignored.
                 if (_element.Id != null && tempDetailItem.userId != null)
