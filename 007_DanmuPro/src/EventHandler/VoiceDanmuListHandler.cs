@@ -43,6 +43,10 @@ namespace DanmuPro.EventHandler
         private Stream PlayerStream;
         //播放器参数声明
         WaveStream reader = null;
+        //上一次播放的播放器、读取器和音频流
+        private IWavePlayer lastWaveOut;
+        private WaveStream lastReader;
+        private Stream lastStream;
         //音频时长(毫秒)
         int Duration;
         //会话标记
@@ -65,19 +69,22 @@ namespace DanmuPro.EventHandler
         }
 
         /// <summary>
-        /// Runs on the distributing thread while the worker reads and cuts the same list, with no
-        /// lock between them.
+        /// Runs on the distributing thread while the worker reads and cuts the same list; both
+        /// take the list's lock.
         /// </summary>
         private void MainWindow_OnVoiceDanmuListDistribute(object sender, DanmuMessageEventArgs e)
         {
-            foreach (var showitem in e.danmus)
+            lock (DanmuList)
             {
-                DanmuList.Add(showitem);
-                if (DanmuList.Count >= DanmuNum)
+                foreach (var showitem in e.danmus)
                 {
-                    // Cuts from the front, so at most DanmuNum of the newest items are kept. For
-                    // example, 31 items lose the first one.
-                    DanmuList.RemoveRange(0, DanmuList.Count - DanmuNum);
+                    DanmuList.Add(showitem);
+                    if (DanmuList.Count >= DanmuNum)
+                    {
+                        // Cuts from the front, so at most DanmuNum of the newest items are kept. For
+                        // example, 31 items lose the first one.
+                        DanmuList.RemoveRange(0, DanmuList.Count - DanmuNum);
+                    }
                 }
             }
         }
@@ -120,8 +127,13 @@ namespace DanmuPro.EventHandler
             Random r = new Random();
             if (DanmuList.Count > 0)
             {
-                int index = r.Next(DanmuList.Count);
-                ShowItem item = DanmuList[index];
+                int index;
+                ShowItem item;
+                lock (DanmuList)
+                {
+                    index = r.Next(DanmuList.Count);
+                    item = DanmuList[index];
+                }
                 if (item.type == ShowItem.Type.Chat)
                 {
                     ChatMessage chatItem = item.danmu as ChatMessage;
@@ -129,10 +141,13 @@ namespace DanmuPro.EventHandler
                     PlayWave(readText);
                     // Removing up to and including the spoken item makes the next pick come only
                     // from items received after it.
-                    if (DanmuList.Contains(DanmuList[index]))
+                    lock (DanmuList)
                     {
-                        int from = DanmuList.IndexOf(DanmuList[index]);
-                        DanmuList.RemoveRange(0, from + 1);
+                        if (DanmuList.Contains(item))
+                        {
+                            int from = DanmuList.IndexOf(item);
+                            DanmuList.RemoveRange(0, from + 1);
+                        }
                     }
                 }
                 else if (item.type == ShowItem.Type.Gift)
@@ -142,10 +157,13 @@ namespace DanmuPro.EventHandler
                     // name.
                     readText = "感谢" + giftItem.FromUser.NickName + " 赠送礼物 ";
                     PlayWave(readText);
-                    if (DanmuList.Contains(DanmuList[index]))
+                    lock (DanmuList)
                     {
-                        int from = DanmuList.IndexOf(DanmuList[index]);
-                        DanmuList.RemoveRange(0, from + 1);
+                        if (DanmuList.Contains(item))
+                        {
+                            int from = DanmuList.IndexOf(item);
+                            DanmuList.RemoveRange(0, from + 1);
+                        }
                     }
                 }
             }
@@ -262,6 +280,8 @@ namespace DanmuPro.EventHandler
                     IntPtr ptr_data = VoiceBLL.QTTSAudioGet(VoiceBLL.Ptr2Str(Session_ID), ref audio_len, ref synth_status, ref ret);//开始获取合成音频，返回值为已经获取到的音频片段的指针地址，如果一段完整的音频，需要这样的方式调用函数多次才能读完
                     if (ptr_data == IntPtr.Zero)
                     {
+                        if (ret != (int)ErrorCode.MSP_SUCCESS)
+                            break;
                         Thread.Sleep(5);
                         continue;
                     }
@@ -344,8 +364,17 @@ namespace DanmuPro.EventHandler
         /// </summary>
         private void CreateWave()
         {
-            // A new WaveOut is made on every play; the previous one is replaced without being
-            // disposed or stopped.
+            // A new WaveOut is made on every play. The previous one may still be playing its
+            // end, so it is kept until the next play; the one before it is disposed with its
+            // reader and stream.
+            if (lastWaveOut != null) lastWaveOut.Dispose();
+            if (lastReader != null) lastReader.Dispose();
+            if (lastStream != null) lastStream.Dispose();
+            lastWaveOut = waveOut;
+            lastReader = reader;
+            lastStream = PlayerStream;
+            reader = null;
+            PlayerStream = null;
             waveOut = new WaveOut();
         }
         #endregion
