@@ -144,6 +144,7 @@ namespace DanmuPro
         /// </summary>
         private void SaveOBSLocation()
         {
+            if (_sceneSettings == null) return;
             //1、修改内存的数据
             _sceneSettings.OBSClassical.x86 = OBSLocation86TextBox.Text.Trim();
             _sceneSettings.OBSClassical.x64 = OBSLocation64TextBox.Text.Trim();
@@ -269,6 +270,10 @@ namespace DanmuPro
             // stopped itself, so these lines can set the same state a second time.
             backgroundWorker.RunWorkerCompleted += (obj, e) =>
             {
+                if (isFull && !isStop)
+                {
+                    this.CancelButton_Click(null, null);
+                }
                 FunctionButtonWrapPanel.Visibility = Visibility.Visible;
                 CancelButtonWrapPanel.Visibility = Visibility.Collapsed;
                 OBSLocationGrid.IsEnabled = true;
