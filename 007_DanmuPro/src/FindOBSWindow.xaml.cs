@@ -22,8 +22,8 @@ namespace DanmuPro
         private Log.Logger _logger;
         private OBSDirectoryList _sceneSettings;
         /// <summary>
-        /// Static, so every instance of this window shares it. LoopDirectory sets it false and
-        /// CancelButton_Click sets it true.
+        /// Static, so every instance of this window shares it. LoopDirectory sets it false, and
+        /// CancelButton_Click or the scan's end sets it true.
         /// </summary>
         public static bool isStop { get { return global::Calabash.Dialog.FindOBSWindow.isStop; } set { global::Calabash.Dialog.FindOBSWindow.isStop = value; } }
         string defaultxOBSC86 = string.Empty;
@@ -253,6 +253,8 @@ namespace DanmuPro
                 this.CancelButtonWrapPanel.Visibility = Visibility.Collapsed;
                 OBSLocationGrid.IsEnabled = true;
                 FullLocationLoopButton.IsEnabled = true;
+                isStop = true;
+                RefreshLeftImage();
 
 
                 if (!hasOBSC86 && !hasOBSC64 && !hasOBSS86 && !hasOBSS64 && !hasOther86)
@@ -411,13 +413,14 @@ namespace DanmuPro
         }
 
         /// <summary>
-        /// Saves the current boxes on every close, including the ✕ button. Plugins are handled only
+        /// Saves the current boxes on every close where settings were loaded, including the ✕ button. Plugins are handled only
         /// when isInstallPlugin was set by OKButton_Click and isCopyCef is still true. Subscribers
         /// receive the settings after both steps.
         /// </summary>
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
-			SaveOBSLocation();
+			if (this._sceneSettings != null)
+				SaveOBSLocation();
 			if (isCopyCef && isInstallPlugin){
                 BLL.OBSPluginsBLL.HandleOBSPlugins(this._sceneSettings);
             }
