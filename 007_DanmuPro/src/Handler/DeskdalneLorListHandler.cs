@@ -158,6 +158,8 @@ namespace DanmuPro.Handler
 		private void HandleDanmu(Distribute.ShowItem showItem)
 		{
 			semaphore.WaitOne();
+			try
+			{
 			for (int i = 0; i < danmuShowList.Count; i++)
 			{
 				DeskdalneLorShowModel deskdalneLorShowModel = danmuShowList[i];
@@ -234,7 +236,11 @@ namespace DanmuPro.Handler
 					}
 				}
 			}
-			semaphore.Release();
+			}
+			finally
+			{
+				semaphore.Release();
+			}
 		}
 
 		/// <summary>
@@ -673,7 +679,7 @@ namespace DanmuPro.Handler
 
 		/// <summary>
 		/// Runs about every 50 ms holding the semaphore during each pass; an exception ends the
-		/// loop for good and leaves the semaphore held.
+		/// loop for good after the semaphore is released.
 		/// </summary>
 		private void StartDanmuCore()
 		{
@@ -682,8 +688,14 @@ namespace DanmuPro.Handler
 				while (true)
 				{
 					semaphore.WaitOne();
-					DanmuCore();
-					semaphore.Release();
+					try
+					{
+						DanmuCore();
+					}
+					finally
+					{
+						semaphore.Release();
+					}
 					Thread.Sleep(50);
 				}
 			}
