@@ -123,9 +123,8 @@ namespace DanmuPro.Handler
                 return;
             }
             // Records which overlay block id belongs to which panel, keyed by the panel Guid sent
-            // as dataCategory. Dictionary.Add throws if the same category arrives twice, so each
-            // category is expected to get one response.
-            blockList.Add(e.config.dataCategory, e.config.bid);
+            // as dataCategory. A later reply for the same category replaces the earlier id.
+            blockList[e.config.dataCategory] = e.config.bid;
             // Also writes the bid into any panel already holding a BlockSetting for this category,
             // so later removal by danmuShowModel.blockSetting.bid uses the id the overlay assigned
             // rather than the empty string set at creation.
@@ -195,6 +194,8 @@ namespace DanmuPro.Handler
         {
             //线程同步
             semaphore.WaitOne();
+            try
+            {
             //遍历弹幕显示类
             for (int i = 0; i < danmuShowList.Count; i++)
             {
@@ -266,7 +267,11 @@ namespace DanmuPro.Handler
                     }
                 }
             }
-            semaphore.Release();
+            }
+            finally
+            {
+                semaphore.Release();
+            }
         }
 
         /// <summary>
@@ -873,8 +878,8 @@ namespace DanmuPro.Handler
         /// </summary>
         private void StartDanmuCore()
         {
-            // The try sits outside the loop, so the first exception ends the output thread for
-            // good.
+            // An exception in a pass is logged and the semaphore freed; the thread goes on with
+            // the next pass.
             try
             {
                 while (true)
@@ -882,8 +887,19 @@ namespace DanmuPro.Handler
                     // Held for a full pass over all panels, so receive and settings calls wait at
                     // most one pass plus the sleep.
                     semaphore.WaitOne();
-                    DanmuCore();
-                    semaphore.Release();
+                    try
+                    {
+                        DanmuCore();
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Write(ex.Message, Log.LogType.Error);
+                        Console.WriteLine("---StartFullScreenDanmuCore:" + ex.Message);
+                    }
+                    finally
+                    {
+                        semaphore.Release();
+                    }
                     // The 50 ms pause gives about 20 passes per second and gives other threads a
                     // chance at the semaphore between passes.
                     Thread.Sleep(50);//20次每秒
