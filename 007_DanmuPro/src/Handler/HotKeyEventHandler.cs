@@ -60,8 +60,12 @@ namespace DanmuPro.Handler
             {
                 // keyList is the same list object held by SpeakInfo, so the connect, pause and
                 // speak combos added below also end up in SpeakInfo.KeyList. If SpeakInfo is null,
-                // keyList stays null and no hotkey is registered at all.
+                // a separate list is used so the connect and pause hotkeys are still registered.
                 keyList = _otherProxy.SpeakInfo.KeyList;
+            }
+            if (keyList == null)
+            {
+                keyList = new List<int[]>();
             }
             // Registration must come before Start so the client knows the combos when capture
             // begins.
