@@ -136,6 +136,8 @@ namespace DanmuPro.Handler
         private void HandleDanmu(ShowItem showItem)
         {
             semaphore.WaitOne();
+            try
+            {
             for (int i = 0; i < danmuShowList.Count; i++)
             {
                 OBSDanmuShowModel model = danmuShowList[i];
@@ -209,7 +211,11 @@ namespace DanmuPro.Handler
                     }
                 }
             }
-            semaphore.Release();
+            }
+            finally
+            {
+                semaphore.Release();
+            }
         }
 
         private bool FilterChat(ChatMessage chat, ItemObsListSetting.ShowItem.Function functSetting)
@@ -332,7 +338,7 @@ namespace DanmuPro.Handler
                     if (functSetting.GiftSetting.IsShowPay && !gift.IsFree)
                     {
                         Gift g = GiftBLL.GetGiftById(gift.GiftId);
-                        if (g != null && g.Prices != null)
+                        if (g != null && g.Prices != null && ClientProxy.Instance().DefaultCurrency != null)
                         {
                             string name = g.Nickname + "-";
                             string currencyType = ClientProxy.Instance().DefaultCurrency.Name;
@@ -608,8 +614,18 @@ namespace DanmuPro.Handler
                 while (true)
                 {
                     semaphore.WaitOne();
-                    DanmuCore();
-                    semaphore.Release();
+                    try
+                    {
+                        DanmuCore();
+                    }
+                    catch (Exception err)
+                    {
+                        Log.Write(err.Message, Log.LogType.ERROR);
+                    }
+                    finally
+                    {
+                        semaphore.Release();
+                    }
                     Thread.Sleep(50);
                 }
             }
