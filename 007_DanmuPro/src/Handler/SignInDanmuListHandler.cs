@@ -126,28 +126,34 @@ namespace DanmuPro.Handler
                 for (int i = 0; i < e.danmus.Count; i++)
                 {
                     SignInDanmu signInDanmu = GetSignInDanmu(e.danmus[i]);
-                    // A null conversion (null message or empty nickname) ends the whole batch, so
-                    // the messages after it in this call are not queued.
+                    // A null conversion (null message or empty nickname) skips only that message,
+                    // so the messages after it in this call are still queued.
                     if (null == signInDanmu)
-                    { return; }
+                    { continue; }
 
                     // 签到队列
-                    if (MAX_QUEUE_LENGTH <= CacheQueue.Count)
-                    { CacheQueue.Dequeue(); }
-
-                    // The original message from the batch is queued here, not the converted copy
-                    // from GetSignInDanmu, which serves only as a null check.
-                    CacheQueue.Enqueue(e.danmus[i]);
-                    // 查询队列
-                    if (MAX_QUERY_QUEUE_LENGTH <= QueryCacheQueue.Count)
-                    { QueryCacheQueue.Dequeue(); }
-                    if (e.danmus[i] is SignInChatMessage)
+                    lock (CacheQueue)
                     {
-                        SignInChatMessage chatMessage = e.danmus[i] as SignInChatMessage;
-                        // Only chats that equal the query text go into the query queue, so Query
-                        // sees nothing else.
-                        if (null != chatMessage && null != settings && chatMessage.Text.Equals(settings.FindSignInQueryDanmu()))
-                        { QueryCacheQueue.Enqueue(e.danmus[i]); }
+                        if (MAX_QUEUE_LENGTH <= CacheQueue.Count)
+                        { CacheQueue.Dequeue(); }
+
+                        // The original message from the batch is queued here, not the converted copy
+                        // from GetSignInDanmu, which serves only as a null check.
+                        CacheQueue.Enqueue(e.danmus[i]);
+                    }
+                    // 查询队列
+                    lock (QueryCacheQueue)
+                    {
+                        if (MAX_QUERY_QUEUE_LENGTH <= QueryCacheQueue.Count)
+                        { QueryCacheQueue.Dequeue(); }
+                        if (e.danmus[i] is SignInChatMessage)
+                        {
+                            SignInChatMessage chatMessage = e.danmus[i] as SignInChatMessage;
+                            // Only chats that equal the query text go into the query queue, so Query
+                            // sees nothing else.
+                            if (null != chatMessage && null != settings && chatMessage.Text.Equals(settings.FindSignInQueryDanmu()))
+                            { QueryCacheQueue.Enqueue(e.danmus[i]); }
+                        }
                     }
                 }
             }
@@ -261,7 +267,11 @@ namespace DanmuPro.Handler
             // One message is taken per pass, so throughput is limited to about one message every
             // 30 ms.
             lock (CacheQueue)
-            { signInDanmu = CacheQueue.Dequeue(); }
+            {
+                if (0 == CacheQueue.Count)
+                { return; }
+                signInDanmu = CacheQueue.Dequeue();
+            }
 
             CalcIntegralDetail(signInDanmu);
         }
