@@ -268,10 +268,9 @@ namespace DanmuPro.Handler
                 return "";
             }
             // Each line of the template is one variant; blank lines are dropped, so a template
-            // with only line breaks gives an empty array and Next(0) returns 0, which throws on
-            // the index below.
+            // with only line breaks gives an empty array and nothing is sent.
             string[] formats = format.Split(new string[] { DanmuConfig.NEW_LINE }, StringSplitOptions.RemoveEmptyEntries);
-            if (formats == null)
+            if (formats == null || formats.Length == 0)
             {
                 return "";
             }
@@ -325,7 +324,7 @@ namespace DanmuPro.Handler
                 return "";
             }
             string[] formats = format.Split(new string[] { DanmuConfig.NEW_LINE }, StringSplitOptions.RemoveEmptyEntries);
-            if (formats == null)
+            if (formats == null || formats.Length == 0)
             {
                 return "";
             }
@@ -362,7 +361,7 @@ namespace DanmuPro.Handler
                 return "";
             }
             string[] formats = format.Split(new string[] { DanmuConfig.NEW_LINE }, StringSplitOptions.RemoveEmptyEntries);
-            if (formats == null)
+            if (formats == null || formats.Length == 0)
             {
                 return "";
             }
