@@ -178,6 +178,8 @@ namespace DanmuPro.Handler
                 // Queues a copy so the read flags and timestamps set while showing don't touch the
                 // caller's item.
                 ShowItem item = GetNewItem(showItem);
+                lock (danmuShow.needShowList)
+                {
                 danmuShow.needShowList.Add(item);
                 // Once the list passes 100 entries the oldest 50 are dropped, e.g. 101 entries
                 // become 51.
@@ -189,6 +191,7 @@ namespace DanmuPro.Handler
                         danmuShow.needShowList[i] = null;
                     }
                     danmuShow.needShowList.RemoveRange(0, deleteCount);
+                }
                 }
             }
         }
@@ -437,6 +440,7 @@ namespace DanmuPro.Handler
             Settings settings = Settings.Instance();
             int deleteCount = 0;
             List<ShowItem> unshowList = new List<ShowItem>();
+            lock (danmuShow.needShowList)
             for (int i = 0; i < danmuShow.needShowList.Count; i++)
             {
                 ShowItem temp = danmuShow.needShowList[i];
