@@ -146,7 +146,10 @@ namespace DanmuPro.Handler
                     if (_setting.readSetting == null) continue;
 
                     ReadModel tempReadModel = new ReadModel(e.danmus[i], _setting.readSetting);
-                    readList.Add(tempReadModel);
+                    lock (readList)
+                    {
+                        readList.Add(tempReadModel);
+                    }
                     if (e.readSetting == null || e.readSetting.danmuItemSetting == null)
                     {
                         return;
@@ -154,8 +157,8 @@ namespace DanmuPro.Handler
                     _cache = e.readSetting.danmuItemSetting.ReadCache;
                     _cdMillis = e.readSetting.danmuItemSetting.ReadCd * 1000;
 
-                    // Trimming is done under the readList lock, while the Add above is done
-                    // outside it. The reader thread takes the same lock when it removes entries
+                    // Trimming is done under the readList lock, as is the Add above. The
+                    // reader thread takes the same lock when it removes entries
                     // that have been read.
                     if (readList.Count > _cache)
                     {
@@ -902,9 +905,9 @@ namespace DanmuPro.Handler
             try
             {
                 WaveOutEvent waveOut = new WaveOutEvent();              //创建WaveOutEvent对象
-                // The device index is read on the UI thread through BeginInvoke, because the combo
-                // box belongs to the dispatcher. The player is stored before that callback runs.
-                window.Dispatcher.BeginInvoke(
+                // The device index is read on the UI thread through Invoke, because the combo
+                // box belongs to the dispatcher. The player is stored after that callback runs.
+                window.Dispatcher.Invoke(
                         DispatcherPriority.Normal,
                         (ThreadStart)delegate () //异步修改界面元素
                         {
@@ -934,7 +937,7 @@ namespace DanmuPro.Handler
             try
             {
                 DirectSoundOut directSount = new DirectSoundOut();          //创建DirectSoundOut播放器
-                window.Dispatcher.BeginInvoke(
+                window.Dispatcher.Invoke(
                         DispatcherPriority.Normal,
                         (ThreadStart)delegate () //异步修改界面元素
                         {
@@ -963,7 +966,7 @@ namespace DanmuPro.Handler
             try
             {
                 WasapiOut wasapi = new WasapiOut();             //创建WasapiOut对象
-                window.Dispatcher.BeginInvoke(
+                window.Dispatcher.Invoke(
                         DispatcherPriority.Normal,
                         (ThreadStart)delegate () //异步修改界面元素
                         {
@@ -992,7 +995,7 @@ namespace DanmuPro.Handler
             try
             {
                 AsioOut asioOut = null;
-                window.Dispatcher.BeginInvoke(
+                window.Dispatcher.Invoke(
                         DispatcherPriority.Normal,
                         (ThreadStart)delegate () //异步修改界面元素
                         {
