@@ -132,7 +132,10 @@ namespace DanmuPro.Handler
                     {
 
                         ReadModel readModel = new ReadModel(e.danmus[i], _setting.readSetting);
-                        readList.Add(readModel);
+                        lock (readList)
+                        {
+                            readList.Add(readModel);
+                        }
                         // Without event settings, the method returns after queuing only the first
                         // message, leaving cache size and cooldown unchanged.
                         if (e.readSetting == null || e.readSetting.danmuItemSetting == null)
@@ -168,13 +171,14 @@ namespace DanmuPro.Handler
 
         public void StartupVoice()
         {
+            _isStop = false;
             AppBLL.StartThread(StartupVoiceAsync);
         }
 
         private void StartupVoiceAsync()
         {
-            // Runs until ClearReadList sets _isStop. Nothing here clears it again, so a later
-            // StartupVoice thread exits at once.
+            // Runs until ClearReadList sets _isStop. StartupVoice clears it again before starting
+            // a new thread.
             while (!_isStop)
             {
                 PlayContent();
@@ -311,11 +315,11 @@ namespace DanmuPro.Handler
             // With ten entries queued and index 6 picked, entries 0 to 6 go and three remain, so
             // earlier unread messages are dropped. This uses the same lock as the trim in
             // OnDanmuListReceive.
-            if (readList.Contains(readList[index]))
+            if (readList.Contains(readModel))
             {
                 lock (readList)
                 {
-                    int index1 = readList.IndexOf(readList[index]);
+                    int index1 = readList.IndexOf(readModel);
                     for (int i = 0;i < index1 + 1; i++)
                     {
                         readList[i] = null;
@@ -387,11 +391,11 @@ namespace DanmuPro.Handler
             if (readList.Count <= 0)
                 return;
             // Same head removal as in ReadDanmuMessage; a held-back repeat never reaches it.
-            if (readList.Contains(readList[index]))
+            if (readList.Contains(readModel))
             {
                 lock (readList)
                 {
-                    int index1 = readList.IndexOf(readList[index]);
+                    int index1 = readList.IndexOf(readModel);
                     for (int i = 0; i < index1 + 1; i++)
                     {
                         readList[i] = null;
@@ -421,11 +425,11 @@ namespace DanmuPro.Handler
 
             if (readList.Count <= 0)
                 return;
-            if (readList.Contains(readList[index]))
+            if (readList.Contains(readModel))
             {
                 lock (readList)
                 {
-                    int index1 = readList.IndexOf(readList[index]);
+                    int index1 = readList.IndexOf(readModel);
                     for (int i = 0; i < index1 + 1; i++)
                     {
                         readList[i] = null;
@@ -455,11 +459,11 @@ namespace DanmuPro.Handler
 
             if (readList.Count <= 0)
                 return;
-            if (readList.Contains(readList[index]))
+            if (readList.Contains(readModel))
             {
                 lock (readList)
                 {
-                    int index1 = readList.IndexOf(readList[index]);
+                    int index1 = readList.IndexOf(readModel);
                     for (int i = 0; i < index1 + 1; i++)
                     {
                         readList[i] = null;
@@ -495,11 +499,11 @@ namespace DanmuPro.Handler
 
             if (readList.Count <= 0)
                 return;
-            if (readList.Contains(readList[index]))
+            if (readList.Contains(readModel))
             {
                 lock (readList)
                 {
-                    int index1 = readList.IndexOf(readList[index]);
+                    int index1 = readList.IndexOf(readModel);
                     for (int i = 0; i < index1 + 1; i++)
                     {
                         readList[i] = null;
