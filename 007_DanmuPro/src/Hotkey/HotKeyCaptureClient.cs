@@ -17,6 +17,8 @@ namespace DanmuPro.Hotkey
 
 		private bool canRegister;
 
+		private List<int[]> currentKeys;
+
 		internal HotKeyCaptureClient()
 		{
 			client = ClientHelper.GetClient<IHotKeyCaptureReqMessage, IHotKeyCaptureRespMessage>("Calabash.Business.HotKeyCapture");
@@ -33,6 +35,7 @@ namespace DanmuPro.Hotkey
 		{
 			if (keys != null)
 			{
+				currentKeys = keys;
 				// Before the first welcome, settings are not sent now but from a welcome handler
 				// added here; once that handler has run, later calls send straight away.
 				if (!canRegister)
@@ -41,7 +44,7 @@ namespace DanmuPro.Hotkey
 					{
 						HotkeySettingReq settingReq = new HotkeySettingReq
 						{
-							setting = keys
+							setting = currentKeys
 						};
 						client.SendMessage(settingReq);
 						canRegister = true;
