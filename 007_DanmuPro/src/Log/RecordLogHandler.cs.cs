@@ -91,6 +91,7 @@ namespace DanmuPro.Log
                 return;
             try
             {
+                lock (allQueue) lock (danmuQueue) lock (giftQueue)
                 for (int i = 0; i < e.danmus.Count; i++)
                 {
                     ShowItem item = e.danmus[i];
@@ -152,11 +153,11 @@ namespace DanmuPro.Log
             //一直循环执行
             while (!isStop)
             {
-                // Each pass moves at most one item per queue and then sleeps one second, so each
-                // builder gains at most about 60 lines a minute.
-                InitAllLogBuilder();
-                InitDanmuLogBuilder();
-                InitGiftLogBuilder();
+                // Each pass moves the items that were queued when it began and then sleeps one
+                // second.
+                for (int n = allQueue.Count; n > 0; n--) InitAllLogBuilder();
+                for (int n = danmuQueue.Count; n > 0; n--) InitDanmuLogBuilder();
+                for (int n = giftQueue.Count; n > 0; n--) InitGiftLogBuilder();
                 Thread.Sleep(1000);
             }
         }
@@ -349,7 +350,11 @@ namespace DanmuPro.Log
             if (settings.FindSetLogAllFlag())
             {
                 //得到弹幕列表
-                ShowItem item = allQueue.Dequeue();
+                ShowItem item;
+                lock (allQueue)
+                {
+                    item = allQueue.Count > 0 ? allQueue.Dequeue() : null;
+                }
                 // The item is already dequeued, so an item that returns here is never logged.
                 if (item == null)
                     return;
@@ -433,7 +438,11 @@ namespace DanmuPro.Log
             if (settings.FindSetLogDanmuFlag())
             {
                 //得到弹幕列表
-                ShowItem item = danmuQueue.Dequeue();
+                ShowItem item;
+                lock (danmuQueue)
+                {
+                    item = danmuQueue.Count > 0 ? danmuQueue.Dequeue() : null;
+                }
                 if (item == null)
                     return;
                 //日期
@@ -469,7 +478,11 @@ namespace DanmuPro.Log
             if (settings.FindSetLogGiftFlag())
             {
                 //得到弹幕列表
-                ShowItem item = giftQueue.Dequeue();
+                ShowItem item;
+                lock (giftQueue)
+                {
+                    item = giftQueue.Count > 0 ? giftQueue.Dequeue() : null;
+                }
                 if (item == null)
                     return;
                 //日期
