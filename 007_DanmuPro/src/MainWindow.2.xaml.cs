@@ -457,7 +457,10 @@ namespace DanmuPro
             {
                 // Only non-blank errors are queued, and the connect button state is refreshed only
                 // for those.
-                danmuPool.Push(new ShowItem(message, ShowItem.Type.Error));
+                lock (danmuPool)
+                {
+                    danmuPool.Push(new ShowItem(message, ShowItem.Type.Error));
+                }
                 SetConnectButtonState();
             }
         }
@@ -955,10 +958,14 @@ namespace DanmuPro
 
                         }
                         // 读取礼物合并
-                        if (!send.HitTotal)
+                        // With merge on only the combo total (HitTotal) is read, with merge off only
+                        // the single hits, so each gift is read once.
+                        if (isMerge && !send.HitTotal)
                         {
-                            // A gift with HitTotal false is never read, whatever the read settings
-                            // are.
+                            flag = false;
+                        }
+                        else if (!isMerge && send.HitTotal)
+                        {
                             flag = false;
                         }
 
