@@ -82,9 +82,10 @@ namespace DanmuPro.Market.Cache {
                 if(_templateRemoveHandler != null) {
                     _templateRemoveHandler(this, mid);
                 }
-                // Any matching limit removes the whole entry for every user, not only this user's
-                // access.
-                if(this.Templates != null && this.Templates.ContainsKey(mid)) {
+                // Only a private entry is removed as a whole; other limits keep the entry with
+                // this user's access change.
+                if(this.Templates != null && this.Templates.ContainsKey(mid)
+                    && this.Templates[mid].permissions.limit.Equals("private")) {
                     this.Templates.Remove(mid);
                 }
             }
