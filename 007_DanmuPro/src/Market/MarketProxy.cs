@@ -121,7 +121,7 @@ namespace DanmuPro.Market
         {
             if (null != _marketCachePool)
             {
-                if (0 < _marketCachePool.MasterNavigations.Count)
+                if (null != _marketCachePool.MasterNavigations && 0 < _marketCachePool.MasterNavigations.Count)
                     return _marketCachePool.MasterNavigations.First();
                 else
                     return null;
@@ -380,7 +380,7 @@ namespace DanmuPro.Market
                 return null;
             }
             var subIdValues = _marketCachePool.SubNavigationDict.First();
-            if (null == subIdValues.Value || null == subIdValues.Value.First())
+            if (null == subIdValues.Value || null == subIdValues.Value.FirstOrDefault())
             {
                 return null;
             }
@@ -706,7 +706,7 @@ namespace DanmuPro.Market
                 "page",
                 1),
                 LoginProxy.LoginInfo.AccessToken, 5000));
-            if (null == listResponse)
+            if (null == listResponse || null == listResponse.data)
                 return null;
             var infos = listResponse.data;
             Sort(ref infos);
@@ -753,6 +753,10 @@ namespace DanmuPro.Market
             if (!_responseCacheProxy.MarketSnapshot.template_mapping.ContainsKey(subId))
             {
                 _responseCacheProxy.MarketSnapshot.template_mapping.Add(subId, data);
+            }
+            else
+            {
+                _responseCacheProxy.MarketSnapshot.template_mapping[subId] = data;
             }
             _responseCacheProxy.MarketSnapshot.ResetDeadline();
             _responseCacheProxy.LocalizeMarketSnapshot();
@@ -803,6 +807,8 @@ namespace DanmuPro.Market
                    MethodBase.GetCurrentMethod().Name);
             }
 
+            if (null == dtlInfos)
+                return null;
             Cache2Pool(templateId, dtlInfos);
             return _marketCachePool.TemplateDetailDict[templateId];
         }
@@ -836,7 +842,7 @@ namespace DanmuPro.Market
                 typeFullName,
                 MethodBase.GetCurrentMethod().Name);
 
-            return infos.First();
+            return null == infos ? null : infos.FirstOrDefault();
         }
 
         private void Cache2Pool(int subId, IList<TemplateInfo> templateInfos)
