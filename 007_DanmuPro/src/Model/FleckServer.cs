@@ -87,7 +87,7 @@ namespace DanmuPro.Model
                 socket.OnOpen = () =>
                 {
                     ConsoleBLL.LogInfo(string.Format("{0} Opened!", LOCATION));
-                    allSockets.Add(socket);
+                    lock (allSockets) allSockets.Add(socket);
                     // Each new client first gets the raw generatedKey, from which it derives the
                     // same practicalKey to decrypt later frames.
                     socket.Send(generatedKey);
@@ -98,14 +98,14 @@ namespace DanmuPro.Model
                 socket.OnClose = () =>
                 {
                     ConsoleBLL.LogWraning(string.Format("{0} Closed!", LOCATION));
-                    allSockets.Remove(socket);
+                    lock (allSockets) allSockets.Remove(socket);
                 };
 
                 socket.OnMessage = message =>
                 {
                     ConsoleBLL.LogInfo(string.Format("{0}", message));
                     // Incoming text is echoed unencrypted to every connected client.
-                    allSockets.ForEach(s => s.Send("Echo: " + message));
+                    SnapshotSockets().ToList().ForEach(s => s.Send("Echo: " + message));
                 };
             });
         }
@@ -121,7 +121,7 @@ namespace DanmuPro.Model
             //SMS4加密
             byte[] sms4Json = SMSEncrypt(json);
             // All clients receive the same ciphertext, since one key is shared per run.
-            foreach (var socket in allSockets)
+            foreach (var socket in SnapshotSockets())
             {
                 socket.Send(sms4Json);
             }
@@ -131,6 +131,14 @@ namespace DanmuPro.Model
         {
             byte[] plainText = Encoding.UTF8.GetBytes(originalMessage);//明文格式01
             return sms4.Encrypt(plainText, practicalKey);//密文
+        }
+
+        private IWebSocketConnection[] SnapshotSockets()
+        {
+            lock (allSockets)
+            {
+                return allSockets.ToArray();
+            }
         }
         #endregion
     }
