@@ -38,7 +38,7 @@ namespace DanmuPro.Model
                 return "";
             }
 
-            string value = Obj is string ? string.Format("\"{0}\"", Obj.ToString()) : Obj.ToString();
+            string value = Obj is string ? string.Format("\"{0}\"", Obj.ToString().Replace("\\", "\\\\").Replace("\"", "\\\"")) : Obj.ToString();
 
             return string.Format("{0}{1}", string.IsNullOrEmpty(Name) ? "" : string.Format("\"{0}\":", Name), value);
         }
