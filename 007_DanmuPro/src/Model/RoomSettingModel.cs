@@ -78,13 +78,13 @@ namespace DanmuPro.Model
         }
 
         /// <summary>
-        /// Server has no loader, so after construction it keeps its default until set; every other
-        /// setting is read back from the INI file here.
+        /// Every setting is read back from the INI file here.
         /// </summary>
         internal void LoadSubSettings()
         {
             LoadPlatformId();
             LoadRoomName();
+            LoadServer();
             LoadConnectAuto();
             LoadPlatformCookies();
             LoadDebug();
@@ -143,6 +143,12 @@ namespace DanmuPro.Model
                     _ini.WriteString(NODE_ROOM, KEY_SERVER, _server, "UTF-8");
                 }
             }
+        }
+        private void LoadServer()
+        {
+            if (_ini == null) return;
+
+            _server = DanmuPro.BLL.SettingsBLL.ReadStringSettings(_ini, NODE_ROOM, KEY_SERVER, DEFAULT_SERVER);
         }
 
         private bool _connectAuto = DEFAULT_CONNECTAUTO;
