@@ -419,19 +419,19 @@ namespace DanmuPro.Model {
                 _speakThanksGiftRandomSuffixKey = SettingsBLL.ReadStringSettings(_ini, _nodeName, KEY_THANKSGIFT_RANDOMSUFFIXKEY, DEFAULT_THANKGIFT_RANDOMSUFFIXKEY);
             }
 
-            private string _speakThanksGiftRandomSuffix = DEFAULT_THANKGIFT_RANDOMSUFFIXKEY;
+            private string _speakThanksGiftRandomSuffix = DEFAULT_THANKGIFT_RANDOMSUFFIX;
             internal string SpeakThanksGiftRandomSuffix {
-                get { return _speakThanksGiftRandomSuffixKey; }
+                get { return _speakThanksGiftRandomSuffix; }
                 set {
-                    _speakThanksGiftRandomSuffixKey = value;
+                    _speakThanksGiftRandomSuffix = value;
                     if (_ini != null) {
-                        _ini.WriteString(_nodeName, KEY_THANKSGIFT_RANDOMSUFFIXKEY, _speakThanksGiftRandomSuffixKey, "UTF-8");
+                        _ini.WriteString(_nodeName, KEY_THANKSGIFT_RANDOMSUFFIX, _speakThanksGiftRandomSuffix, "UTF-8");
                     }
                 }
             }
             internal void LoadSpeakThanksGiftRandomSuffix() {
                 if (_ini == null) { return; }
-                _speakThanksGiftRandomSuffixKey = SettingsBLL.ReadStringSettings(_ini, _nodeName, KEY_THANKSGIFT_RANDOMSUFFIXKEY, DEFAULT_THANKGIFT_RANDOMSUFFIXKEY);
+                _speakThanksGiftRandomSuffix = SettingsBLL.ReadStringSettings(_ini, _nodeName, KEY_THANKSGIFT_RANDOMSUFFIX, DEFAULT_THANKGIFT_RANDOMSUFFIX);
             }
 
 
@@ -659,19 +659,19 @@ namespace DanmuPro.Model {
             }
 
 
-            private string _speakThanksFollowRandomSuffix = DEFAULT_THANKSFOLLOW_RANDOMSUFFIXKEY;
+            private string _speakThanksFollowRandomSuffix = DEFAULT_THANKSFOLLOW_RANDOMSUFFIX;
             internal string SpeakThanksFollowRandomSuffix {
-                get { return _speakThanksFollowRandomSuffixKey; }
+                get { return _speakThanksFollowRandomSuffix; }
                 set {
-                    _speakThanksFollowRandomSuffixKey = value;
+                    _speakThanksFollowRandomSuffix = value;
                     if (_ini != null) {
-                        _ini.WriteString(this._nodeName, KEY_THANKSFOLLOW_RANDOMSUFFIXKEY, _speakThanksFollowRandomSuffixKey, "UTF-8");
+                        _ini.WriteString(this._nodeName, KEY_THANKSFOLLOW_RANDOMSUFFIX, _speakThanksFollowRandomSuffix, "UTF-8");
                     }
                 }
             }
             internal void LoadSpeakThanksFollowRandomSuffix() {
                 if (_ini == null) { return; }
-                _speakThanksFollowRandomSuffixKey = SettingsBLL.ReadStringSettings(_ini, _nodeName, KEY_THANKSFOLLOW_RANDOMSUFFIXKEY, DEFAULT_THANKSFOLLOW_RANDOMSUFFIXKEY);
+                _speakThanksFollowRandomSuffix = SettingsBLL.ReadStringSettings(_ini, _nodeName, KEY_THANKSFOLLOW_RANDOMSUFFIX, DEFAULT_THANKSFOLLOW_RANDOMSUFFIX);
             }
 
             private bool _speakIsThanksFollowVip = DEFAULT_IS_SPEAK_THANKSFOLLOW_VIP;
@@ -874,19 +874,19 @@ namespace DanmuPro.Model {
             }
 
 
-            private string _speakWelcomeJoinRandomSuffix = DEFAULT_WELCOMEJOIN_RANDOMSUFFIXKEY;
+            private string _speakWelcomeJoinRandomSuffix = DEFAULT_WELCOMEJOIN_RANDOMSUFFIX;
             internal string SpeakWelcomeJoinRandomSuffix {
-                get { return _speakWelcomeJoinRandomSuffixKey; }
+                get { return _speakWelcomeJoinRandomSuffix; }
                 set {
-                    _speakWelcomeJoinRandomSuffixKey = value;
+                    _speakWelcomeJoinRandomSuffix = value;
                     if (_ini != null) {
-                        _ini.WriteString(_nodeName, KEY_WELCOMEJOIN_RANDOMSUFFIXKEY, _speakWelcomeJoinRandomSuffixKey, "UTF-8");
+                        _ini.WriteString(_nodeName, KEY_WELCOMEJOIN_RANDOMSUFFIX, _speakWelcomeJoinRandomSuffix, "UTF-8");
                     }
                 }
             }
             internal void LoadSpeakWelcomeJoinRandomSuffix() {
                 if (_ini == null) { return; }
-                _speakWelcomeJoinRandomSuffixKey = SettingsBLL.ReadStringSettings(_ini, _nodeName, KEY_WELCOMEJOIN_RANDOMSUFFIXKEY, DEFAULT_WELCOMEJOIN_RANDOMSUFFIXKEY);
+                _speakWelcomeJoinRandomSuffix = SettingsBLL.ReadStringSettings(_ini, _nodeName, KEY_WELCOMEJOIN_RANDOMSUFFIX, DEFAULT_WELCOMEJOIN_RANDOMSUFFIX);
             }
 
 
