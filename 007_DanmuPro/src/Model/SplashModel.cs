@@ -461,11 +461,14 @@ namespace DanmuPro.Model
             }
             catch
             {
-
+                if (_obsDirectoryList == null)
+                {
+                    _obsDirectoryList = new OBSDirectoryList();
+                }
             }
 
-            // Returns true even when an exception was swallowed; _obsDirectoryList may then still
-            // be null.
+            // Returns true even when an exception was swallowed; _obsDirectoryList is then an
+            // empty list.
             return true;
         }
 
