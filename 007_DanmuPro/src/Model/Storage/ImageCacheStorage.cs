@@ -95,7 +95,7 @@ namespace DanmuPro.Model.Storage
                 {
                     try
                     {
-                        this.DownloadPicture(url, img, 100);
+                        this.DownloadPicture(url, img, -1);
                         this._imageCacheDic.Add(url, img);
                     }
                     catch
@@ -111,7 +111,7 @@ namespace DanmuPro.Model.Storage
                     {
                         try
                         {
-                            this.DownloadPicture(url, img, 100);
+                            this.DownloadPicture(url, img, -1);
                         }
                         catch
                         {
@@ -153,7 +153,7 @@ namespace DanmuPro.Model.Storage
             {
                 HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(picUrl);
                 // Timeout is in milliseconds; -1 keeps the request default. GetCachePath passes
-                // 100, so a slow response throws and its caller catches it.
+                // -1, and a request that times out throws and its caller catches it.
                 if (timeOut != -1)
                 {
                     req.Timeout = timeOut;
