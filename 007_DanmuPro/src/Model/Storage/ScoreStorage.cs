@@ -166,9 +166,14 @@ namespace DanmuPro.Model.Storage
             if (_scoreCacheStorage == null || _scoreCacheStorage.cacheList.Count == 0)
             { return; }
             int currentStamp = DateTimeBLL.CurrentSecondStamp();
-            for (int i = 0; i < _scoreCacheStorage.cacheList.Count; i++)
+            ScoreCacheStorage.CacheCell[] cacheSnapshot;
+            lock (_scoreCacheStorage.cacheList)
             {
-                string reqStr = _scoreCacheStorage.cacheList[i].Request;
+                cacheSnapshot = _scoreCacheStorage.cacheList.ToArray();
+            }
+            for (int i = 0; i < cacheSnapshot.Length; i++)
+            {
+                string reqStr = cacheSnapshot[i].Request;
                 int sencondStamp = DateTimeBLL.CurrentSecondStamp();
 
                 var signIn = (IAccountMessage)ScoreBLL.ConverMsgToRequest(reqStr);
