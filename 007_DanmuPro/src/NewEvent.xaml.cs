@@ -415,6 +415,7 @@ namespace DanmuPro
             // Keeps a map from file path to MD5 in iniMD5.txt under the personal folder. A path in
             // the set is unique, so Add cannot meet a duplicate key.
             Dictionary<string, string> dicFileIsCheck = new Dictionary<string, string>();
+            bool isNeedSend = true;
             try
             {
                 // 获取文件md5
@@ -445,6 +446,7 @@ namespace DanmuPro
 
                     if (dicMd5File != null)
                     {
+                        isNeedSend = false;
                         //如果有不同项需上传
                         foreach (var itemIni in dicFileIsCheck)
                         {
@@ -453,6 +455,7 @@ namespace DanmuPro
                             // stops after the first difference.
                             if (!dicMd5File.Contains(itemIni))
                             {
+                                isNeedSend = true;
                                 strTemp = CalabashTools.SerializeJson<Dictionary<string, string>>.ConvertJson(dicFileIsCheck);
                                 CalabashTools.FileIO.Write2File(strMd5FileName, strTemp);
                                 break;
@@ -471,7 +474,7 @@ namespace DanmuPro
             catch
             {
             }
-            return true;
+            return isNeedSend;
         }
         #endregion
 
