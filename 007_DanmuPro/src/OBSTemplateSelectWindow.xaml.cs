@@ -218,6 +218,7 @@ namespace DanmuPro
 			if (!this.ExistTemplateByUser())
 			{
 				this.RefreshEmptyView();
+				return;
 			}
 			ISet<string> templatesByUser = this.GetTemplatesByUser();
 			string templateIdByUser = this.UserChosen.GetTemplateIdByUser(this.LoginProxy.LoginUserInfo.UserId);
