@@ -483,6 +483,17 @@ namespace DanmuPro
             return cell;
         }
 
+        private bool RemoveStoredHotKey(HotkeyCell stored)
+        {
+            if (stored == null || stored.KeyList == null || stored.KeyList.Count == 0)
+            {
+                return false;
+            }
+            int[] keyArray = new int[stored.KeyList.Count];
+            stored.KeyList.CopyTo(keyArray, 0);
+            return HotKeyBLL.KeyListRemove(keyList, keyArray);
+        }
+
         private void SetDefaultButton_Click(object sender, RoutedEventArgs e)
         {
             // Every dependency is checked up front, because the dialog callback uses all of them
@@ -542,8 +553,8 @@ namespace DanmuPro
                     _setting.SetSpeakJoinToDefault();
                     _setting.SetConfigSettingDefault();
 
-                    // This clears only the stored connect and pause hotkeys and their boxes. The
-                    // registered key list is left as it is.
+                    // This clears the stored connect and pause hotkeys and their boxes, and takes
+                    // them out of the registered key list.
                     SetConfigHotKeyDefault();
 
                     // Each list stays false unless it exists and its emptied file was written. A
@@ -642,6 +653,13 @@ namespace DanmuPro
             if (keyList == null || _setting == null)
             {
                 return;
+            }
+
+            bool removed = RemoveStoredHotKey(_setting.FindSetConnentDanmuHotkey());
+            removed = RemoveStoredHotKey(_setting.FindSetPauseConnectHotkey()) || removed;
+            if (removed && client != null)
+            {
+                client.RegisteredHotkeys(keyList);
             }
 
             SetConnectDanmuHotkeyTextBox.Text = string.Empty;
