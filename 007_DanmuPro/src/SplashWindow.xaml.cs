@@ -146,22 +146,36 @@ public partial class SplashWindow
 				Console.WriteLine("Open!");
 				// Socket callbacks run off the UI thread while the send button iterates this same
 				// list on the UI thread.
-				allSockets.Add(socket);
+				lock (allSockets)
+				{
+					allSockets.Add(socket);
+				}
 			};
 			socket.OnClose = delegate
 			{
 				Console.WriteLine("Close!");
-				allSockets.Remove(socket);
+				lock (allSockets)
+				{
+					allSockets.Remove(socket);
+				}
 			};
 			socket.OnMessage = delegate(string message)
 			{
 				Console.WriteLine(message);
-				allSockets.ForEach(delegate(IWebSocketConnection s)
+				GetSocketsSnapshot().ForEach(delegate(IWebSocketConnection s)
 				{
 					s.Send("Echo: " + message);
 				});
 			};
 		});
+	}
+
+	private List<IWebSocketConnection> GetSocketsSnapshot()
+	{
+		lock (allSockets)
+		{
+			return new List<IWebSocketConnection>(allSockets);
+		}
 	}
 
 	/// <summary>
@@ -171,7 +185,7 @@ public partial class SplashWindow
 	{
 		if (!string.IsNullOrEmpty(testJson))
 		{
-			foreach (IWebSocketConnection allSocket in allSockets)
+			foreach (IWebSocketConnection allSocket in GetSocketsSnapshot())
 			{
 				allSocket.Send(testJson);
 			}
