@@ -840,7 +840,7 @@ namespace DanmuPro.Support
         private void SaveOBSFormatSetting()
         {
             //如果对象是空不做处理
-            if (_settings == null || _settings.desktopSetting == null || _settings.obsSetting.obsListSetting == null || _paltformConf == null || _paltformConf.OBSConf == null)
+            if (_settings == null || _settings.desktopSetting == null || _settings.obsSetting == null || _settings.obsSetting.obsListSetting == null || _paltformConf == null || _paltformConf.OBSConf == null)
             {
                 return;
             }
@@ -870,7 +870,7 @@ namespace DanmuPro.Support
         private void SaveFullFormatSetting()
         {
             //如果对象是空不做处理
-            if (_settings == null || _settings.desktopSetting == null || _settings.fullScreenSetting.fullScreenListSetting == null || _paltformConf == null || _paltformConf.FullScreenConf == null)
+            if (_settings == null || _settings.desktopSetting == null || _settings.fullScreenSetting == null || _settings.fullScreenSetting.fullScreenListSetting == null || _paltformConf == null || _paltformConf.FullScreenConf == null)
             {
                 return;
             }
