@@ -517,10 +517,10 @@ namespace DanmuPro
         /// </summary>
         private void Timer_Tick(object sender, EventArgs e)
         {
-            // All three must hold: the static allow flag, this window's own Topmost setting
-            // (turned off by the user or forced on by mouse-through), and a listed full-screen
-            // program in front.
-            isShowTop = allowShowTop && this.Topmost && IsDanmulistTopExeRunning();
+            // All four must hold: the static allow flag, this window's own Topmost setting
+            // (turned off by the user or forced on by mouse-through), the window being visible,
+            // and a listed full-screen program in front.
+            isShowTop = allowShowTop && this.Topmost && this.IsVisible && IsDanmulistTopExeRunning();
             if (isShowTop)
             {
                 // -1 is HWND_TOPMOST, and the flags 0x0001 | 0x0040 are SWP_NOSIZE |
