@@ -12,6 +12,7 @@ namespace DanmuPro.UI.Windows
     {
         public ConfigSelectWindow()
         {
+            InitializeComponent();
         }
     }
 }
