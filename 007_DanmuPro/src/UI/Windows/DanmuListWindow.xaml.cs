@@ -15,6 +15,7 @@ namespace DanmuPro.UI.Windows
     {
         public DanmuListWindow()
         {
+            InitializeComponent();
         }
     }
 }
