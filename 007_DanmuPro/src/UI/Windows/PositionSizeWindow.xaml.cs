@@ -10,6 +10,7 @@ namespace DanmuPro.UI.Windows
     {
         public PositionSizeWindow()
         {
+            InitializeComponent();
         }
     }
 }
