@@ -714,7 +714,7 @@ Visibility.Visible :Visibility.Collapsed;
         {
             if (this._platformConf == null ||
                 this._platformConf.FullScreenConf == null ||
-                this._platformConf.FullScreenConf.FollowConf == null ||
+                this._platformConf.FullScreenConf.SignInConf == null ||
                 this.currentSetting == null)
             {
                 return;
