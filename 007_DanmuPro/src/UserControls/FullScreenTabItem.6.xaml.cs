@@ -485,7 +485,7 @@ namespace DanmuPro.UserControls
             }
             else if (sender == this.FreeGiftSenderNameCheckBox)
             {
-                currentSetting.FunctSetting.GiftSetting.IsFreeName = this.FreeGiftSenderNameCheckBox.IsChecked.Value;
+                currentSetting.FunctSetting.GiftSetting.IsFreeUserName = this.FreeGiftSenderNameCheckBox.IsChecked.Value;
                 this.SaveSetting();
             }
             else if (sender == this.FreeGiftSenderLevelCheckBox)
