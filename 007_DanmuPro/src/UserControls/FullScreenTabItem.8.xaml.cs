@@ -605,8 +605,8 @@ namespace DanmuPro.UserControls
             }
         }
         /// <summary>
-        /// This returns -1 only when there is no list at all. When no entry has this tab's name it
-        /// returns 0, so SaveSetting would then overwrite the first entry.
+        /// This returns -1 when there is no list at all or when no entry has this tab's name, so
+        /// SaveSetting then saves nothing.
         /// </summary>
         private int FindListIndex()
         {
@@ -618,7 +618,7 @@ namespace DanmuPro.UserControls
             {
                 return -1;
             }
-            int index = 0;
+            int index = -1;
             for (var i = 0; i < settings.fullScreenSetting.fullScreenListSetting.list.Count; i++)
             {
                 if (tabItemName.Equals(settings.fullScreenSetting.fullScreenListSetting.list[i].Name))
