@@ -886,11 +886,18 @@ namespace DanmuPro.UserControls
         {
             FullStyleStackPanel = Add(root, new StackPanel());
             // The back button that returns to the function panel. It is not kept in a field.
-            AddButton(FullStyleStackPanel, SwitchToFunctionSetButton_Click);
+            var backButton = AddButton(FullStyleStackPanel, SwitchToFunctionSetButton_Click);
 
             // The scroll page is nested inside FullStyleStackPanel, below the back button, rather
             // than directly in root.
             var page = AddScrollPage(FullStyleStackPanel, out FullStyleScrollViewer);
+            // The StackPanel gives its children unlimited height, so the scroll viewer is capped
+            // to the space left under the back button.
+            root.SizeChanged += (sender, e) =>
+            {
+                var available = root.ActualHeight - backButton.DesiredSize.Height;
+                FullStyleScrollViewer.MaxHeight = available > 0 ? available : 0;
+            };
 
             FullStyleSizeStackPanel = Add(page, new StackPanel());
             // The lines, width and opacity sliders share SurfaceSlider_ValueChanged. Each is
