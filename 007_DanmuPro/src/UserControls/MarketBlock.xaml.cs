@@ -172,7 +172,7 @@ namespace DanmuPro.UserControls
                         Thread.Sleep(25);
                     }
                 }
-            })).Start();
+            })) { IsBackground = true }.Start();
         }
         #endregion
     }
