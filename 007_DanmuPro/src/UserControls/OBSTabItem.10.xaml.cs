@@ -73,7 +73,7 @@ namespace DanmuPro.UserControls
             }
             else if (sender == FreeGiftSenderNameCheckBox)
             {
-                currentSetting.FunctSetting.GiftSetting.IsFreeName = FreeGiftSenderNameCheckBox.IsChecked.Value;
+                currentSetting.FunctSetting.GiftSetting.IsFreeUserName = FreeGiftSenderNameCheckBox.IsChecked.Value;
                 SaveSetting();
                 AppBLL.SendUpdateModelJson(Encrypt.TEXT("gift_free.user_name.show"), tabItemGuid, ObsJsonModel.Type.update);
             }
