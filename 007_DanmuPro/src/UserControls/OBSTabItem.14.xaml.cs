@@ -101,7 +101,7 @@ namespace DanmuPro.UserControls
         private void ModelChange_Click(object sender, RoutedEventArgs e)
         {
             // Without a current template there is nothing to show as selected in the picker.
-            if (null == currentSetting.StyleSetting || String.IsNullOrEmpty(currentSetting.StyleSetting.Template))
+            if (null == currentSetting || null == currentSetting.StyleSetting || String.IsNullOrEmpty(currentSetting.StyleSetting.Template))
             {
                 return;
             }
@@ -297,8 +297,8 @@ namespace DanmuPro.UserControls
 
         #region 字体颜色设置
         /// <summary>
-        /// Finds this tab's entry in the saved overlay list by tab name. Returns -1 only when the
-        /// list is missing or empty.
+        /// Finds this tab's entry in the saved overlay list by tab name. Returns -1 when the
+        /// list is missing or empty, or when no entry has this tab's name.
         /// </summary>
         private int FindListIndex()
         {
@@ -307,7 +307,7 @@ namespace DanmuPro.UserControls
             {
                 return -1;
             }
-            int result = 0;
+            int result = -1;
             for (int i = 0; i < settings.obsSetting.obsListSetting.list.Count; i++)
             {
                 if (tabItemName.Equals(settings.obsSetting.obsListSetting.list[i].Name))
