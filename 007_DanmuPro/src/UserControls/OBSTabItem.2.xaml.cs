@@ -448,7 +448,7 @@ namespace DanmuPro.UserControls
 
         private void SignInControlDisplay()
         {
-            if (_platformConf == null || _platformConf.OBSConf == null || _platformConf.OBSConf.FollowConf == null || currentSetting == null)
+            if (_platformConf == null || _platformConf.OBSConf == null || _platformConf.OBSConf.SignInConf == null || currentSetting == null)
             {
                 return;
             }
