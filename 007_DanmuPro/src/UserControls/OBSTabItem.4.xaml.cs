@@ -271,7 +271,7 @@ namespace DanmuPro.UserControls
             #endregion
 
             #region 前景格式
-            FollowRoleRectangle.Fill = new System.Windows.Media.SolidColorBrush(CalabashTools.ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.RankColor));
+            FollowRoleRectangle.Fill = new System.Windows.Media.SolidColorBrush(CalabashTools.ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.RoleColor));
             FollowNameRectangle.Fill = new System.Windows.Media.SolidColorBrush(CalabashTools.ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.UserColor));
             FollowLevelRectangle.Fill = new System.Windows.Media.SolidColorBrush(CalabashTools.ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.LevelColor));
             FollowTitleRectangle.Fill = new System.Windows.Media.SolidColorBrush(CalabashTools.ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.RankColor));
