@@ -299,7 +299,7 @@ namespace DanmuPro.UserControls
                     this.SaveSetting();
                     System.Windows.Media.Color color = ColorUtils.Convert(str);
                     this.FillRectangle(this.RoomMgrLevelRectangle, color);
-                    AppBLL.SendUpdateModelJson(Encrypt.TEXT("dm_anchor.level.color"), tabItemGuid, Model.ObsJsonModel.Type.update);
+                    AppBLL.SendUpdateModelJson(Encrypt.TEXT("dm_rm.level.color"), tabItemGuid, Model.ObsJsonModel.Type.update);
                 }
                 else if (sender == RoomMgrRoomTitleColorSelectButton)
                 {
@@ -309,7 +309,7 @@ namespace DanmuPro.UserControls
                     this.SaveSetting();
                     System.Windows.Media.Color color = ColorUtils.Convert(str);
                     this.FillRectangle(this.RoomMgrRoomTitleRectangle, color);
-                    AppBLL.SendUpdateModelJson(Encrypt.TEXT("dm_anchor.rankroom.color"), tabItemGuid, Model.ObsJsonModel.Type.update);
+                    AppBLL.SendUpdateModelJson(Encrypt.TEXT("dm_rm.rankroom.color"), tabItemGuid, Model.ObsJsonModel.Type.update);
                 }
                 else if (sender == RoomMgrNobleTitleColorSelectButton)
                 {
@@ -319,7 +319,7 @@ namespace DanmuPro.UserControls
                     this.SaveSetting();
                     System.Windows.Media.Color color = ColorUtils.Convert(str);
                     this.FillRectangle(this.RoomMgrNobleTitleRectangle, color);
-                    AppBLL.SendUpdateModelJson(Encrypt.TEXT("dm_anchor.ranklord.color"), tabItemGuid, Model.ObsJsonModel.Type.update);
+                    AppBLL.SendUpdateModelJson(Encrypt.TEXT("dm_rm.ranklord.color"), tabItemGuid, Model.ObsJsonModel.Type.update);
                 }
                 else if (sender == RoomMgrPlatformVipColorSelectButton)
                 {
@@ -329,7 +329,7 @@ namespace DanmuPro.UserControls
                     this.SaveSetting();
                     System.Windows.Media.Color color = ColorUtils.Convert(str);
                     this.FillRectangle(this.RoomMgrPlatformVipRectangle, color);
-                    AppBLL.SendUpdateModelJson(Encrypt.TEXT("dm_anchor.vip.color"), tabItemGuid, Model.ObsJsonModel.Type.update);
+                    AppBLL.SendUpdateModelJson(Encrypt.TEXT("dm_rm.vip.color"), tabItemGuid, Model.ObsJsonModel.Type.update);
                 }
                 else if (sender == RoomMgrDanmuTimeColorSelectButton)
                 {
