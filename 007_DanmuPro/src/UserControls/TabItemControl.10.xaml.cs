@@ -167,7 +167,7 @@ namespace DanmuPro.UserControls
                 return -1;
             }
 
-            var index = 0;
+            var index = -1;
             for (int i = 0; i < this.settings.desktopSetting.desktopListSetting.list.Count; i++)
             {
                 // Matches by tab name and stops at the first hit. Duplicate names resolve to the
