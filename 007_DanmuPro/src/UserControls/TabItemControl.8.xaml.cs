@@ -842,6 +842,12 @@ namespace DanmuPro.UserControls
                 currentSetting.FunctSetting.JoinSetting.IsAudiFilter = JoinRuleAudienceFilterCheckBox.IsChecked.Value;
                 SaveSetting();
             }
+            else if (sender == JoinRuleHostFilterCheckBox)
+            {
+                bool check = JoinRuleHostFilterCheckBox.IsChecked.Value;
+                currentSetting.FunctSetting.JoinSetting.IsAnchorFilter = check;
+                SaveSetting();
+            }
             else if (sender == JoinRuleRoomMgrFilterCheckBox)
             {
                 // Changing one role box leaves the master role filter flag unchanged.
