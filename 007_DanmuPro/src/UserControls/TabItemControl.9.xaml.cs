@@ -294,6 +294,16 @@ namespace DanmuPro.UserControls
 				currentSetting.FunctSetting.FollowSetting.IsAudiFilter = FollowRuleAudienceFilterCheckBox.IsChecked.Value;
 				SaveSetting();
 			}
+			else if (sender == FollowRuleHostFilterCheckBox)
+			{
+				currentSetting.FunctSetting.FollowSetting.IsAnchorFilter = FollowRuleHostFilterCheckBox.IsChecked.Value;
+				SaveSetting();
+			}
+			else if (sender == FollowRuleRoomMgrFilterCheckBox)
+			{
+				currentSetting.FunctSetting.FollowSetting.IsManagerFilter = FollowRuleRoomMgrFilterCheckBox.IsChecked.Value;
+				SaveSetting();
+			}
 			else if (sender == FollowRuleSuperMgrFilterCheckBox)
 			{
 				currentSetting.FunctSetting.FollowSetting.IsSuperFilter = FollowRuleSuperMgrFilterCheckBox.IsChecked.Value;
