@@ -808,14 +808,16 @@ namespace DanmuPro.UserControls
                     //鼠标穿透专属提示
                     DialogBLL.Question("土豪列表不建议开启鼠标穿透功能，确定要开启此功能吗？", "提示", "确认打开", "我再想想", new Action<DialogResult>(delegate (DialogResult dr)
                     {
-                        // The callback only sets the checkbox state from the dialog result. The
-                        // stored flag is assigned from the value read before the dialog.
+                        // The callback sets both the checkbox state and the stored flag from the
+                        // dialog result, then saves.
                         DanmuListMouseThroughCheckBox.IsChecked = (DialogResult.OK == dr);
+                        currentSetting.StyleSetting.IsMousePenet = (DialogResult.OK == dr);
+                        SaveSetting();
                     }));
+                    return;
                 }
 
-                // The flag is saved right away from the click-time value, independent of the
-                // dialog's answer.
+                // When turning off, the flag is saved right away from the click-time value.
                 currentSetting.StyleSetting.IsMousePenet = ison;
 
                 SaveSetting();
