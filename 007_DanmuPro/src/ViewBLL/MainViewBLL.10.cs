@@ -346,6 +346,7 @@ namespace DanmuPro.ViewBLL
                 {
                     //添加到历史昵称
                     element.BlacklistHistory.Add(element.Name);
+                    element.Name = senderName;
                     ListBLL.WriteListJsonToFile<BlacklistSettingModel.ElementList>(blacklistElementList, blacklistFilePath);
                     return true;
                 }
@@ -411,6 +412,7 @@ namespace DanmuPro.ViewBLL
                 {
                     //添加到历史昵称
                     element.ViplistHistory.Add(element.Name);
+                    element.Name = senderName;
                     ListBLL.WriteListJsonToFile<TycoonListSettingModel.ElementList>(viplistElementList, viplistFilePath);
                     return true;
                 }
