@@ -15,6 +15,10 @@ namespace DanmuPro.ViewBLL
 {
     partial class MainViewBLL
     {
+        private static Dictionary<string, ClientProxy.OnSendUserDanmuDetailCallback> vipDetailHandlers = new Dictionary<string, ClientProxy.OnSendUserDanmuDetailCallback>();
+
+        private static DialogTycoonInfo.SaveButtonClick vipSaveHandler;
+
         /// <summary>
         /// 注入黑名单按钮功能
         /// </summary>
@@ -38,6 +42,11 @@ namespace DanmuPro.ViewBLL
                 Color mColor = ColorUtils.Convert("#FFDDEFFF");
 
                 listElementViewModel.Background = new SolidColorBrush(mColor);
+
+                if (!listElementViewModel.isEditor)
+                    ChangePageButtonStyleIsEnable(window.BlacklistFirstPageButton, window.BlacklistPreviousPageButton,
+                                                    window.BlacklistNextPageButton, window.BlacklistLastPageButton,
+                                                    window.BlacklistJumpPageButton, window.BlacklistJumpPageTextBox);
 
                 listElementViewModel.isEditor = true;
 
@@ -510,11 +519,11 @@ namespace DanmuPro.ViewBLL
                         tempElement.AllTimeGiftValue = 0;
                         tempElement.AllTimeMsgNum = 0;
                     }
-                    // A new handler is subscribed on every pass for every hand-added viewer and is
-                    // never removed. Each reply therefore runs every handler so far, and only the
-                    // one whose captured name matches the reply's first detail item writes to its
-                    // element.
-                    ClientProxy.Instance().OnSendUserDanmuDetailEvent += new ClientProxy.OnSendUserDanmuDetailCallback(delegate (List<Calabash.Protocol.Daemon.DetailItem> details)
+                    // One handler is kept per hand-added viewer name; each pass replaces the one
+                    // subscribed before for that name. Each reply runs every kept handler, and only
+                    // the one whose captured name matches the reply's first detail item writes to
+                    // its element.
+                    ClientProxy.OnSendUserDanmuDetailCallback detailHandler = new ClientProxy.OnSendUserDanmuDetailCallback(delegate (List<Calabash.Protocol.Daemon.DetailItem> details)
                     {
                         if (details == null || details.Count <= 0)
                             return;
@@ -530,6 +539,11 @@ namespace DanmuPro.ViewBLL
                             tempElement.AllTimeMsgNum = detail.chatNum;
                         }
                     });
+                    ClientProxy.OnSendUserDanmuDetailCallback oldHandler;
+                    if (vipDetailHandlers.TryGetValue(tempElement.Name, out oldHandler))
+                        ClientProxy.Instance().OnSendUserDanmuDetailEvent -= oldHandler;
+                    vipDetailHandlers[tempElement.Name] = detailHandler;
+                    ClientProxy.Instance().OnSendUserDanmuDetailEvent += detailHandler;
                 }
                 #endregion
             }
@@ -772,13 +786,15 @@ namespace DanmuPro.ViewBLL
             vipListElementViewModel.EditorButton.Click += new System.Windows.RoutedEventHandler(delegate (object o, System.Windows.RoutedEventArgs e)
             {
                 TycoonDialogManagerModel manaMgr = TycoonDialogManagerModel.Instance();
-                // A save handler is added on every detail click to the shared dialog instance and
-                // is never removed. Later saves run every earlier handler, each with its own
-                // captured row.
-                manaMgr.tycoonDialogInfo.OnSaveButtonClick += new DialogTycoonInfo.SaveButtonClick(delegate (string remark, TycoonListSettingModel.Element tempElement)
+                // A save handler is added on every detail click to the shared dialog instance,
+                // replacing the one added before, so a save runs only for the row last opened.
+                if (vipSaveHandler != null)
+                    manaMgr.tycoonDialogInfo.OnSaveButtonClick -= vipSaveHandler;
+                vipSaveHandler = new DialogTycoonInfo.SaveButtonClick(delegate (string remark, TycoonListSettingModel.Element tempElement)
                 {
                     TycoonSaveRemark(window, vipListElementViewModel.vipElement, remark, tempElement);
                 });
+                manaMgr.tycoonDialogInfo.OnSaveButtonClick += vipSaveHandler;
                 TycoonDetailModel tycoonDetailModel = null;
                 // Viewers without an id, such as hand-added ones, open the dialog with no detail
                 // data.
@@ -806,7 +822,7 @@ namespace DanmuPro.ViewBLL
                 {
                     // On the blacklist the delete button also serves as the cancel button while
                     // editing. Cancel reloads the row from its element so typed text is dropped.
-                    // The edit caption is not reset here.
+                    // The edit caption is reset here as well.
                     if (listElementViewModel.DeleteButton.Content.Equals(Encrypt.TEXT("取消")))
                     {
                         ChangeTextBoxStyleToEnsure(listElementViewModel.NickNameTextBox);
@@ -814,6 +830,8 @@ namespace DanmuPro.ViewBLL
                         ChangeTextBoxStyleToEnsure(listElementViewModel.AddReasonTextBox);
 
                         listElementViewModel.DeleteButton.Content = Encrypt.TEXT("删除");
+
+                        listElementViewModel.EditorButton.Content = Encrypt.TEXT("编辑");
 
                         listElementViewModel.Background = System.Windows.Media.Brushes.Transparent;
 
