@@ -314,7 +314,12 @@ namespace DanmuPro.ViewBLL
             // and also run on each response. The page methods below subscribe the same way.
             ScoreStorage.Instance().OnSendScoreManagement += resp =>
             {
-                signInElementList = SignInIpcBLL.GetSignInScoreElementListSearch(resp as SignInSearchResponse);
+                SignInSearchResponse searchResp = resp as SignInSearchResponse;
+                if (searchResp == null)
+                {
+                    return;
+                }
+                signInElementList = SignInIpcBLL.GetSignInScoreElementListSearch(searchResp);
 
                 // The response may arrive off the UI thread, so row updates are sent to the
                 // dispatcher.
