@@ -314,13 +314,13 @@ namespace DanmuPro.ViewBLL
                 window.ReadTTSServerComboBox.SelectedValuePath = "Key";
                 window.ReadTTSServerComboBox.DisplayMemberPath = "Value";
                 string ttsServer = settings.FindReadTTSServer();
-                // With no saved server the combo box is left without a selection and the speaker
-                // list is not filled.
-                if (!string.IsNullOrEmpty(ttsServer))
+                // With no saved server, or one no longer offered, the combo box is left without a
+                // selection and the speaker list is not filled.
+                if (!string.IsNullOrEmpty(ttsServer) && ttsVoicerMap.ContainsKey(ttsServer))
                 {
                     window.ReadTTSServerComboBox.SelectedValue = ttsServer;
-                    // The saved server must be a key of the current server map; if it is no longer
-                    // offered, this indexer throws inside the dispatcher callback.
+                    // The saved server is a key of the current server map here, so the indexer
+                    // finds it.
                     window.ReadTTSServerComboBox.ToolTip = ttsVoicerMap[ttsServer];
 
                     //语音人员需要联动
