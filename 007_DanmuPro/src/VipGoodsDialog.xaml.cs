@@ -114,6 +114,11 @@ namespace DanmuPro
                     productGoods.Add(item);
                 }
             }
+            if (productGoods.Count == 0)
+            {
+                ShowMessage("服务器未返回商品信息，请稍后重试！");
+                return false;
+            }
             // Setting SelectedItem raises SelectionChanged, which already refreshes the pay info.
             // The explicit call below covers the case where the same item was already selected and
             // no event fires.
