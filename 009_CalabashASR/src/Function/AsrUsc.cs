@@ -33,10 +33,10 @@ namespace Calabash.ASR.Function
         private static extern int usc_feed_buffer(long handle, byte[] buffer, int length);
 
         /// <summary>
-        /// The returned pointer is marshalled as a string by the runtime.
+        /// The returned buffer stays owned by the library; it is read as an ANSI string, not freed.
         /// </summary>
         [DllImport("libusc.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        private static extern string usc_get_result(long handle);
+        private static extern IntPtr usc_get_result(long handle);
 
         [DllImport("libusc.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         private static extern int usc_stop_recognizer(long handle);
@@ -74,16 +74,16 @@ namespace Calabash.ASR.Function
                 return string.Empty;
             }
 
-            // Login happens before the key and secret options are set.
+            // Login happens after the key and secret options are set. The return codes of the two
+            // option calls are not checked.
+            usc_set_option(handle, ParamIdUsc.USC_OPT_ASR_APP_KEY, appKey);
+            usc_set_option(handle, ParamIdUsc.USC_OPT_USER_SECRET, secret);
+
             if (usc_login_service(handle) != Convert.ToInt32(StatusUsc.USC_ASR_OK))
             {
                 return string.Empty;
             }
 
-            usc_set_option(handle, ParamIdUsc.USC_OPT_ASR_APP_KEY, appKey);
-            usc_set_option(handle, ParamIdUsc.USC_OPT_USER_SECRET, secret);
-
-            // The return codes of the two option calls are not checked.
             return AutomaticSpeechRecognition(handle, auioFormat, domain, pcmFileName);
         }
 
@@ -160,7 +160,7 @@ namespace Calabash.ASR.Function
                     // empty.
                     if (ret == 0)
                     {
-                        strRet = usc_get_result(handle);
+                        strRet = Marshal.PtrToStringAnsi(usc_get_result(handle)) ?? string.Empty;
                     }
                     // Re-encodes the text from the system ANSI bytes as UTF-8, since the native
                     // string was marshalled as ANSI.
