@@ -6,6 +6,7 @@ namespace Calabash.ASR.Common
     public enum AudioStatusiFlytek
     {
         MSP_AUDIO_SAMPLE_FIRST = 1,
+        MSP_AUDIO_SAMPLE_CONTINUE = 2,
         MSP_AUDIO_SAMPLE_LAST = 4
     }
 

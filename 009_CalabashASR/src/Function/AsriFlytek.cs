@@ -169,9 +169,10 @@ namespace Calabash.ASR.Function
                     byte[] byteData = new byte[waveDataSize];
                     actualLength = fsWav.Read(byteData, 0, waveDataSize);
                     Marshal.Copy(byteData, 0, audioData, byteData.Length);
-                    // Every chunk is sent with the first-sample status, because the status is only
-                    // changed after the loop.
+                    // The first chunk is sent with the first-sample status and later chunks with the
+                    // continue status.
                     ret = QISRAudioWrite(str, audioData, (uint)actualLength, audioStatus, ref epStatus, ref recogStatus);
+                    audioStatus = AudioStatusiFlytek.MSP_AUDIO_SAMPLE_CONTINUE;
                     if (ret != 0)
                     {
                         fsWav.Close();
