@@ -142,6 +142,10 @@ namespace Lanlerix.Monitor.UC
                     }
                     Thread.Sleep(200);
                 } while (tryTimes-- > 0);
+                if (tryTimes < 0)
+                {
+                    return false;
+                }
             }
             catch (Exception ex)
             {
@@ -285,7 +289,12 @@ namespace Lanlerix.Monitor.UC
             List<string> configPathList = new List<string>();
             foreach (string moduleName in _needModules)
             {
-                string dir = (module.ModuleList as List<ModuleCell>).Find(x => x.Name.Equals(moduleName)).Directory;
+                ModuleCell cell = (module.ModuleList as List<ModuleCell>).Find(x => x.Name.Equals(moduleName));
+                if (cell == null)
+                {
+                    continue;
+                }
+                string dir = cell.Directory;
                 string path = System.IO.Path.Combine(DirectoryBLL.GetServicePath(), dir, "config.json");
                 configPathList.Add(path);
             }
