@@ -24,7 +24,6 @@ namespace Calabash.Infrastructure
         /// use of this type are never scanned.
         /// </summary>
         static List<Item> TypeList = new List<Item>();
-        readonly ConcurrentDictionary<string, object> cache = new ConcurrentDictionary<string, object>();
 
         static Type interceptorInterfaceType = typeof(IInterceptor<>);
         static Type interceptorType = typeof(Interceptor<>);
@@ -37,7 +36,7 @@ namespace Calabash.Infrastructure
             // picked up; a missing LifetimeScopeAttribute leaves scope null and the helper decides
             // what that means.
             TypeList = AppDomain.CurrentDomain.GetAssemblies()
-                .SelectMany(p => p.GetTypes())
+                .SelectMany(p => GetLoadableTypes(p))
                 .Where(p => p.IsClass && !p.IsAbstract)
                 .Select(p => new
                 {
@@ -54,6 +53,18 @@ namespace Calabash.Infrastructure
             // ObjectContainer is always registered as a singleton even though it carries no
             // InjectAttribute.
             TypeList.Add(new Item { type = typeof(ObjectContainer), scope = new SingletonAttribute() });
+        }
+
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
         }
 
         protected override void Load(ContainerBuilder builder)
@@ -202,7 +213,7 @@ namespace Calabash.Infrastructure
             // Keeps non-indexed marked properties except those with only a getter; a single
             // accessor returning void is a setter-only property.
             var propertiesToInject = componentType.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.SetProperty | BindingFlags.Instance)
-                .Select(p => new { PropertyInfo = p, p.PropertyType, IndexParameters = p.GetIndexParameters(), Accessors = p.GetAccessors(false) })
+                .Select(p => new { PropertyInfo = p, p.PropertyType, IndexParameters = p.GetIndexParameters(), Accessors = p.GetAccessors(true) })
                 .Where(x => x.PropertyInfo.GetCustomAttributes(typeof(InjectAttribute), true).Any())
                 .Where(x => x.IndexParameters.Count() == 0)
                 .Where(x => x.Accessors.Length != 1 || x.Accessors[0].ReturnType == typeof(void));
@@ -219,13 +230,9 @@ namespace Calabash.Infrastructure
                 var local = info.PropertyInfo;
                 result.Add((ctx, instance) =>
                 {
-                    // Cache key is per component type and member name, so the first resolved value
-                    // is reused for every later instance regardless of the dependency's own
-                    // lifetime; e.g. "Ns.Foo_Bar" resolves once.
-                    string key = string.Format("{0}_{1}", componentType.FullName, local.Name);
-                    // The value is resolved from the context of the first activation that reaches
-                    // this key.
-                    var obj = this.cache.GetOrAdd(key, c => ctx.Resolve(local.PropertyType));
+                    // The value is resolved from the context of every activation, so the
+                    // dependency's own lifetime applies.
+                    var obj = ctx.Resolve(local.PropertyType);
 
                     local.SetValue(instance, obj, null);
                 });
@@ -236,8 +243,7 @@ namespace Calabash.Infrastructure
                 var local = info;
                 result.Add((ctx, instance) =>
                 {
-                    string key = string.Format("{0}_{1}", componentType.FullName, local.Name);
-                    var obj = this.cache.GetOrAdd(key, c => ctx.Resolve(local.FieldType));
+                    var obj = ctx.Resolve(local.FieldType);
 
                     local.SetValue(instance, obj);
                 });
