@@ -131,7 +131,7 @@ namespace Calabash.Business.Score.Model
             {
                 return false;
             }
-            return (obj as ScoreAccount).GetHashCode() == this.GetHashCode();
+            return object.Equals((obj as ScoreAccount).Fans, this.Fans);
         }
 
         /// <summary>
