@@ -48,6 +48,8 @@ namespace Calabash.Business.Score.Model
 
             // When either side has no Id, the match falls back to Name. This throws if the stored
             // fan's Name is null.
+            lock (FansAccounts)
+            {
             foreach (var item in FansAccounts)
             {
                 // 根据uid验证
@@ -68,6 +70,7 @@ namespace Calabash.Business.Score.Model
                     return true;
                 }
             }
+            }
 
             return false;
         }
@@ -83,8 +86,7 @@ namespace Calabash.Business.Score.Model
                 FansAccounts = new HashSet<ScoreAccount>();
             }
 
-            // Only the mutation is locked. Contains and enumeration read the set without this
-            // lock.
+            // Contains and DeleteFans read the set under this same lock.
             lock (FansAccounts)
             {
                 // Add is a no-op when an account for an equal fan already exists, so its scores
@@ -106,7 +108,8 @@ namespace Calabash.Business.Score.Model
 
             // The loop works on a snapshot so that items can be removed from the set while it
             // iterates. Every match is removed, not just the first.
-            var list = FansAccounts.ToList();
+            List<ScoreAccount> list;
+            lock (FansAccounts) { list = FansAccounts.ToList(); }
             for (int i = 0; i < list.Count; i++)
             {
                 var item = list[i];
