@@ -685,6 +685,7 @@ namespace Calabash.Dialog
                 if (string.IsNullOrEmpty(se.UniqueRoom.PlatformId))
                 {
                     CleanScenePlatformId();
+                    CurrentRoom.PlatformId = string.Empty;
                     return;
                 }
                 foreach (Object child in PlatformPickPanel.Children)
