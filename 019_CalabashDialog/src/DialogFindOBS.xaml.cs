@@ -251,6 +251,8 @@ namespace Calabash.Dialog
                 this.CancelButtonWrapPanel.Visibility = System.Windows.Visibility.Collapsed;
                 this.OBSLocationGrid.IsEnabled = true;
                 this.FullLocationLoopButton.IsEnabled = true;
+                isStop = true;
+                this.RefreshLeftImage();
 
                 // The outcome is judged by the has-flags, not by the text boxes. A path typed into
                 // a box during the search does not count here.
@@ -426,12 +428,20 @@ namespace Calabash.Dialog
         }
 
         /// <summary>
-        /// Every close path saves the boxes first, including the close button, OK, and the message
-        /// hook, and then passes the settings to the listener. Closing is never cancelled.
+        /// Every close path saves the boxes first when the settings were loaded, including the close
+        /// button, OK, and the message hook, and then passes the settings to the listener. Closing
+        /// is never cancelled.
         /// </summary>
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
-            this.SaveOBSLocation();
+            if (_sceneSettings != null)
+            {
+                if (!isStop)
+                {
+                    this.CancelButton_Click(null, null);
+                }
+                this.SaveOBSLocation();
+            }
             if (OnWindowClosed != null)
             {
                 // The listener gets the same OBSDirectoryList instance this dialog just wrote to
