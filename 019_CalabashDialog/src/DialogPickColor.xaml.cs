@@ -30,6 +30,7 @@ namespace Calabash.Dialog
                 _pickColor.A = value;
                 // Stored as a whole percent. For example, 128 becomes (int)50.19 = 50.
                 OpacitySlider.Value = (int)(value * 100d / 0xFF);
+                ColorJson = SerializeJson<WpfColor>.ConvertJson(PickColor);
             }
         }
 
@@ -38,6 +39,7 @@ namespace Calabash.Dialog
             set
             {
                 _pickColor.R = value;
+                ColorJson = SerializeJson<WpfColor>.ConvertJson(PickColor);
             }
         }
 
@@ -46,6 +48,7 @@ namespace Calabash.Dialog
             set
             {
                 _pickColor.G = value;
+                ColorJson = SerializeJson<WpfColor>.ConvertJson(PickColor);
             }
         }
 
@@ -54,6 +57,7 @@ namespace Calabash.Dialog
             set
             {
                 _pickColor.B = value;
+                ColorJson = SerializeJson<WpfColor>.ConvertJson(PickColor);
             }
         }
 
@@ -624,7 +628,12 @@ namespace Calabash.Dialog
             // Values above 255 are clamped in the text itself before parsing, because Byte.Parse
             // would throw on them. The digit-only input handlers and MaxLength 3 keep the text
             // within 0 to 999.
-            if (int.Parse(tb.Text) > 255)
+            int value;
+            if (!int.TryParse(tb.Text, out value))
+            {
+                tb.Text = "0";
+            }
+            else if (value > 255)
             {
                 tb.Text = "255";
             }
