@@ -104,6 +104,8 @@ namespace Calabash.Dialog
 
         private void SaveOBSLocation()
         {
+            if (_sceneSettings == null) return;
+
             // Values are trimmed before saving, so surrounding spaces never reach the file.
             this._sceneSettings.OBSClassical.x86 = this.OBSLocation86TextBox.Text.Trim();
             this._sceneSettings.OBSClassical.x64 = this.OBSLocation64TextBox.Text.Trim();
@@ -223,6 +225,9 @@ namespace Calabash.Dialog
             // be set directly. The has-flags were set by the callbacks queued on that same thread.
             bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(delegate(object s, RunWorkerCompletedEventArgs e)
             {
+                if (!isStop)
+                    CancelButton_Click(null, null);
+
                 this.FunctionButtonWrapPanel.Visibility = Visibility.Visible;
                 this.CancelButtonWrapPanel.Visibility = Visibility.Collapsed;
                 this.OBSLocationGrid.IsEnabled = true;
@@ -539,6 +544,7 @@ namespace Calabash.Dialog
         /// <param name="e"></param>
         private void OBSLocation86TextBox_TextChanged(object sender, RoutedEventArgs e)
         {
+            if (_sceneSettings == null) return;
             string s = OBSLocation86TextBox.Text;
 
             // Runs on LostFocus, not on every keystroke. A blank, inaccessible or wrong folder
@@ -634,6 +640,7 @@ namespace Calabash.Dialog
 
         private void OBSLocation64TextBox_TextChanged(object sender, RoutedEventArgs e)
         {
+            if (_sceneSettings == null) return;
             string s = OBSLocation64TextBox.Text;
             if (string.IsNullOrWhiteSpace(s))
             {
@@ -714,6 +721,7 @@ namespace Calabash.Dialog
 
         private void OBSSLocation86TextBox_TextChanged(object sender, RoutedEventArgs e)
         {
+            if (_sceneSettings == null) return;
             string s = OBSSLocation86TextBox.Text;
             if (string.IsNullOrWhiteSpace(s))
             {
@@ -792,6 +800,7 @@ namespace Calabash.Dialog
 
         private void OBSSLocation64TextBox_TextChanged(object sender, RoutedEventArgs e)
         {
+            if (_sceneSettings == null) return;
             string s = OBSSLocation64TextBox.Text;
             if (string.IsNullOrWhiteSpace(s))
             {
