@@ -41,8 +41,10 @@ namespace PluginStarter
                     return;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CalabashTools.Log.Write(ex.Message + Environment.NewLine + ex.StackTrace, CalabashTools.Log.LogType.ERROR);
+                AppShutdown();
             }
             finally
             {
