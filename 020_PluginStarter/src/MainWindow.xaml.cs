@@ -313,7 +313,8 @@ namespace PluginStarter
                     WriteLog(str);
                     return;
                 }
-                CalabashTools.SysCtrl.RunExeWithoutWait2(exeDir, fi.Name, "");
+                if (waitTime == 5)
+                    CalabashTools.SysCtrl.RunExeWithoutWait2(exeDir, fi.Name, "");
                 Thread.Sleep(50);
             } while (waitTime-- > 0);
 
