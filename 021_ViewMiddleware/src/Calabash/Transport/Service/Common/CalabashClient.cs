@@ -43,11 +43,11 @@ namespace Calabash.Transport.Service.Common
             cancellationTokenSource.Cancel();
             try
             {
-                if (dataHanlderTask.Status == TaskStatus.Running)
+                if (dataHanlderTask.Status == TaskStatus.Running && Task.CurrentId != dataHanlderTask.Id)
                 {
                     dataHanlderTask.Wait();
                 }
-                if (messageHanlderTask.Status == TaskStatus.Running)
+                if (messageHanlderTask.Status == TaskStatus.Running && Task.CurrentId != messageHanlderTask.Id)
                 {
                     messageHanlderTask.Wait();
                 }
@@ -80,8 +80,10 @@ namespace Calabash.Transport.Service.Common
             mRecvBuff.Write(data, 0, data.Length);
             mRecvBuff.Position = mStart;
             mLen += data.Length;
-            while (mLen > 4)
+            while (mLen > 0)
             {
+                if (mLen < 4)
+                    return;
                 var start = mRecvBuff.Position;
                 mRecvBuff.Position = mStart;
                 mRecvBuff.Read(buffer, 0, 4);
