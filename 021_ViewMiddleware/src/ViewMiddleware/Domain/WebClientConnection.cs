@@ -13,6 +13,7 @@ namespace ViewMiddleware.Domain
         public String Id { get; private set; }
         public WebSocket WebSocket { get; private set; }
         public List<WebClient> WebClientList { get; private set; }
+        private readonly object sendLock = new object();
 
         public WebClientConnection(string id, WebSocket webSocket)
         {
@@ -35,7 +36,16 @@ namespace ViewMiddleware.Domain
 
         public void Send(byte[] data)
         {
-            this.WebSocket.SendAsync(new ArraySegment<byte>(data, 0, data.Length), WebSocketMessageType.Binary, true, CancellationToken.None);
+            lock (sendLock)
+            {
+                try
+                {
+                    this.WebSocket.SendAsync(new ArraySegment<byte>(data, 0, data.Length), WebSocketMessageType.Binary, true, CancellationToken.None).GetAwaiter().GetResult();
+                }
+                catch (Exception)
+                {
+                }
+            }
             showLog(data);
         }
 
