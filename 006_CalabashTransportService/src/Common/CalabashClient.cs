@@ -107,7 +107,7 @@ namespace Calabash.Transport.Service.Common
             {
                 if (dataHanlderTask.Status == TaskStatus.Running)
                     dataHanlderTask.Wait();
-                if (messageHanlderTask?.Status == TaskStatus.Running)
+                if (messageHanlderTask?.Status == TaskStatus.Running && Task.CurrentId != messageHanlderTask.Id)
                     messageHanlderTask.Wait();
             }
             catch 
