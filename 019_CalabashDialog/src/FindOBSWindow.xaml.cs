@@ -406,9 +406,12 @@ namespace Calabash.Dialog
         /// <param name="e"></param>
         protected override void OnClosing(CancelEventArgs e)
         {
-            // Saves the five boxes on every close, whether from the close button, OK or the
-            // outside message, then hands the settings to the listener. The close is never
-            // cancelled here.
+            // Stops a running scan and refills the slots it left empty, then saves the five boxes
+            // on every close, whether from the close button, OK or the outside message, and hands
+            // the settings to the listener. The close is never cancelled here.
+            if (!isStop)
+                CancelButton_Click(null, null);
+
             SaveOBSLocation();
 
             if (OnWindowClosed != null)
