@@ -247,6 +247,10 @@ namespace Calabash.Dialog
             //编写任务完成后所作操作
             bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler((_sender, _e) =>
             {
+                if (!isStop)
+                {
+                    this.CancelButton_Click(null, null);
+                }
                 this.FunctionButtonWrapPanel.Visibility = System.Windows.Visibility.Visible;
                 this.CancelButtonWrapPanel.Visibility = System.Windows.Visibility.Collapsed;
                 this.OBSLocationGrid.IsEnabled = true;
@@ -541,10 +545,10 @@ namespace Calabash.Dialog
 
         private void FullLocationLoopButton_Click(object sender, RoutedEventArgs e)
         {
-            // The current paths are copied before the boxes are cleared. If the user cancels a
-            // full search, CancelButton_Click uses these copies to refill any slot the search did
-            // not find again. Without the copies, cancelling would lose the paths, because the
-            // cleared boxes are saved to disk just below.
+            // The current paths are copied before the boxes are cleared. When a full search is
+            // cancelled or ends, CancelButton_Click uses these copies to refill any slot the search
+            // did not find again. Without the copies, the paths would be lost, because the cleared
+            // boxes are saved to disk just below.
             this.defaultxOBSC86 = this.OBSLocation86TextBox.Text;
             this.defaultxOBSC64 = this.OBSLocation64TextBox.Text;
             this.defaultxOBSS86 = this.OBSSLocation86TextBox.Text;
