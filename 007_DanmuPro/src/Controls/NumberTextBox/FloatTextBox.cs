@@ -43,6 +43,7 @@ namespace DanmuPro.Controls.NumberTextBox
             // An empty box or a lone "-" is let through so a negative number can be typed.
             if (string.IsNullOrEmpty(Text) || Text.Equals("-"))
             {
+                base.OnTextChanged(e);
                 return;
             }
 
