@@ -42,6 +42,7 @@ namespace DanmuPro.Controls.NumberTextBox
             // An empty box or a lone "-" is accepted as an unfinished entry.
             if (string.IsNullOrEmpty(Text) || Text.Equals("-"))
             {
+                base.OnTextChanged(e);
                 return;
             }
 
