@@ -41,6 +41,7 @@ namespace DanmuPro.Controls.NumberTextBox
         {
             if (string.IsNullOrEmpty(Text) || Text.Equals("-"))
             {
+                base.OnTextChanged(e);
                 return;
             }
 
