@@ -21,7 +21,7 @@ namespace DanmuPro
     {
         /// <summary>
         /// Static, so every instance of this window shares one flag. LoopDirectory clears it and
-        /// CancelButton_Click sets it; RefreshLeftImage and RefreshLoopImageByIsStop read it to
+        /// CancelButton_Click and the scan's end set it; RefreshLeftImage and RefreshLoopImageByIsStop read it to
         /// choose what to show.
         /// </summary>
         public static bool isStop { get { return global::Calabash.Dialog.FindOBSWindow.isStop; } set { global::Calabash.Dialog.FindOBSWindow.isStop = value; } }
@@ -245,8 +245,8 @@ namespace DanmuPro
 
             TitleTextBlock.Text = "扫描中...";
             LocationLoopTextBox.Text = "";
-            // Set to false before RefreshLeftImage runs, so the loading indicator is shown. Only
-            // CancelButton_Click sets it back to true.
+            // Set to false before RefreshLeftImage runs, so the loading indicator is shown.
+            // CancelButton_Click or the scan's end sets it back to true.
             isStop = false;
 
             RefreshLeftImage();
@@ -278,6 +278,8 @@ namespace DanmuPro
                 CancelButtonWrapPanel.Visibility = Visibility.Collapsed;
                 OBSLocationGrid.IsEnabled = true;
                 FullLocationLoopButton.IsEnabled = true;
+                isStop = true;
+                RefreshLeftImage();
                 // This uses the has* flags and not the text boxes. A slot filled only by typing
                 // into its box does not count here.
                 if (!hasOBSC86 && !hasOBSC64 && !hasOBSS86 && !hasOBSS64 && !hasOther86)
