@@ -249,6 +249,10 @@ namespace DanmuPro
             // controls and sets the title from the flags the callbacks have set.
             bw.RunWorkerCompleted += (e2, v2) =>
             {
+                if (isFull && !isStop)
+                {
+                    this.CancelButton_Click(null, null);
+                }
                 this.FunctionButtonWrapPanel.Visibility = Visibility.Visible;
                 this.CancelButtonWrapPanel.Visibility = Visibility.Collapsed;
                 OBSLocationGrid.IsEnabled = true;
