@@ -379,7 +379,7 @@ namespace DanmuPro.Handler
 					if (functSetting.GiftSetting.IsShowPay && !gift.IsFree)
 					{
 						Calabash.Platform.Model.Gift giftById = BLL.GiftBLL.GetGiftById(gift.GiftId);
-						if (giftById != null && giftById.Prices != null)
+						if (giftById != null && giftById.Prices != null && Distribute.ClientProxy.Instance().DefaultCurrency != null)
 						{
 							string name = Distribute.ClientProxy.Instance().DefaultCurrency.Name;
 							// Price stays 0 when the gift has no price in the default currency, so
