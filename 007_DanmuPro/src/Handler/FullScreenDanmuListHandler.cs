@@ -495,7 +495,7 @@ namespace DanmuPro.Handler
                             // If no price matches that currency, price stays 0 and the paid gift
                             // fails the cost test whenever Cost is above 0.
                             Gift giftEntity = GiftBLL.GetGiftById(gift.GiftId);
-                            if (giftEntity != null && giftEntity.Prices != null)
+                            if (giftEntity != null && giftEntity.Prices != null && ClientProxy.Instance().DefaultCurrency != null)
                             {
                                 string curCurName = ClientProxy.Instance().DefaultCurrency.Name;
                                 decimal price = 0;
