@@ -245,7 +245,7 @@ namespace DanmuPro.Handler
                     if (functSetting.GiftSetting.IsShowPay && !gift.IsFree)
                     {
                         Gift temp = GiftBLL.GetGiftById(gift.GiftId);
-                        if (temp != null && temp.Prices != null)
+                        if (temp != null && temp.Prices != null && ClientProxy.Instance().DefaultCurrency != null)
                         {
                             string tmpName = ClientProxy.Instance().DefaultCurrency.Name;
                             decimal item1amount = default;
