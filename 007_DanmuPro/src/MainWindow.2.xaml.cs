@@ -477,7 +477,10 @@ namespace DanmuPro
             if (!string.IsNullOrWhiteSpace(message))
             {
                 // Reports are queued like errors but leave the connect button untouched.
-                danmuPool.Push(new ShowItem(message, ShowItem.Type.Report));
+                lock (danmuPool)
+                {
+                    danmuPool.Push(new ShowItem(message, ShowItem.Type.Report));
+                }
             }
         }
 
