@@ -358,8 +358,10 @@ namespace DanmuPro
             string message = e.message;
             if (!string.IsNullOrWhiteSpace(message))
             {
-                // The push happens without the danmuPool lock that the other handlers take.
-                danmuPool.Push(new ShowItem(message, ShowItem.Type.Error));
+                lock (danmuPool)
+                {
+                    danmuPool.Push(new ShowItem(message, ShowItem.Type.Error));
+                }
                 SetConnectButtonState();
             }
         }
@@ -376,7 +378,10 @@ namespace DanmuPro
             string message = e.message;
             if (!string.IsNullOrWhiteSpace(message))
             {
-                danmuPool.Push(new ShowItem(message, ShowItem.Type.Report));
+                lock (danmuPool)
+                {
+                    danmuPool.Push(new ShowItem(message, ShowItem.Type.Report));
+                }
             }
         }
         /// <summary>
@@ -758,7 +763,6 @@ namespace DanmuPro
                                 }
                             }
                         }
-                        // isGiftMerge is read here but not used in this method.
                         bool isGiftMerge = settings.FindReadGiftMerge();
                         if (settings.FindReadGiftRole())
                         {
@@ -798,9 +802,13 @@ namespace DanmuPro
                                 }
                             }
                         }
-                        // A gift whose HitTotal is false is never read, whatever the other
-                        // settings say.
-                        if (!sendGiftMessage.HitTotal)
+                        // With merge on only the combo total (HitTotal) is read, with merge off
+                        // only the single hits, so each gift is read once.
+                        if (isGiftMerge && !sendGiftMessage.HitTotal)
+                        {
+                            result = false;
+                        }
+                        else if (!isGiftMerge && sendGiftMessage.HitTotal)
                         {
                             result = false;
                         }
