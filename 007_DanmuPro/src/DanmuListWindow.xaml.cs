@@ -404,10 +404,10 @@ namespace DanmuPro
         /// </summary>
         private void Timer_Tick(object sender, EventArgs e)
         {
-            // The overlay is forced back in front only when three things hold: the window allows
-            // it, the user wants it topmost, and a listed program owns a full-screen foreground
-            // window. The check runs once per second.
-            isShowTop = allowShowTop && this.Topmost && IsDanmulistTopExeRunning();
+            // The overlay is forced back in front only when four things hold: the window allows
+            // it, the user wants it topmost, the window is visible, and a listed program owns a
+            // full-screen foreground window. The check runs once per second.
+            isShowTop = allowShowTop && this.Topmost && this.IsVisible && IsDanmulistTopExeRunning();
             if (isShowTop)
             {
                 //置顶设置
