@@ -328,6 +328,7 @@ namespace DanmuPro
         /// </summary>
         private bool IsNeedSendConfig(HashSet<string> fileSet)
         {
+            bool isNeedSend = true;
             try
             {
                 Dictionary<string, string> md5s = new Dictionary<string, string>();
@@ -356,6 +357,7 @@ namespace DanmuPro
                     Dictionary<string, string> data = CalabashTools.SerializeJson<Dictionary<string, string>>.Instance(CalabashTools.FileIO.ReadFromFile(auditFilePath, false));
                     if (data != null)
                     {
+                        isNeedSend = false;
                         foreach (KeyValuePair<string, string> setData in md5s)
                         {
                             // Contains on the dictionary matches the whole key and value pair, so
@@ -364,6 +366,7 @@ namespace DanmuPro
                             // stops there.
                             if (!data.Contains(setData))
                             {
+                                isNeedSend = true;
                                 string json = CalabashTools.SerializeJson<Dictionary<string, string>>.ConvertJson(md5s);
 
                                 CalabashTools.FileIO.Write2File(auditFilePath, json, false);
@@ -384,9 +387,9 @@ namespace DanmuPro
             {
 
             }
-            // Every path, including an exception caught below, ends here with true, so
-            // AuditCongfig goes on to the upload whatever the stored hashes say.
-            return true;
+            // Only stored hashes that match every file give false, so AuditCongfig skips the
+            // upload; otherwise it goes on.
+            return isNeedSend;
         }
 
         #region 黑名单
