@@ -86,18 +86,18 @@ namespace DanmuPro.Model.Storage
                 return;
             }
 
-            for (int i = 0; i < cacheList.Count; i++)
+            lock (cacheList)
             {
-                CacheCell cell = cacheList[i];
-                // Only an exact match counts, and only the first equal cell is removed; break ends
-                // the loop once the list has shifted.
-                if (cell.Request.Equals(msg))
+                for (int i = 0; i < cacheList.Count; i++)
                 {
-                    lock (cacheList)
+                    CacheCell cell = cacheList[i];
+                    // Only an exact match counts, and only the first equal cell is removed; break
+                    // ends the loop once the list has shifted.
+                    if (cell.Request.Equals(msg))
                     {
                         cacheList.Remove(cell);
+                        break;
                     }
-                    break;
                 }
             }
         }
