@@ -263,9 +263,7 @@ namespace DanmuPro.UserControls
             FollowRuleMinPlatformLevelCheckBox.IsChecked = currentSetting.FunctSetting.FollowSetting.IsLevelLimit;
             FollowRuleMinPlatformLevelComboBox.Visibility = currentSetting.FunctSetting.FollowSetting.IsLevelLimit ? Visibility.Visible : Visibility.Collapsed;
 
-            // FollowRoleRectangle and FollowTitleRectangle both read RankColor, so they always
-            // show the same colour.
-            FollowRoleRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.RankColor));
+            FollowRoleRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.RoleColor));
             FollowNameRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.UserColor));
             FollowLevelRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.LevelColor));
             FollowTitleRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(currentSetting.FunctSetting.FollowSetting.RankColor));
