@@ -213,9 +213,7 @@ namespace DanmuPro.UserControls
             FollowPlatformVipCheckBox.IsChecked = follow.IsVip;
             FollowTimeCheckBox.IsChecked = follow.IsFollowTime;
 
-            // The role swatch is filled from RankColor, the same value the title swatch uses
-            // below.
-            FollowRoleRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(follow.RankColor));
+            FollowRoleRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(follow.RoleColor));
             FollowNameRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(follow.UserColor));
             FollowLevelRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(follow.LevelColor));
             FollowTitleRectangle.Fill = new SolidColorBrush(ColorUtils.Convert(follow.RankColor));
