@@ -583,6 +583,10 @@ namespace DanmuPro.ViewBLL
 
             ScoreStorage.Instance().OnSendScoreManagement += resp =>
             {
+                if (!(resp is SignInManagementResponse))
+                {
+                    return;
+                }
                 signInElementList = SignInIpcBLL.GetSignInScoreElementList(resp as SignInManagementResponse);
 
                 Application.Current.Dispatcher.BeginInvoke((new Action(() =>
@@ -629,6 +633,10 @@ namespace DanmuPro.ViewBLL
 
                 ScoreStorage.Instance().OnSendScoreManagement += resp =>
                 {
+                    if (!(resp is SignInManagementResponse))
+                    {
+                        return;
+                    }
                     signInElementList = SignInIpcBLL.GetSignInScoreElementList(resp as SignInManagementResponse);
 
                     Application.Current.Dispatcher.BeginInvoke((new Action(() =>
@@ -666,6 +674,10 @@ namespace DanmuPro.ViewBLL
 
                 ScoreStorage.Instance().OnSendScoreManagement += resp =>
                 {
+                    if (!(resp is SignInManagementResponse))
+                    {
+                        return;
+                    }
                     signInElementList = SignInIpcBLL.GetSignInScoreElementList(resp as SignInManagementResponse);
 
                     Application.Current.Dispatcher.BeginInvoke((new Action(() =>
@@ -697,6 +709,10 @@ namespace DanmuPro.ViewBLL
 
                 ScoreStorage.Instance().OnSendScoreManagement += resp =>
                 {
+                    if (!(resp is SignInManagementResponse))
+                    {
+                        return;
+                    }
                     signInElementList = SignInIpcBLL.GetSignInScoreElementList(resp as SignInManagementResponse);
 
                     // Recomputed from the new response, so the displayed last page follows any
@@ -745,6 +761,10 @@ namespace DanmuPro.ViewBLL
 
             ScoreStorage.Instance().OnSendScoreManagement += resp =>
             {
+                if (!(resp is SignInManagementResponse))
+                {
+                    return;
+                }
                 signInElementList = SignInIpcBLL.GetSignInScoreElementList(resp as SignInManagementResponse);
 
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -810,6 +830,10 @@ namespace DanmuPro.ViewBLL
 
             ScoreStorage.Instance().OnSendScoreManagement += resp =>
             {
+                if (!(resp is SignInManagementResponse))
+                {
+                    return;
+                }
                 signInElementList = SignInIpcBLL.GetSignInScoreElementList(resp as SignInManagementResponse);
                 Application.Current.Dispatcher.BeginInvoke((new Action(() =>
                 {
