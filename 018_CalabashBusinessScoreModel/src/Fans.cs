@@ -34,8 +34,8 @@ namespace Calabash.Business.Score.Model
         }
 
         /// <summary>
-        /// Equality compares hash codes only, so a fan with Id "x" equals a fan with no Id whose
-        /// Name is "x" when their strings hash the same.
+        /// Equality compares the Id, or the Name when there is no Id, so a fan with Id "x" equals a
+        /// fan with no Id whose Name is "x".
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -47,7 +47,8 @@ namespace Calabash.Business.Score.Model
             {
                 return false;
             }
-            return (obj as Fans).GetHashCode() == this.GetHashCode();
+            Fans other = (Fans)obj;
+            return string.Equals(other.Id ?? other.Name, this.Id ?? this.Name);
         }
 
         /// <summary>
