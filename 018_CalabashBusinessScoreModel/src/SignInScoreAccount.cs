@@ -35,7 +35,7 @@ namespace Calabash.Business.Score.Model
         }
 
         /// <summary>
-        /// Two accounts are equal when their fans' hashes match, whatever their scores.
+        /// Two accounts are equal when their fans are equal, whatever their scores.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -47,7 +47,7 @@ namespace Calabash.Business.Score.Model
             {
                 return false;
             }
-            return (obj as SignInScoreAccount).GetHashCode() == this.GetHashCode();
+            return object.Equals((obj as SignInScoreAccount).Fans, this.Fans);
         }
 
         /// <summary>
