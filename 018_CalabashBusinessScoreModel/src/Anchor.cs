@@ -60,8 +60,7 @@ namespace Calabash.Business.Score.Model
         }
 
         /// <summary>
-        /// Equality compares hash codes only, so two different rooms whose strings happen to
-        /// collide also count as equal.
+        /// Equality compares the rooms; no room counts as a room with empty platform and name.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -73,7 +72,7 @@ namespace Calabash.Business.Score.Model
             {
                 return false;
             }
-            return (obj as Anchor).GetHashCode() == this.GetHashCode();
+            return object.Equals((obj as Anchor).UniqueRoom ?? new UniqueRoom(), this.UniqueRoom ?? new UniqueRoom());
         }
 
         /// <summary>
