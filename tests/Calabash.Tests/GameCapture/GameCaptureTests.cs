@@ -75,6 +75,16 @@ namespace Calabash.Tests.GameCapture
         }
 
         [Fact]
+        public void G3_QueryNewWithoutUnitsCreatesEmptyBlock()
+        {
+            using (var client = Connect())
+            {
+                client.Send(new QueryNewReq { config = new BlockSetting { dataCategory = "G3empty", position = "10,20", width = 200, heigth = 100 } });
+                Assert.Equal("G3empty", client.Receive<QueryNewResp>().config.dataCategory);
+            }
+        }
+
+        [Fact]
         public void G3_ExistingBidCreatesNothing()
         {
             using (var client = Connect())

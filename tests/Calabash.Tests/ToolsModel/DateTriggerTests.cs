@@ -39,6 +39,12 @@ namespace Calabash.Tests.ToolsModel
         }
 
         [Fact]
+        public void LastSignInOnTheSameDayOfAnEarlierMonthRaisesDateChangedOnce()
+        {
+            Assert.Equal(1, CountDateChanged(DateTime.Now.AddYears(-1), 15000));
+        }
+
+        [Fact]
         public void LastSignInTodayRaisesNothing()
         {
             Assert.Equal(0, CountDateChanged(DateTime.Now, 1000));
