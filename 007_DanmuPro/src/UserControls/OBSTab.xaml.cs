@@ -65,7 +65,7 @@ namespace DanmuPro.UserControls
         }
 
         #region 键盘相应事件绑定
-#if false // rival of OnKeyDown in OBSTabItem.14 (the one that builds): this one calls VoiceCategoryButton_Click, which no piece has
+#if false // rival of OnKeyDown in OBSTabItem.StyleTemplateHelpers (the one that builds): this one calls VoiceCategoryButton_Click, which no piece has
         private void OnKeyDown(object sender, KeyEventArgs e)
         {
             switch (e.Key)
