@@ -32,7 +32,7 @@ namespace DanmuPro.UserControls
 
         private PlatformConf _platformConf;
 
-#if false // rival of the TycoonTabItem(name, guid, platformConf) constructor in TycoonTabItem.2, the one callers use; this one calls members no piece has
+#if false // rival of the TycoonTabItem(name, guid, platformConf) constructor in TycoonTabItem.InitMenus, the one callers use; this one calls members no piece has
         public TycoonTabItem()
         {
             InitializeComponent();
