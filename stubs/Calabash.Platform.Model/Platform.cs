@@ -54,7 +54,7 @@ namespace Calabash.Platform.Model
     }
 
     /// <summary>
-    /// Kind of a room property. The spellings of "none" that 007's versions call share one value.
+    /// Kind of a room property. The spellings of "none" that DanmuPro's versions call share one value.
     /// </summary>
     public enum PropertyType
     {

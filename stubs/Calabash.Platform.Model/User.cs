@@ -21,7 +21,7 @@ namespace Calabash.Platform.Model
     /// <summary>
     /// The viewer's role in the room; ToString() gives its name as the overlay shows it (观众, 主播,
     /// 房管, 超管), and it converts to and from its number (the sign-in service keeps that).
-    /// 007 calls each role under several spellings (its files come from several versions); the
+    /// DanmuPro calls each role under several spellings (its files come from several versions); the
     /// spellings of one role are one instance. In JSON it is its number, as the enum it replaces was.
     /// </summary>
     [JsonConverter(typeof(UserRoleJsonConverter))]

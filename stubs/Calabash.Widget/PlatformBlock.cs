@@ -1,5 +1,5 @@
 // Stand-in for the platform cell of the maker's widget library (not shipped), in the namespace
-// 019's platform dialog uses: a radio button in a grid, tagged with the platform's name (the id
+// Calabash.Dialog's platform dialog uses: a radio button in a grid, tagged with the platform's name (the id
 // the dialog keeps) and showing its alias. Platform is read by its Name/Alias properties, so any
 // platform cell type can be handed in.
 using System.Windows;

@@ -1,5 +1,5 @@
 // Stand-in for the room-history label of the maker's widget library (not shipped), in the
-// namespace 019's platform dialog uses: a rounded button with the room name and a cross.
+// namespace Calabash.Dialog's platform dialog uses: a rounded button with the room name and a cross.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,5 +1,5 @@
 // Stands in for CalabashTools.VoiceBLL of the maker's CalabashTools library: the speaker lists of
-// the three TTS services. The speech SDK calls and the WAV header are Calabash.ASR.Common.SpeechBLL's (009).
+// the three TTS services. The speech SDK calls and the WAV header are Calabash.ASR.Common.SpeechBLL's.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-# Stands in for the data-upload hosts AccountFramework asks (001 DataUploadConfig), which are servers
+# Stands in for the data-upload hosts AccountFramework asks (its DataUploadConfig), which are servers
 # that can't be had: DATA_UPLOAD_CONFIG_URL (/signin/ctrol.php) answers "max|min|upload" sleep seconds,
 # read from sleep-seconds.txt (or --answers FILE); DATA_UPLOAD_CHECK (/check) answers, per tag, the
 # second stamp of that tag's previous check (0 the first time). Each request is appended to --log

@@ -1,5 +1,5 @@
 // Stand-in for Prism 4's NotificationObject (package not served). Prism keeps it in
-// Microsoft.Practices.Prism.ViewModel; 007's only user imports Microsoft.Practices.Prism.Commands,
+// Microsoft.Practices.Prism.ViewModel; DanmuPro's only user imports Microsoft.Practices.Prism.Commands,
 // so it is placed there.
 using System.ComponentModel;
 

@@ -28,7 +28,7 @@ namespace ViewMiddleware.Tests
             var testBin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
             var root = testBin;
             while (!File.Exists(Path.Combine(root.FullName, "Calabash.sln"))) root = root.Parent;
-            BinDir = Path.Combine(root.FullName, "021_ViewMiddleware", "bin", testBin.Parent.Name, testBin.Name);
+            BinDir = Path.Combine(root.FullName, "ViewMiddleware", "bin", testBin.Parent.Name, testBin.Name);
             File.Delete(SettingFile);
             File.Delete(portFile);
 
