@@ -39,14 +39,14 @@ namespace Calabash.AccountCentre.IPC
             {
                 return;
             }
-            bool isConflcit = true;
+            bool isConflict = true;
             try
             {
                 ImportResponseDetail(client, request);                
             }
             catch (Exception e)
             {
-                IPCBLL.ResponseScoreImportError(client, request, isConflcit, true, e.Message);
+                IPCBLL.ResponseScoreImportError(client, request, isConflict, true, e.Message);
             }            
         }
         /// <summary>
@@ -110,8 +110,8 @@ namespace Calabash.AccountCentre.IPC
                 for (int i = 0; i < fileInfos.Length; i++)
                 {
                     string path = fileInfos[i].FullName;
-                    string str2 = path.Substring(path.LastIndexOf(".") + 1, path.Length - path.LastIndexOf(".") - 1);
-                    if (str2.Equals("txt"))
+                    string extension = path.Substring(path.LastIndexOf(".") + 1, path.Length - path.LastIndexOf(".") - 1);
+                    if (extension.Equals("txt"))
                     {
                         //"time.txt"文件中的时间戳
                         string value = FileIO.ReadFromFile(path, false);
@@ -122,8 +122,8 @@ namespace Calabash.AccountCentre.IPC
                 }
 
                 //(4)导入签到数据：是否冲突检测
-                bool isConfilict = IsConflict(request);
-                HandleConflict(client, request, isConfilict, backupTime);
+                bool isConflict = IsConflict(request);
+                HandleConflict(client, request, isConflict, backupTime);
             }
 
             //保存该Token下签到数据到本地
