@@ -51,8 +51,8 @@ namespace Calabash.AccountCentre.IPC
                 for (int i = 0; i < fileInfos.Length; i++)
                 {
                     string path = fileInfos[i].FullName;
-                    string str2 = path.Substring(path.LastIndexOf(".") + 1, path.Length - path.LastIndexOf(".") - 1);
-                    if (str2.Equals("txt"))
+                    string extension = path.Substring(path.LastIndexOf(".") + 1, path.Length - path.LastIndexOf(".") - 1);
+                    if (extension.Equals("txt"))
                     {
                         FileIO.Write2File(path, secondStamp, false);
                         isHaveTime = true;
