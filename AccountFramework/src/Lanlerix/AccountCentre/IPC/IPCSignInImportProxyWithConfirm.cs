@@ -115,7 +115,7 @@ namespace Calabash.AccountCentre.IPC
                     {
                         //"time.txt"文件中的时间戳
                         string value = FileIO.ReadFromFile(path, false);
-                        int timestamp = Convert.ToInt32(Convert.ToString(value));
+                        int timestamp = Convert.ToInt32(value);
                         backupTime = DateTimeBLL.Format2Date(timestamp);
                         break;
                     }
