@@ -64,16 +64,16 @@ namespace Calabash.AccountCentre.BLL
         public static void SendTextContent(ShareMemory shareMemory, ResourceCacheModel cacheModel, string gid)
         {
             if (shareMemory == null || cacheModel == null) return;
-            string text = string.Empty;
+            string record = string.Empty;
             try
             {
                 // The seven fields are joined with '|' in this exact order, the gid of the upload
                 // check last; the reading side (DataUpload's HandlerBLL) splits on the same separator.
-                text = string.Format(Encrypt.TEXT("{0}|{1}|{2}|{3}|{4}|{5}|{6}"), cacheModel.AnchorName, cacheModel.AnchorID, cacheModel.PlatformID, cacheModel.RoomName, cacheModel.ResourceID, cacheModel.Token, gid); 
+                record = string.Format(Encrypt.TEXT("{0}|{1}|{2}|{3}|{4}|{5}|{6}"), cacheModel.AnchorName, cacheModel.AnchorID, cacheModel.PlatformID, cacheModel.RoomName, cacheModel.ResourceID, cacheModel.Token, gid); 
                 // UTF-16 bytes with a trailing null character mark the end of the string inside
                 // the shared memory block; the reader drops every null, so the block is zeroed
                 // first, or a longer earlier record would leave its tail behind this one.
-                byte[] send = Encoding.Unicode.GetBytes(text + Encrypt.TEXT("\0"));
+                byte[] send = Encoding.Unicode.GetBytes(record + Encrypt.TEXT("\0"));
                 shareMemory.Write(new byte[DataUploadConfig.BUF_SIZE], 0, DataUploadConfig.BUF_SIZE);
                 shareMemory.Write(send, 0, send.Length);
             }
