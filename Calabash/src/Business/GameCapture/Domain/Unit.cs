@@ -90,11 +90,11 @@ namespace Calabash.Business.GameCapture.Domain
             showDataCount++;
             if (!insertLine.HasValue)
             {
-                var boot = DanmuList.FirstOrDefault(x => x.Txt == "睿" && x.Color == 0);
-                if (boot != null)
+                var placeholder = DanmuList.FirstOrDefault(x => x.Txt == "睿" && x.Color == 0);
+                if (placeholder != null)
                 {
-                    boot.Txt = danmu.Txt;
-                    boot.Color = danmu.Color;
+                    placeholder.Txt = danmu.Txt;
+                    placeholder.Color = danmu.Color;
                 }
                 else
                 {
@@ -139,8 +139,8 @@ namespace Calabash.Business.GameCapture.Domain
             {
                 dispearTimer.Stop();
             }
-            var fd = DanmuList.FirstOrDefault();
-            if (firstDanmu != null && fd != null && firstDanmu.Id == fd.Id)
+            var currentFirst = DanmuList.FirstOrDefault();
+            if (firstDanmu != null && currentFirst != null && firstDanmu.Id == currentFirst.Id)
             {
                 if (this.CutOffRule == null)
                 {
