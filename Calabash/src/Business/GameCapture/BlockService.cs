@@ -94,24 +94,24 @@ namespace Calabash.Business.GameCapture
                     {
                         // Units are matched by Id; new units start empty and removed units lose
                         // their messages.
-                        var old2 = old.UnitList.FirstOrDefault(x => x.Id == item.Id);
-                        if (old2 != null)
+                        var oldUnit = old.UnitList.FirstOrDefault(x => x.Id == item.Id);
+                        if (oldUnit != null)
                         {
                             int count = 0;
-                            if (old2.CutOffRule != null)
+                            if (oldUnit.CutOffRule != null)
                             {
                                 // With a cut-off rule, the last list entry is left out, so it is
                                 // not copied into the new unit.
-                                count = old2.DanmuList.Count - 1;
+                                count = oldUnit.DanmuList.Count - 1;
                             }
                             else
                             {
-                                count = old2.DanmuList.Count;
+                                count = oldUnit.DanmuList.Count;
                             }
                             for (int i = 0; i < count; i++)
                             {
                                 //新配置的单元格送弹幕，不检查弹幕行
-                                item.AddDanmu(old2.DanmuList[i]);
+                                item.AddDanmu(oldUnit.DanmuList[i]);
                             }
                         }
                     }
