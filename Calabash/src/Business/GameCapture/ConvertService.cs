@@ -198,22 +198,22 @@ namespace Calabash.Business.GameCapture
         /// </summary>
         internal static string ColorToString(this int color)
         {
-            string pre = "#";
+            string result = "#";
             byte[] data = BitConverter.GetBytes(color);
             Array.Reverse(data);
             foreach (byte b in data)
             {
-                var hc = Convert.ToString(b, 16);
+                var hex = Convert.ToString(b, 16);
                 if (b < 16)
                 {
-                    pre += "0" + hc;
+                    result += "0" + hex;
                 }
                 else
                 {
-                    pre += hc;
+                    result += hex;
                 }
             }
-            return pre;
+            return result;
         }
 
         /// <summary>
