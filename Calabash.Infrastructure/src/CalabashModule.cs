@@ -88,7 +88,7 @@ namespace Calabash.Infrastructure
 
             // One closed Interceptor<T> adapter per attribute type, e.g. an attribute Foo gives
             // Interceptor<Foo>.
-            var reg1List = interceptorAttributes.Select(p => new
+            var interceptorAdapters = interceptorAttributes.Select(p => new
             {
                 type = interceptorType.MakeGenericType(p),
                 attribute = p
@@ -98,7 +98,7 @@ namespace Calabash.Infrastructure
             // Pairs each registered class with every interceptor attribute found on any of its
             // instance methods, public or not; attributes with no matching IInterceptor<T> are
             // dropped by the intersection.
-            var reg2List = TypeList
+            var classAttributePairs = TypeList
                 .Select(p => new
                 {
                     type = p.type,
@@ -122,8 +122,8 @@ namespace Calabash.Infrastructure
 
             // Maps each class to the adapter types that must wrap it; classes absent here get no
             // proxy.
-            Dictionary<Type, Type[]> InterceptorTypeMap = reg1List
-             .Join(reg2List, r1 => r1.attribute, r2 => r2.Attribute, (r1, r2) => new { Type = r2.Type, Interceptor = r1.type })
+            Dictionary<Type, Type[]> interceptorTypeMap = interceptorAdapters
+             .Join(classAttributePairs, r1 => r1.attribute, r2 => r2.Attribute, (r1, r2) => new { Type = r2.Type, Interceptor = r1.type })
              .GroupBy(p => p.Type)
              .ToDictionary(p => p.Key, p => p.Select(x => x.Interceptor).ToArray());
 
@@ -132,7 +132,7 @@ namespace Calabash.Infrastructure
 
             //  Interceptor
 
-            reg1List.ForEach(p =>
+            interceptorAdapters.ForEach(p =>
             {
                 // Adapters are singletons, so the IInterceptor<T> handed to their constructor is
                 // resolved once and shared by every proxy.
@@ -149,35 +149,35 @@ namespace Calabash.Infrastructure
                 // receive interceptors.
                 if (p.type.IsGenericType && p.type.IsGenericTypeDefinition)
                 {
-                    var f1 = LifetimeScopeFunHelper.GetFuncForGenericType<LifetimeScopeAttribute>(p.scope);
+                    var applyGenericLifetime = LifetimeScopeFunHelper.GetFuncForGenericType<LifetimeScopeAttribute>(p.scope);
                     var reg = builder.RegisterGeneric(p.type).AsImplementedInterfaces();
 
-                    f1(reg);
+                    applyGenericLifetime(reg);
                 }
                 else
                 {
-                    var f2 = LifetimeScopeFunHelper.GetFunc<LifetimeScopeAttribute>(p.scope);
+                    var applyLifetime = LifetimeScopeFunHelper.GetFunc<LifetimeScopeAttribute>(p.scope);
 
                     // Class interceptors proxy the concrete type, so only virtual methods carrying
                     // the attribute are actually intercepted.
-                    if (InterceptorTypeMap.ContainsKey(p.type))
+                    if (interceptorTypeMap.ContainsKey(p.type))
                     {
-                        var ar = InterceptorTypeMap[p.type];
+                        var adapterTypes = interceptorTypeMap[p.type];
 
                         var reg = builder.RegisterType(p.type)
                                 .EnableClassInterceptors()
-                                .InterceptedBy(ar)
+                                .InterceptedBy(adapterTypes)
                                 .AsImplementedInterfaces().As(p.type)
                                 .As(typeof(object));
 
-                        f2(reg);
+                        applyLifetime(reg);
                     }
                     else
                     {
                         var reg = builder.RegisterType(p.type)
                                 .AsImplementedInterfaces().As(p.type)
                                 .As(typeof(object));
-                        f2(reg);
+                        applyLifetime(reg);
                     }
                 }
             });
