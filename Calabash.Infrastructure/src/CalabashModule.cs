@@ -232,9 +232,9 @@ namespace Calabash.Infrastructure
                 {
                     // The value is resolved from the context of every activation, so the
                     // dependency's own lifetime applies.
-                    var obj = ctx.Resolve(local.PropertyType);
+                    var dependency = ctx.Resolve(local.PropertyType);
 
-                    local.SetValue(instance, obj, null);
+                    local.SetValue(instance, dependency, null);
                 });
             }
 
@@ -243,9 +243,9 @@ namespace Calabash.Infrastructure
                 var local = info;
                 result.Add((ctx, instance) =>
                 {
-                    var obj = ctx.Resolve(local.FieldType);
+                    var dependency = ctx.Resolve(local.FieldType);
 
-                    local.SetValue(instance, obj);
+                    local.SetValue(instance, dependency);
                 });
             }
 
