@@ -89,11 +89,11 @@ namespace Calabash.Infrastructure
 
 			// Lookup uses the runtime type exactly, so handlers for a base event type do not
 			// receive derived events.
-			var clazz = message.GetType();
+			var eventType = message.GetType();
 
-			if (Handlers.ContainsKey(clazz))
+			if (Handlers.ContainsKey(eventType))
 			{
-				var handlers = Handlers[clazz];
+				var handlers = Handlers[eventType];
 				// An exception from one handler stops the handlers after it.
 				handlers.ForEach(p => p.handlerMethod.Invoke(p.handlerObj, new object[] { message }));
 			}
