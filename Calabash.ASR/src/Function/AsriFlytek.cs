@@ -145,7 +145,7 @@ namespace Calabash.ASR.Function
             //3.2.Init
             string session_begin_params = $"sub={paramModel.sub},aue={paramModel.aue},rst={paramModel.rst},language={paramModel.language},sample_rate={paramModel.sample_rate},domain={paramModel.domain}";
             // The session id pointer is turned into a string once and used for every later call.
-            string str = SpeechBLL.Ptr2Str(QISRSessionBegin(null, session_begin_params, ref ret));
+            string sessionId = SpeechBLL.Ptr2Str(QISRSessionBegin(null, session_begin_params, ref ret));
             string result = "";
             try
             {
@@ -171,7 +171,7 @@ namespace Calabash.ASR.Function
                     Marshal.Copy(byteData, 0, audioData, byteData.Length);
                     // The first chunk is sent with the first-sample status and later chunks with the
                     // continue status.
-                    ret = QISRAudioWrite(str, audioData, (uint)actualLength, audioStatus, ref epStatus, ref recogStatus);
+                    ret = QISRAudioWrite(sessionId, audioData, (uint)actualLength, audioStatus, ref epStatus, ref recogStatus);
                     audioStatus = AudioStatusiFlytek.MSP_AUDIO_SAMPLE_CONTINUE;
                     if (ret != 0)
                     {
@@ -183,11 +183,11 @@ namespace Calabash.ASR.Function
                     if (recogStatus == RecogStatusiFlytek.MSP_REC_STATUS_SUCCESS)
                     {
                         //4.1.Get Result
-                        IntPtr p = QISRGetResult(str, ref rsltStatus, 1000, ref ret);
+                        IntPtr p = QISRGetResult(sessionId, ref rsltStatus, 1000, ref ret);
                         if (p != IntPtr.Zero)
                         {
-                            string p2 = SpeechBLL.Ptr2Str(p);
-                            result = result + p2;
+                            string resultText = SpeechBLL.Ptr2Str(p);
+                            result = result + resultText;
                         }
                     }
                     // A 20 ms pause roughly matches the length of each chunk.
@@ -197,7 +197,7 @@ namespace Calabash.ASR.Function
                 //5.2.Send the last Audio Data
                 audioStatus = AudioStatusiFlytek.MSP_AUDIO_SAMPLE_LAST;
                 // Marks the end of audio with a one-byte write from the reused buffer.
-                ret = QISRAudioWrite(str, audioData, 1, audioStatus, ref epStatus, ref recogStatus);
+                ret = QISRAudioWrite(sessionId, audioData, 1, audioStatus, ref epStatus, ref recogStatus);
                 if (ret != 0)
                 {
                     throw new Exception("QISRAudioWrite write last audio err,errCode=" + ((ErrorCodeiFlytek)ret).ToString("G"));
@@ -208,11 +208,11 @@ namespace Calabash.ASR.Function
                 // Polls for the rest of the result until the service reports speech complete.
                 for (; ; )
                 {
-                    IntPtr p = QISRGetResult(str, ref rsltStatus, 1000, ref ret);
+                    IntPtr p = QISRGetResult(sessionId, ref rsltStatus, 1000, ref ret);
                     if (p != IntPtr.Zero)
                     {
-                        string p2 = SpeechBLL.Ptr2Str(p);
-                        result = result + p2;
+                        string resultText = SpeechBLL.Ptr2Str(p);
+                        result = result + resultText;
                     }
                     if (ret != 0)
                     {
@@ -237,7 +237,7 @@ namespace Calabash.ASR.Function
             finally
             {
                 //5.4.End Session
-                ret = QISRSessionEnd(str, string.Empty);
+                ret = QISRSessionEnd(sessionId, string.Empty);
             }
             return result;
         }
