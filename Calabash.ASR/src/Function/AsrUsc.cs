@@ -64,7 +64,7 @@ namespace Calabash.ASR.Function
             string result = string.Empty;
             string appKey = model.AppKey;
             string secret = model.AppSecret;
-            string auioFormat = model.AudioFormat;
+            string audioFormat = model.AudioFormat;
             string domain = model.Domain;
 
             // Every step compares against the OK status; the first failure returns an empty
@@ -84,7 +84,7 @@ namespace Calabash.ASR.Function
                 return string.Empty;
             }
 
-            return AutomaticSpeechRecognition(handle, auioFormat, domain, pcmFileName);
+            return AutomaticSpeechRecognition(handle, audioFormat, domain, pcmFileName);
         }
 
         /// <summary>
