@@ -48,9 +48,9 @@ namespace Calabash.ASR
                 ttsiFlytek = new TTSiFlytek();
             // The login code is stored on the instance so GetTTSStream can tell whether to retry
             // the login.
-            int r = ttsiFlytek.Login(param);
-            ttsiFlytek.LoginResult = r;
-            return r;
+            int loginResult = ttsiFlytek.Login(param);
+            ttsiFlytek.LoginResult = loginResult;
+            return loginResult;
         }
 
         /// <summary>
