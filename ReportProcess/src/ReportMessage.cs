@@ -53,8 +53,8 @@ namespace ReportProcess {
                 {
                     Regex regex = new Regex(@"info=[^\r\n]+");
                     String temp = "";
-                    string s = sr.ReadToEnd();
-                    temp = regex.Match(s).Value;
+                    string iniText = sr.ReadToEnd();
+                    temp = regex.Match(iniText).Value;
                     // An unmatched regex gives an empty Value, so result becomes empty rather than
                     // null.
                     result = (temp + "").Replace("info=", "");
