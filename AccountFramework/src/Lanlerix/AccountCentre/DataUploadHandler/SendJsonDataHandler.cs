@@ -122,8 +122,8 @@ namespace Calabash.AccountCentre.DataUploadHandler
                     return;
                 }
 
-                bool can = CanUpload(_scoreStorage.Anchor.UniqueRoom);
-                if (!can)
+                bool canUpload = CanUpload(_scoreStorage.Anchor.UniqueRoom);
+                if (!canUpload)
                 {
                     return;
                 }
