@@ -33,8 +33,7 @@ namespace Calabash.Protocol.Serializer
         internal static IMessage ToMessage(this Packet packet)
         {
             var msgType = MessageTypeHelper.GetType(packet.MessageType);
-            var msg = packet.Data.DeSerialize(msgType);
-            return msg;
+            return packet.Data.DeSerialize(msgType);
         }
         /// <summary>
         /// A packet must be longer than 24 bytes, so a header with an empty body returns null. The
