@@ -51,8 +51,7 @@ namespace Calabash.AccountCentre.BLL
             string anchorId = anchor.Id == null ? "" : anchor.Id;
             string platformId = anchor.UniqueRoom.PlatformId == null ? "" : anchor.UniqueRoom.PlatformId;
             string roomName = anchor.UniqueRoom.RoomName == null ? "" : anchor.UniqueRoom.RoomName;
-            ResourceCacheModel cacheModel = cacheStorage.GetCacheModel(anchorName, anchorId, platformId, roomName);
-            return cacheModel;
+            return cacheStorage.GetCacheModel(anchorName, anchorId, platformId, roomName);
         }
  
         /// <summary>
