@@ -40,8 +40,7 @@ namespace Calabash.ASR.Param
         public string GetLoginParam()
         {
             // For example LoginId "abc" gives "appid=abc".
-            string login_config = $"appid={LoginId}";
-            return login_config;
+            return $"appid={LoginId}";
         }
 
         /// <summary>
