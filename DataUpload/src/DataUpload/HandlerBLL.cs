@@ -186,8 +186,7 @@ namespace DataUpload
                 return null;
             }
 
-            UploadResponse rs = SerializeJson< UploadResponse>.Instance(result) ;
-            return rs;
+            return SerializeJson< UploadResponse>.Instance(result) ;
  
         }
 
