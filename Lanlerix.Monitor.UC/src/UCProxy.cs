@@ -84,37 +84,31 @@ namespace Lanlerix.Monitor.UC
 
         public bool RunAccountFramework()
         {
-            bool result = StartupProcessByName(_moduleMapping.AccountFramework.ProcessName, 1424);
-            return result;
+            return StartupProcessByName(_moduleMapping.AccountFramework.ProcessName, 1424);
         }
 
         public bool RunDaemon()
         {
-            bool result = StartupProcessByName(_moduleMapping.Daemon.ProcessName, 1224);
-            return result;
+            return StartupProcessByName(_moduleMapping.Daemon.ProcessName, 1224);
         }
 
         public bool RunGameCapture()
         {
-            bool result = StartupProcessByName(_moduleMapping.GameCapture.ProcessName, 1324);
-            return result;
+            return StartupProcessByName(_moduleMapping.GameCapture.ProcessName, 1324);
         }
 
         public bool RunHot()
         {
-            bool result = StartupProcessByName(_moduleMapping.Hot.ProcessName, 1124);
-            return result;
+            return StartupProcessByName(_moduleMapping.Hot.ProcessName, 1124);
         }
         public bool RunViewMiddleware()
         {
-            bool result = StartupProcessByName(_moduleMapping.ViewMiddleware.ProcessName, 1144);
-            return result;
+            return StartupProcessByName(_moduleMapping.ViewMiddleware.ProcessName, 1144);
         }
 
         public bool RunPluginStarter()
         {
-            bool result = StartupProcessByName(_moduleMapping.PluginStarter.ProcessName, 1164);
-            return result;
+            return StartupProcessByName(_moduleMapping.PluginStarter.ProcessName, 1164);
         }
 
         #region private methods
