@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Threading;
 using Calabash.Tools.Model.Protocol;
+using Calabash.Tools.Model.WMsg;
 using CalabashTools;
 using Lanlerix.Monitor.UC.Model;
 using Lanlerix.Monitor.UC.Conf;
@@ -84,22 +85,22 @@ namespace Lanlerix.Monitor.UC
 
         public bool RunAccountFramework()
         {
-            return StartupProcessByName(_moduleMapping.AccountFramework.ProcessName, 1424);
+            return StartupProcessByName(_moduleMapping.AccountFramework.ProcessName, UpdateServiceMessage.STARTUP_ACCOUNTFRAMEWORK);
         }
 
         public bool RunDaemon()
         {
-            return StartupProcessByName(_moduleMapping.Daemon.ProcessName, 1224);
+            return StartupProcessByName(_moduleMapping.Daemon.ProcessName, UpdateServiceMessage.STARTUP_DAEMONHOST);
         }
 
         public bool RunGameCapture()
         {
-            return StartupProcessByName(_moduleMapping.GameCapture.ProcessName, 1324);
+            return StartupProcessByName(_moduleMapping.GameCapture.ProcessName, UpdateServiceMessage.STARTUP_GAMECAPTURE);
         }
 
         public bool RunHot()
         {
-            return StartupProcessByName(_moduleMapping.Hot.ProcessName, 1124);
+            return StartupProcessByName(_moduleMapping.Hot.ProcessName, UpdateServiceMessage.STARTUP_HOTKEY);
         }
         public bool RunViewMiddleware()
         {
