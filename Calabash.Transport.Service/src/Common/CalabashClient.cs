@@ -18,7 +18,7 @@ namespace Calabash.Transport.Service.Common
 
         private BlockingCollection<byte[]> queue = new BlockingCollection<byte[]>();
 
-        private BlockingCollection<ReqMessage> messasges = new BlockingCollection<ReqMessage>();
+        private BlockingCollection<ReqMessage> messages = new BlockingCollection<ReqMessage>();
 
         //处理客户端处理的任务
 
@@ -161,7 +161,7 @@ namespace Calabash.Transport.Service.Common
                     var reqMessage = msg as ReqMessage;
                     if (reqMessage != null)
                     {
-                        messasges.Add(reqMessage);
+                        messages.Add(reqMessage);
                     }
                 }
                 mStart = mStart + length;
@@ -217,7 +217,7 @@ namespace Calabash.Transport.Service.Common
             {
                 try
                 {
-                    var message = messasges.Take(this.cancellationTokenSource.Token);
+                    var message = messages.Take(this.cancellationTokenSource.Token);
 
                     onMessage?.Invoke(this, message);
                 }
