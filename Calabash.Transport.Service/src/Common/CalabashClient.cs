@@ -152,9 +152,9 @@ namespace Calabash.Transport.Service.Common
                 if (mLen < length)
                     break;
 
-                byte[] tmpData = new byte[length];
-                mRecvBuff.Read(tmpData, 0, length);
-                var packet = PacketHelper.ReadFrom(tmpData, crypto);
+                byte[] packetBytes = new byte[length];
+                mRecvBuff.Read(packetBytes, 0, length);
+                var packet = PacketHelper.ReadFrom(packetBytes, crypto);
                 if (packet != null)
                 {
                     var msg = PacketHelper.ToMessage(packet);
