@@ -23,14 +23,14 @@ namespace Calabash.Business.GameCapture.ShareMemoryDTO
             result.AddRange(System.BitConverter.GetBytes(FontColor));
             // 120 bytes hold 60 UTF-16 units; longer text is cut and the last unit is zeroed,
             // leaving 59 usable characters.
-            byte[] fontname = new byte[120];
+            byte[] textBytes = new byte[120];
             if (!string.IsNullOrEmpty(Txt))
             {
-                Encoding.Unicode.GetBytes(Txt).Take(120).ToArray().CopyTo(fontname, 0);
+                Encoding.Unicode.GetBytes(Txt).Take(120).ToArray().CopyTo(textBytes, 0);
             }
-            fontname[118] = 0;
-            fontname[119] = 0;
-            result.AddRange(fontname);
+            textBytes[118] = 0;
+            textBytes[119] = 0;
+            result.AddRange(textBytes);
             return result.ToArray();
         }
     }
