@@ -24,22 +24,22 @@ namespace Calabash.AccountCentre.IPC
                 return;
             }            
             string currentId = message.Message.PluginId;
-            bool isExsits = false;
+            bool isRepeat = false;
             if (AccountCentrer.Instance().ScoreCentre.pluginIdCache != null)
             {
                 for (int i = 0; i < AccountCentrer.Instance().ScoreCentre.pluginIdCache.Count;i++ )
                 {
                     if (AccountCentrer.Instance().ScoreCentre.pluginIdCache.Contains(message.Message.PluginId) )
                     {
-                        isExsits = true;//说明pluginID存在缓存中
+                        isRepeat = true;//说明pluginID存在缓存中
                     }
                 }
             }
-            if (!isExsits)
+            if (!isRepeat)
             {
                 AccountCentrer.Instance().ScoreCentre.pluginIdCache.Add(currentId);//pluginID添加到缓存中
             }
-            IPCBLL.ResponsePluginsId(isExsits,message.Client, message.Message);
+            IPCBLL.ResponsePluginsId(isRepeat,message.Client, message.Message);
         }
     }
 }
