@@ -167,9 +167,7 @@ namespace Calabash.Dialog {
         private bool IsDataAccess() {
             // The && stops at the first failed check, so only one warning shows at a time. Content
             // is checked first, then nickname, then the QQ number.
-            var flag = IsContentAccess() && IsNicknameAccess() && IsMailAccess();
-
-            return flag;
+            return IsContentAccess() && IsNicknameAccess() && IsMailAccess();
         }
 
         private bool IsContentAccess() {
