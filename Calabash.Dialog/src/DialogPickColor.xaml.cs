@@ -543,7 +543,7 @@ namespace Calabash.Dialog
                     _pickColor = ColorUtils.Convert(ColorCodeTextBox.Text);
                     //透明度滚动条
                     double opacityDouble = this._pickColor.A;
-                    this.OpacitySlider.Value = Math.Round((double)((opacityDouble / 0xFF) * 100));
+                    this.OpacitySlider.Value = Math.Round((opacityDouble / 0xFF) * 100);
 
                     DisplayGrid.Background = new SolidColorBrush(_pickColor);
                     //RGB文本框
@@ -609,7 +609,7 @@ namespace Calabash.Dialog
             // Maps alpha 0 to 255 onto the slider's 0 to 100 range, for example 128 / 255 * 100 =
             // 50.2, which rounds to 50. Setting the slider raises OpacitySlider_ValueChanged,
             // which writes alpha back as 50 * 255 / 100 = 127.
-            this.OpacitySlider.Value = Math.Round((double)((opacityDouble / 0xFF) * 100));
+            this.OpacitySlider.Value = Math.Round((opacityDouble / 0xFF) * 100);
 
             DisplayGrid.Background = new SolidColorBrush(_pickColor);
             //RGB文本框
