@@ -346,7 +346,7 @@ namespace Calabash.Dialog
         {
             // This range matches MIN_FONTSIZE and MAX_FONTSIZE, so a preset size always has a
             // matching list item.
-            if (_font is null || size < 6 || size > 72)
+            if (_font is null || size < MIN_FONTSIZE || size > MAX_FONTSIZE)
                 return;
             if (size != _font.fontSize)
                 _font.fontSize = size;
