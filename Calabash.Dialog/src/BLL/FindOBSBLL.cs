@@ -289,10 +289,10 @@ namespace DanmuPro.BLL
                 {
                     if (isOBSClassicalFilex86)
                     {
-                        bool? isFile1Path86 = PCInfoBLL.UnmanagedDllIs64Bit(Path.Combine(directoryInfo.FullName, obsClassicalFileListx86[0]));
+                        bool? is64Bit = PCInfoBLL.UnmanagedDllIs64Bit(Path.Combine(directoryInfo.FullName, obsClassicalFileListx86[0]));
                         // If the bitness check returns no value, the folder is still reported, but
                         // with type Unknown.
-                        Directory = new FindedDirectory(directoryInfo.FullName, isFile1Path86.HasValue ? (isFile1Path86.Value ? Type.xOBSC64 : Type.xOBSC86) : Type.Unknown);
+                        Directory = new FindedDirectory(directoryInfo.FullName, is64Bit.HasValue ? (is64Bit.Value ? Type.xOBSC64 : Type.xOBSC86) : Type.Unknown);
                         return Result.Finded;
                     }
                     else if (isOBSStudioFilex86)
@@ -360,12 +360,12 @@ namespace DanmuPro.BLL
                         {
                             foreach (DirectoryInfo item in info.GetDirectories())
                             {
-                                bool recydebin = false;
+                                bool isRecycleBin = false;
                                 if (item.FullName.ToUpper().Contains(Encrypt.TEXT("$RECYCLE.BIN")))
                                 {
-                                    recydebin = true;
+                                    isRecycleBin = true;
                                 }
-                                if (!recydebin)
+                                if (!isRecycleBin)
                                 {
                                     //递归
                                     LoopDirectory(item, ref findedDirectorys, outputDirectoryDelegate, resultDirectoryDelegate);
