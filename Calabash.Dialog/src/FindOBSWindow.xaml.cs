@@ -548,27 +548,27 @@ namespace Calabash.Dialog
         private void OBSLocation86TextBox_TextChanged(object sender, RoutedEventArgs e)
         {
             if (_sceneSettings == null) return;
-            string s = OBSLocation86TextBox.Text;
+            string filePath = OBSLocation86TextBox.Text;
 
             // Runs on LostFocus, not on every keystroke. A blank, inaccessible or wrong folder
             // puts back the last saved value. A valid folder must hold OBS.exe. The box is not
             // saved here; the value is written by the next save, at the latest when the window
             // closes.
-            if (string.IsNullOrWhiteSpace(s))
+            if (string.IsNullOrWhiteSpace(filePath))
             {
                 OBSLocation86TextBox.Text = _sceneSettings.OBSClassical.x86;
             }
             else
             {
-                if (!FileIO.IsSecurityAccessFolder(s))
+                if (!FileIO.IsSecurityAccessFolder(filePath))
                 {
                     OBSLocation86TextBox.Text = _sceneSettings.OBSClassical.x86;
                 }
                 else
                 {
-                    if (System.IO.File.Exists(System.IO.Path.Combine(s, CalabashTools.Encrypt.TEXT("OBS.exe"))))
+                    if (System.IO.File.Exists(System.IO.Path.Combine(filePath, CalabashTools.Encrypt.TEXT("OBS.exe"))))
                     {
-                        OBSLocation86TextBox.Text = s.Trim();
+                        OBSLocation86TextBox.Text = filePath.Trim();
 
                         DefaultLocationLoopButton.Visibility = Visibility.Collapsed;
                         OKButton.Visibility = Visibility.Visible;
@@ -644,22 +644,22 @@ namespace Calabash.Dialog
         private void OBSLocation64TextBox_TextChanged(object sender, RoutedEventArgs e)
         {
             if (_sceneSettings == null) return;
-            string s = OBSLocation64TextBox.Text;
-            if (string.IsNullOrWhiteSpace(s))
+            string filePath = OBSLocation64TextBox.Text;
+            if (string.IsNullOrWhiteSpace(filePath))
             {
                 OBSLocation64TextBox.Text = _sceneSettings.OBSClassical.x64;
             }
             else
             {
-                if (!FileIO.IsSecurityAccessFolder(s))
+                if (!FileIO.IsSecurityAccessFolder(filePath))
                 {
                     OBSLocation64TextBox.Text = _sceneSettings.OBSClassical.x64;
                 }
                 else
                 {
-                    if (System.IO.File.Exists(System.IO.Path.Combine(s, CalabashTools.Encrypt.TEXT("OBS.exe"))))
+                    if (System.IO.File.Exists(System.IO.Path.Combine(filePath, CalabashTools.Encrypt.TEXT("OBS.exe"))))
                     {
-                        OBSLocation64TextBox.Text = s.Trim();
+                        OBSLocation64TextBox.Text = filePath.Trim();
 
                         DefaultLocationLoopButton.Visibility = Visibility.Collapsed;
                         OKButton.Visibility = Visibility.Visible;
@@ -725,14 +725,14 @@ namespace Calabash.Dialog
         private void OBSSLocation86TextBox_TextChanged(object sender, RoutedEventArgs e)
         {
             if (_sceneSettings == null) return;
-            string s = OBSSLocation86TextBox.Text;
-            if (string.IsNullOrWhiteSpace(s))
+            string filePath = OBSSLocation86TextBox.Text;
+            if (string.IsNullOrWhiteSpace(filePath))
             {
                 OBSSLocation86TextBox.Text = _sceneSettings.OBSStudio.x86;
             }
             else
             {
-                if (!FileIO.IsSecurityAccessFolder(s))
+                if (!FileIO.IsSecurityAccessFolder(filePath))
                 {
                     OBSSLocation86TextBox.Text = _sceneSettings.OBSStudio.x86;
                 }
@@ -740,9 +740,9 @@ namespace Calabash.Dialog
                 {
                     // Studio 32-bit is recognised by obs32.exe in the chosen folder, such as its
                     // bin\32bit folder.
-                    if (System.IO.File.Exists(System.IO.Path.Combine(s, CalabashTools.Encrypt.TEXT("obs32.exe"))))
+                    if (System.IO.File.Exists(System.IO.Path.Combine(filePath, CalabashTools.Encrypt.TEXT("obs32.exe"))))
                     {
-                        OBSSLocation86TextBox.Text = s.Trim();
+                        OBSSLocation86TextBox.Text = filePath.Trim();
 
                         DefaultLocationLoopButton.Visibility = Visibility.Collapsed;
                         OKButton.Visibility = Visibility.Visible;
@@ -804,23 +804,23 @@ namespace Calabash.Dialog
         private void OBSSLocation64TextBox_TextChanged(object sender, RoutedEventArgs e)
         {
             if (_sceneSettings == null) return;
-            string s = OBSSLocation64TextBox.Text;
-            if (string.IsNullOrWhiteSpace(s))
+            string filePath = OBSSLocation64TextBox.Text;
+            if (string.IsNullOrWhiteSpace(filePath))
             {
                 OBSSLocation64TextBox.Text = _sceneSettings.OBSStudio.x64;
             }
             else
             {
-                if (!FileIO.IsSecurityAccessFolder(s))
+                if (!FileIO.IsSecurityAccessFolder(filePath))
                 {
                     OBSSLocation64TextBox.Text = _sceneSettings.OBSStudio.x64;
                 }
                 else
                 {
                     // Studio 64-bit is recognised by obs64.exe in the chosen folder.
-                    if (System.IO.File.Exists(System.IO.Path.Combine(s, CalabashTools.Encrypt.TEXT("obs64.exe"))))
+                    if (System.IO.File.Exists(System.IO.Path.Combine(filePath, CalabashTools.Encrypt.TEXT("obs64.exe"))))
                     {
-                        OBSSLocation64TextBox.Text = s.Trim();
+                        OBSSLocation64TextBox.Text = filePath.Trim();
 
                         DefaultLocationLoopButton.Visibility = Visibility.Collapsed;
                         OKButton.Visibility = Visibility.Visible;
