@@ -613,24 +613,24 @@ namespace Calabash.Dialog
                 // is used. A family with neither name is left out of the list.
                 if (familyNames.ContainsKey(XmlLanguage.GetLanguage("zh-cn")))
                 {
-                    string value = "";
-                    if (familyNames.TryGetValue(XmlLanguage.GetLanguage("zh-cn"), out value) && !string.IsNullOrEmpty(value))
+                    string chineseName = "";
+                    if (familyNames.TryGetValue(XmlLanguage.GetLanguage("zh-cn"), out chineseName) && !string.IsNullOrEmpty(chineseName))
                     {
                         //过滤名称：存在无法显示的字体时，软件崩溃
-                        if (FILTER_FONT_LIST.Contains(value.ToLower()))
+                        if (FILTER_FONT_LIST.Contains(chineseName.ToLower()))
                             continue;
-                        findFonts.Add(value);
+                        findFonts.Add(chineseName);
                     }
                 }
                 else
                 {
-                    string value2 = "";
-                    if (familyNames.TryGetValue(XmlLanguage.GetLanguage("en-us"), out value2))
+                    string englishName = "";
+                    if (familyNames.TryGetValue(XmlLanguage.GetLanguage("en-us"), out englishName))
                     {
                         //过滤名称：存在无法显示的字体时，软件崩溃
-                        if (FILTER_FONT_LIST.Contains(value2.ToLower()))
+                        if (FILTER_FONT_LIST.Contains(englishName.ToLower()))
                             continue;
-                        findFonts.Add(value2);
+                        findFonts.Add(englishName);
                     }
                 }
             }
