@@ -731,7 +731,7 @@ namespace Calabash.Dialog
                 return;
             TextBox textBox = (sender as TextBox);
             // The selected list item wins over whatever was typed in the box.
-            if ((sender as TextBox) == FontNameDisplayTextBox && FontNamesListBox.SelectedItem != null)
+            if (textBox == FontNameDisplayTextBox && FontNamesListBox.SelectedItem != null)
             {
                 string content = GetSelectedItemContent(FontNamesListBox);
                 FontNameDisplayTextBox.Text = content;
