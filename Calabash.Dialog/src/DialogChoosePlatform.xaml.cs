@@ -774,7 +774,7 @@ namespace Calabash.Dialog
         /// <returns></returns>
         private TabItem CreateAddTabItem()
         {
-            TabItem tr = new TabItem
+            return new TabItem
             {
                 Header = "+",
                 Margin = new Thickness(0, 0, 0, 0),
@@ -794,7 +794,6 @@ namespace Calabash.Dialog
                 FontWeight = FontWeights.Normal,
                 IsSelected = false
             };
-            return tr;
         }
         /// <summary>
         /// 刷新平台标识
