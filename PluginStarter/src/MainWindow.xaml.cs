@@ -116,7 +116,7 @@ namespace PluginStarter
         {
             // Only 1 to 6 map to a registry value; anything else shows the tip instead of the
             // plugin list.
-            if (_obsType <= 0 || _obsType > 6)
+            if (_obsType <= (int)AppConfig.OBSType.Unknown || _obsType > (int)AppConfig.OBSType.Expand_x64)
             {
                 TipTextBlock.Visibility = Visibility.Visible;
                 PluginsScrollViewer.Visibility = Visibility.Collapsed;
@@ -135,17 +135,17 @@ namespace PluginStarter
             // Odd numbers are the x86 variants and even numbers the x64 ones, matching
             // AppConfig.OBSType.
             string registKey = string.Empty;
-            if (_obsType == 1)
+            if (_obsType == (int)AppConfig.OBSType.OBS_x86)
                 registKey = CalabashTools.Encrypt.TEXT("OBSPath_x86");
-            else if (_obsType == 2)
+            else if (_obsType == (int)AppConfig.OBSType.OBS_x64)
                 registKey = CalabashTools.Encrypt.TEXT("OBSPath_x64");
-            else if (_obsType == 3)
+            else if (_obsType == (int)AppConfig.OBSType.OBSS_x86)
                 registKey = CalabashTools.Encrypt.TEXT("OBSSPath_x86");
-            else if (_obsType == 4)
+            else if (_obsType == (int)AppConfig.OBSType.OBSS_x64)
                 registKey = CalabashTools.Encrypt.TEXT("OBSSPath_x64");
-            else if (_obsType == 5)
+            else if (_obsType == (int)AppConfig.OBSType.Expand_x86)
                 registKey = CalabashTools.Encrypt.TEXT("ExpandPath_x86");
-            else if (_obsType == 6)
+            else if (_obsType == (int)AppConfig.OBSType.Expand_x64)
                 registKey = CalabashTools.Encrypt.TEXT("ExpandPath_x64");
 
             // Null when the key or the value is missing.
@@ -157,7 +157,7 @@ namespace PluginStarter
             // Variants 3 and 4 scan the OBSS app-data folder, and all others the OBSC one. App
             // data is scanned before the install folder, so it wins on a name clash because
             // AddPlugin keeps the first entry.
-            if (_obsType == 3 || _obsType == 4)
+            if (_obsType == (int)AppConfig.OBSType.OBSS_x86 || _obsType == (int)AppConfig.OBSType.OBSS_x64)
             {
                 string pluginsLocationMain = System.IO.Path.Combine(CalabashTools.DirectoryBLL.GetApplicationDataFolder(),
                     CalabashTools.Encrypt.TEXT("Calabash"), CalabashTools.Encrypt.TEXT("Plugins"), CalabashTools.Encrypt.TEXT("OBSS"));
