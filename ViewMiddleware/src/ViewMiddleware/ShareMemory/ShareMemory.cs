@@ -64,8 +64,8 @@ namespace ViewMiddleware.ShareMemory
 
             for (int i = 0; i < urlCount; i++)
             {
-                string str = Encoding.Unicode.GetString(data, 20 + i * strLength, strLength);
-                Urls.Add(str.Trim('\0'));
+                string url = Encoding.Unicode.GetString(data, 20 + i * strLength, strLength);
+                Urls.Add(url.Trim('\0'));
             }
         }
     }
