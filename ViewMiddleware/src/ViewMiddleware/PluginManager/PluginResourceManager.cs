@@ -166,14 +166,14 @@ namespace ViewMiddleware.PluginManager
         {
             bool ret = false;
             var dir = Path.GetDirectoryName(jsSaveFile);
-            string s = string.Empty;
+            string configJson = string.Empty;
             using (var reader = new StreamReader(Path.Combine(dir, "config.json")))
             {
-                s = reader.ReadToEnd();
+                configJson = reader.ReadToEnd();
             }
-            if (!string.IsNullOrWhiteSpace(s))
+            if (!string.IsNullOrWhiteSpace(configJson))
             {
-                var token = JsonConvert.DeserializeObject<JObject>(s).GetValue("FileList");
+                var token = JsonConvert.DeserializeObject<JObject>(configJson).GetValue("FileList");
                 if (token != null && token is JObject)
                 {
                     var fileListToken = (token as JObject).GetValue("filelist");
@@ -255,10 +255,10 @@ namespace ViewMiddleware.PluginManager
         bool verifyMd5Hash(Stream stream, string hash)
         {
             // Hash the input.  
-            string s = getMd5Hash(stream);
+            string computedHash = getMd5Hash(stream);
             // Create a StringComparer an compare the hashes.  
             StringComparer comparer = StringComparer.OrdinalIgnoreCase;
-            if (0 == comparer.Compare(s, hash))
+            if (0 == comparer.Compare(computedHash, hash))
             {
                 return true;
             }
@@ -269,9 +269,9 @@ namespace ViewMiddleware.PluginManager
         {
             using (FileStream jsFile = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
-                string s = getMd5Hash(jsFile);
+                string computedHash = getMd5Hash(jsFile);
                 StringComparer comparer = StringComparer.OrdinalIgnoreCase;
-                if (0 == comparer.Compare(s, hash))
+                if (0 == comparer.Compare(computedHash, hash))
                 {
                     return true;
                 }
