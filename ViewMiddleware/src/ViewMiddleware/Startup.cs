@@ -90,8 +90,8 @@ namespace ViewMiddleware
             {
                 Directory.CreateDirectory(defSkinPath);
             }
-            // Registered before the generic "/Plugin" mapping would be bypassed otherwise? No:
-            // both are tried in order and a miss falls through.
+            // Both "/Plugin" mappings are tried in order, and a miss in the first falls through to
+            // this one.
             app.UseFileServer(new FileServerOptions() {
                 EnableDefaultFiles = true,
                 EnableDirectoryBrowsing = false,
