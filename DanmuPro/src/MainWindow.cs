@@ -153,34 +153,34 @@ namespace DanmuPro
 		#region 签到自动备份相关
 		private void AutoBackupSignInCheckBox_Click(object sender, RoutedEventArgs e)
 		{
-			bool flag = AutoBackupSignInCheckBox.IsChecked.Value;
-			settings.SaveSignInIsAutoBackup(flag);
+			bool autoBackup = AutoBackupSignInCheckBox.IsChecked.Value;
+			settings.SaveSignInIsAutoBackup(autoBackup);
 		}
 
 		private void AutoBackupSignInIntervalTextBox_LostFocus(object sender, RoutedEventArgs e)
 		{
-			string text = AutoBackupSignInIntervalTextBox.Text;
-			if (string.IsNullOrEmpty(text))
+			string intervalString = AutoBackupSignInIntervalTextBox.Text;
+			if (string.IsNullOrEmpty(intervalString))
 			{
-				text = AutoBackupSignInIntervalTextBox.MinNumber.ToString();
+				intervalString = AutoBackupSignInIntervalTextBox.MinNumber.ToString();
 			}
 			// Empty input falls back to the box's minimum. Values below SIGNIN_BACKUP_MIN_INTERVAL
 			// are raised to it and written back so the box and the setting agree.
-			int num = int.Parse(text);
-			if (num < SettingConfig.SIGNIN_BACKUP_MIN_INTERVAL)
+			int interval = int.Parse(intervalString);
+			if (interval < SettingConfig.SIGNIN_BACKUP_MIN_INTERVAL)
 			{
-				num = SettingConfig.SIGNIN_BACKUP_MIN_INTERVAL;
+				interval = SettingConfig.SIGNIN_BACKUP_MIN_INTERVAL;
 			}
-			AutoBackupSignInIntervalTextBox.Text = num.ToString();
-			settings.SaveSignInAutoBackupInterval(num);
-			_logger.LogSignInInfo(string.Format("修改签到数据自动备份间隔时间为: {0} 分钟！", num), "MainWindow", "AutoBackupSignInIntervalTextBox_LostFocus");
+			AutoBackupSignInIntervalTextBox.Text = interval.ToString();
+			settings.SaveSignInAutoBackupInterval(interval);
+			_logger.LogSignInInfo(string.Format("修改签到数据自动备份间隔时间为: {0} 分钟！", interval), "MainWindow", "AutoBackupSignInIntervalTextBox_LostFocus");
 		}
 
 		private void SetAutoBackupSignInPathButton_Click(object sender, RoutedEventArgs e)
 		{
-			string text = FileIO.BrowseFolder(AutoBackupSignInPathTextBox.Text.Trim());
-			AutoBackupSignInPathTextBox.Text = text;
-			settings.SaveSignInAutoBackupPath(text);
+			string newFilePath = FileIO.BrowseFolder(AutoBackupSignInPathTextBox.Text.Trim());
+			AutoBackupSignInPathTextBox.Text = newFilePath;
+			settings.SaveSignInAutoBackupPath(newFilePath);
 		}
 		#endregion
 
@@ -196,15 +196,15 @@ namespace DanmuPro
 			// empty record list.
 			recordList.Clear();
 			SignInBackupRecordPanel.Children.Clear();
-			List<DirectoryInfo> list = FileIO.GetAllSubFolder(settings.FindSignInAutoBackupPath()).ToList<DirectoryInfo>();
-			if (list == null || list.Count == 0)
+			List<DirectoryInfo> folders = FileIO.GetAllSubFolder(settings.FindSignInAutoBackupPath()).ToList<DirectoryInfo>();
+			if (folders == null || folders.Count == 0)
 			{
 				return;
 			}
 			// Sorts the folders oldest-first by creation time, so the last entry is the newest
 			// backup folder. Only that newest folder is ever listed.
-			list.Sort((DirectoryInfo a, DirectoryInfo b) => (int)(a.CreationTime - b.CreationTime).TotalSeconds);
-			string name = list[list.Count - 1].Name;
+			folders.Sort((DirectoryInfo a, DirectoryInfo b) => (int)(a.CreationTime - b.CreationTime).TotalSeconds);
+			string name = folders[folders.Count - 1].Name;
 			// The newest folder's name must be exactly 8 digits, such as "12345678". The pattern
 			// alone would also match an empty name, which is why the length is checked too. If the
 			// name fails, the list stays empty and older folders are not tried.
@@ -212,17 +212,17 @@ namespace DanmuPro
 			{
 				return;
 			}
-			List<FileInfo> list2 = FileIO.ListAllFiles(list[list.Count - 1].FullName);
-			if (list2 == null || list2.Count == 0)
+			List<FileInfo> files = FileIO.ListAllFiles(folders[folders.Count - 1].FullName);
+			if (files == null || files.Count == 0)
 			{
 				return;
 			}
 			// Entries are shown in the reverse of the order ListAllFiles returns.
-			list2.Reverse();
-			int num = 0;
-			for (int i = 0; i < list2.Count; i++)
+			files.Reverse();
+			int shownCount = 0;
+			for (int i = 0; i < files.Count; i++)
 			{
-				FileInfo fileInfo = list2[i];
+				FileInfo fileInfo = files[i];
 				// Names shorter than 14 characters are kept whole here and then fail the length
 				// check below.
 				string title = fileInfo.Name.Length >= 14 ? fileInfo.Name.Substring(0, 14) : fileInfo.Name;
@@ -246,11 +246,11 @@ namespace DanmuPro
 					};
 					recordList.Add(signInBackupControl);
 					SignInBackupRecordPanel.Children.Add(signInBackupControl);
-					num++;
+					shownCount++;
 					// At most 9 backups are shown. The bottom line goes on the last control added,
 					// either the 9th or the one for the final file. If the final file is not a
 					// valid backup, no control gets the bottom line.
-					if (i == list2.Count - 1 || num >= 9)
+					if (i == files.Count - 1 || shownCount >= 9)
 					{
 						signInBackupControl.ShowBottomLine = true;
 						return;
@@ -545,12 +545,12 @@ namespace DanmuPro
 			{
 				return;
 			}
-			bool flag = settings.FindSetShowQuitFlag();
-			bool flag2 = settings.FindSetMinimize();
-			bool flag3 = settings.FindSetDirectQuit();
+			bool isShowQuit = settings.FindSetShowQuitFlag();
+			bool isMinimize = settings.FindSetMinimize();
+			bool isDirectQuit = settings.FindSetDirectQuit();
 			// Precedence is: ask with the dialog, then quit directly, then minimize to tray. If
 			// none of these is set, closing does nothing.
-			if (flag)
+			if (isShowQuit)
 			{
 				Settings _setting = Settings.Instance("settings.ini");
 				ExitShowWindow exitShowWindow = new ExitShowWindow();
@@ -581,12 +581,12 @@ namespace DanmuPro
 				exitShowWindow.ShowDialog();
 				return;
 			}
-			if (flag3)
+			if (isDirectQuit)
 			{
 				ExitSystem();
 				return;
 			}
-			if (flag2)
+			if (isMinimize)
 			{
 				base.WindowState = WindowState.Minimized;
 				ShowInTaskbar = false;
@@ -737,8 +737,8 @@ namespace DanmuPro
 			{
 				return;
 			}
-			string text = url.Replace(DanmuConfig.ADDRESS_CHANGED_URL_PREFIX, "");
-			WebLogin(text);
+			string code = url.Replace(DanmuConfig.ADDRESS_CHANGED_URL_PREFIX, "");
+			WebLogin(code);
 			WindowExtention.Refresh(this, new RefreshHandler(delegate ()
 			{
 				((Window)browser).Close();
