@@ -771,7 +771,7 @@ namespace DanmuPro
                     if (settings.FindReadDanmuMenu() &&
                         settings.FindReadDanmuEnable())
                     {
-                        bool flag = true;
+                        bool shouldRead = true;
 
                         // 签到查询模式的时候，弹幕将无法显示
                         bool isSignInQueryFlag = settings.FindSignInQueryFlag();
@@ -781,14 +781,14 @@ namespace DanmuPro
                         // and an exact text match hide the chat.
                         if (isSignInQueryFlag && isSignInFlag && chat.Text.Equals(signInQueryDanmu))
                         {
-                            flag = false;
+                            shouldRead = false;
                         }
 
                         // 读取弹幕VIP
                         if (settings.FindReadDanmuVip() && !MainViewBLL.IsInViplist(chat))
                         {
                             // With the VIP option on, only senders in the VIP list are read.
-                            flag = false;
+                            shouldRead = false;
                         }
 
                         // 读取弹幕角色
@@ -801,22 +801,22 @@ namespace DanmuPro
                             if (settings.FindReadDanmuAnchor() &&
                                 role.Equals(UserRole.Anchor))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadDanmuRoomManager() &&
                                 role.Equals(UserRole.RoomManager))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadDanmuSuperManager() &&
                                 role.Equals(UserRole.SuperManager))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadDanmuAudience() &&
                                 role.Equals(UserRole.Audience))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                         }
                         // 读取弹幕等级
@@ -829,7 +829,7 @@ namespace DanmuPro
                             {
                                 if ((chat as UserDanmu).FromUser.Grade.Level < GradeBLL.GetGrade(list, clientProxy))
                                 {
-                                    flag = false;
+                                    shouldRead = false;
                                 }
                             }
                             else //为null的时候，如果开启功能就取全平台最低Level
@@ -839,7 +839,7 @@ namespace DanmuPro
                                 // threshold 1 with minimum 1 keeps.
                                 if (GradeBLL.GetGrade(list, clientProxy) > GradeBLL.GetMinGrade(clientProxy))
                                 {
-                                    flag = false;
+                                    shouldRead = false;
                                 }
                             }
 
@@ -849,9 +849,9 @@ namespace DanmuPro
                         if (settings.FindReadDanmuShield() &&
                             ShieldBLL.IsShield(chat.Text, settings.FindReadDanmuShieldWords()))
                         {
-                            flag = false;
+                            shouldRead = false;
                         }
-                        if (flag)
+                        if (shouldRead)
                         {
                             temp.Add(item);
                         }
@@ -863,17 +863,17 @@ namespace DanmuPro
                     if (settings.FindReadGiftMenu() &&
                         settings.FindReadGiftEnable())
                     {
-                        bool flag = true;
+                        bool shouldRead = true;
                         // 读取礼物VIP
                         if (settings.FindReadGiftVip() && !MainViewBLL.IsInViplist(send))
                         {
-                            flag = false;
+                            shouldRead = false;
                         }
                         // 读取礼物免费
                         if (!settings.FindReadGiftFree() && send.IsFree)
                         {
                             // Free gifts are read only when the free-gift option is on.
-                            flag = false;
+                            shouldRead = false;
                         }
                         // 读取礼物付费
                         if (settings.FindReadGiftPay())
@@ -906,7 +906,7 @@ namespace DanmuPro
                                     if ((double)(send.Combo * money) < value &&
                                         (double)(send.ActualCount * money) < value)
                                     {
-                                        flag = false;
+                                        shouldRead = false;
                                     }
                                 }
                             }
@@ -921,22 +921,22 @@ namespace DanmuPro
                             if (settings.FindReadGiftAnchor() &&
                                 role.Equals(UserRole.Anchor))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadGiftRoomManager() &&
                                 role.Equals(UserRole.RoomManager))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadGiftSuperManager() &&
                                 role.Equals(UserRole.SuperManager))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadGiftAudience() &&
                                 role.Equals(UserRole.Audience))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                         }
                         // 读取礼物等级
@@ -948,14 +948,14 @@ namespace DanmuPro
                                 // The same level rule as chat, using the gift level list.
                                 if ((send as UserDanmu).FromUser.Grade.Level < GradeBLL.GetGrade(list, clientProxy))
                                 {
-                                    flag = false;
+                                    shouldRead = false;
                                 }
                             }
                             else //为null的时候，如果开启功能就取全平台最低Level
                             {
                                 if (GradeBLL.GetGrade(list, clientProxy) > GradeBLL.GetMinGrade(clientProxy))
                                 {
-                                    flag = false;
+                                    shouldRead = false;
                                 }
                             }
 
@@ -965,14 +965,14 @@ namespace DanmuPro
                         // the single hits, so each gift is read once.
                         if (isMerge && !send.HitTotal)
                         {
-                            flag = false;
+                            shouldRead = false;
                         }
                         else if (!isMerge && send.HitTotal)
                         {
-                            flag = false;
+                            shouldRead = false;
                         }
 
-                        if (flag)
+                        if (shouldRead)
                         {
                             temp.Add(item);
                         }
@@ -984,11 +984,11 @@ namespace DanmuPro
                     if (settings.FindReadJoinMenu() &&
                         settings.FindReadJoinEnable())
                     {
-                        bool flag = true;
+                        bool shouldRead = true;
                         // 读取进入VIP
                         if (settings.FindReadJoinVip() && !MainViewBLL.IsInViplist(join))
                         {
-                            flag = false;
+                            shouldRead = false;
                         }
                         // 读取进入角色
                         if (settings.FindReadJoinRole())
@@ -998,22 +998,22 @@ namespace DanmuPro
                             if (settings.FindReadJoinAnchor() &&
                                 role.Equals(UserRole.Anchor))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadJoinRoomManager() &&
                                 role.Equals(UserRole.RoomManager))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadJoinSuperManager() &&
                                 role.Equals(UserRole.SuperManager))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadJoinAudience() &&
                                 role.Equals(UserRole.Audience))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                         }
 
@@ -1027,7 +1027,7 @@ namespace DanmuPro
                             {
                                 if ((join as UserDanmu).FromUser.Grade.Level < GradeBLL.GetGrade(list, clientProxy))
                                 {
-                                    flag = false;
+                                    shouldRead = false;
                                 }
                             }
                             else //为null的时候，如果开启功能就取全平台最低Level
@@ -1036,12 +1036,12 @@ namespace DanmuPro
                                 // the platform minimum.
                                 if (GradeBLL.GetGrade(list, clientProxy) > GradeBLL.GetMinGrade(clientProxy))
                                 {
-                                    flag = false;
+                                    shouldRead = false;
                                 }
                             }
 
                         }
-                        if (flag)
+                        if (shouldRead)
                         {
                             temp.Add(item);
                         }
@@ -1053,11 +1053,11 @@ namespace DanmuPro
                     if (settings.FindReadFollowMenu() &&
                         settings.FindReadFollowEnable())
                     {
-                        bool flag = true;
+                        bool shouldRead = true;
                         // 读取关注VIP
                         if (settings.FindReadFollowVip() && !MainViewBLL.IsInViplist(follow))
                         {
-                            flag = false;
+                            shouldRead = false;
                         }
                         // 读取关注角色
                         if (settings.FindReadFollowRole())
@@ -1067,22 +1067,22 @@ namespace DanmuPro
                             if (settings.FindReadFollowAnchor() &&
                                 role.Equals(UserRole.Anchor))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadFollowRoomManager() &&
                                 role.Equals(UserRole.RoomManager))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadFollowSuperManager() &&
                                 role.Equals(UserRole.SuperManager))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                             if (settings.FindReadFollowAudience() &&
                                 role.Equals(UserRole.Audience))
                             {
-                                flag = false;
+                                shouldRead = false;
                             }
                         }
                         // 读取关注等级
@@ -1093,7 +1093,7 @@ namespace DanmuPro
                             {
                                 if ((follow as UserDanmu).FromUser.Grade.Level < GradeBLL.GetGrade(list, clientProxy))
                                 {
-                                    flag = false;
+                                    shouldRead = false;
                                 }
                             }
                             else //为null的时候，如果开启功能就取全平台最低Level
@@ -1102,12 +1102,12 @@ namespace DanmuPro
                                 // above the platform minimum.
                                 if (GradeBLL.GetGrade(list, clientProxy) > GradeBLL.GetMinGrade(clientProxy))
                                 {
-                                    flag = false;
+                                    shouldRead = false;
                                 }
                             }
 
                         }
-                        if (flag)
+                        if (shouldRead)
                         {
                             temp.Add(item);
                         }
