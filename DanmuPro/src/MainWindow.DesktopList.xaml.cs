@@ -521,14 +521,14 @@ namespace DanmuPro
             }
             else
             {
-                int num;
+                int lastListNumber;
                 // Takes the header of the last list tab, which sits just before "+", drops its
                 // first two characters and parses the rest as a number. A header ending in 3 gives
                 // the next name ending in 4. If parsing fails, desktopName stays empty and is
                 // still passed to AddDesktopListItem.
-                if (int.TryParse((((TabItem)items[itemCount - 2]).Header as string).Substring(2), out num))
+                if (int.TryParse((((TabItem)items[itemCount - 2]).Header as string).Substring(2), out lastListNumber))
                 {
-                    desktopName = CalabashTools.Encrypt.TEXT("列表") + (num + 1);
+                    desktopName = CalabashTools.Encrypt.TEXT("列表") + (lastListNumber + 1);
                 }
             }
 
