@@ -161,13 +161,13 @@ namespace DanmuPro
             if (tabCount == 2) { header = "列表1"; }
             else
             {
-                int i;
+                int lastListNumber;
                 // items[tabCount - 2] is the last list tab, and Substring(2) drops the
                 // two-character prefix. For example, "列表3" yields 3 and the new header is "列表4".
                 // Numbering follows the last tab's header, not the number of lists.
-                if (int.TryParse(((items[tabCount - 2] as TabItem).Header as string).Substring(2), out i))
+                if (int.TryParse(((items[tabCount - 2] as TabItem).Header as string).Substring(2), out lastListNumber))
                 {
-                    header = "列表" + (i + 1).ToString();
+                    header = "列表" + (lastListNumber + 1).ToString();
                 }
             }
             // The new entry is taken as the last element of the settings list below.
@@ -369,12 +369,12 @@ namespace DanmuPro
             if (tabCount == 2) { header = CalabashTools.Encrypt.TEXT("列表1"); }
             else
             {
-                int i;
+                int lastListNumber;
                 // Same numbering as the OBS tabs: the last list tab's header minus its
                 // two-character prefix, plus one.
-                if (int.TryParse(((items[tabCount - 2] as TabItem).Header as string).Substring(2), out i))
+                if (int.TryParse(((items[tabCount - 2] as TabItem).Header as string).Substring(2), out lastListNumber))
                 {
-                    header = CalabashTools.Encrypt.TEXT("列表") + (i + 1).ToString();
+                    header = CalabashTools.Encrypt.TEXT("列表") + (lastListNumber + 1).ToString();
                 }
             }
             if (!settings.AddFullListItem(header)) return;
