@@ -194,29 +194,29 @@ namespace DanmuPro
             {
                 // The casts assume a two-state checkbox. None of these boxes sets IsThreeState, so
                 // IsChecked is never null here.
-                bool flag = (bool)SetLogAllCheckBox.IsChecked;
-                _setting.SaveSetLogAllFlag(flag);
+                bool isChecked = (bool)SetLogAllCheckBox.IsChecked;
+                _setting.SaveSetLogAllFlag(isChecked);
                 // The path box follows the flag, so a disabled log type shows its folder greyed
                 // out.
-                SetLogAllPathTextBox.IsEnabled = flag;
+                SetLogAllPathTextBox.IsEnabled = isChecked;
             }
             else if (sender == SetLogDanmuCheckBox)
             {
-                bool flag = (bool)SetLogDanmuCheckBox.IsChecked;
-                _setting.SaveSetLogDanmuFlag(flag);
-                SetLogDanmuPathTextBox.IsEnabled = flag;
+                bool isChecked = (bool)SetLogDanmuCheckBox.IsChecked;
+                _setting.SaveSetLogDanmuFlag(isChecked);
+                SetLogDanmuPathTextBox.IsEnabled = isChecked;
             }
             else if (sender == SetLogGiftCheckBox)
             {
-                bool flag = (bool)SetLogGiftCheckBox.IsChecked;
-                _setting.SaveSetLogGiftFlag(flag);
-                SetLogGiftPathTextBox.IsEnabled = flag;
+                bool isChecked = (bool)SetLogGiftCheckBox.IsChecked;
+                _setting.SaveSetLogGiftFlag(isChecked);
+                SetLogGiftPathTextBox.IsEnabled = isChecked;
             }
             else if (sender == SetLogSigninCheckBox)
             {
-                bool flag = (bool)SetLogSigninCheckBox.IsChecked;
-                _setting.SaveSetLogSigninFlag(flag);
-                SetLogSigninPathTextBox.IsEnabled = flag;
+                bool isChecked = (bool)SetLogSigninCheckBox.IsChecked;
+                _setting.SaveSetLogSigninFlag(isChecked);
+                SetLogSigninPathTextBox.IsEnabled = isChecked;
             }
             else if (sender == SetShowQuitCheckBox)
             {
@@ -224,20 +224,20 @@ namespace DanmuPro
             }
             else if (sender == SetMianTaskbarCheckBox)
             {
-                bool flag = (bool)SetMianTaskbarCheckBox.IsChecked;
-                _setting.SaveSetMainTaskbar(flag);
+                bool isChecked = (bool)SetMianTaskbarCheckBox.IsChecked;
+                _setting.SaveSetMainTaskbar(isChecked);
                 if (_mainWindow != null)
                 {
                     // Only the main window is changed straight away. The danmu-list taskbar
                     // checkbox has no branch here, so its click saves nothing.
-                    _mainWindow.ShowInTaskbar = flag;
+                    _mainWindow.ShowInTaskbar = isChecked;
                 }
             }
             else if (sender == SetSpeadHardwareCheckBox)
             {
-                bool flag = (bool)SetSpeadHardwareCheckBox.IsChecked;
-                _setting.SaveSetSpeadHardware(flag);
-                if (flag)
+                bool isChecked = (bool)SetSpeadHardwareCheckBox.IsChecked;
+                _setting.SaveSetSpeadHardware(isChecked);
+                if (isChecked)
                 {
                     // ProcessRenderMode is process-wide, so the change applies to every window of
                     // the assistant and not just this one.
