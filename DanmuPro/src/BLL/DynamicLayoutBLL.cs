@@ -169,14 +169,14 @@ namespace DanmuPro.BLL
             {
                 // Alignment codes are 0 Left, 1 Center, 2 Right, 3 Stretch. Any other number
                 // throws KeyNotFoundException.
-                int flag = int.Parse(jobject["HorizontalAlignment"].ToString());
-                (element as Grid).HorizontalAlignment = GetHorizontalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["HorizontalAlignment"].ToString());
+                (element as Grid).HorizontalAlignment = GetHorizontalAlignment(alignmentCode);
             }
             //
             if (jobject["VerticalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["VerticalAlignment"].ToString());
-                (element as Grid).VerticalAlignment = GetVerticalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["VerticalAlignment"].ToString());
+                (element as Grid).VerticalAlignment = GetVerticalAlignment(alignmentCode);
             }
             //
             if (jobject["Children"] != null)
@@ -243,13 +243,13 @@ namespace DanmuPro.BLL
             }
             if (jobject["HorizontalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["HorizontalAlignment"].ToString());
-                (element as WrapPanel).HorizontalAlignment = GetHorizontalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["HorizontalAlignment"].ToString());
+                (element as WrapPanel).HorizontalAlignment = GetHorizontalAlignment(alignmentCode);
             }
             if (jobject["VerticalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["VerticalAlignment"].ToString());
-                (element as WrapPanel).VerticalAlignment = GetVerticalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["VerticalAlignment"].ToString());
+                (element as WrapPanel).VerticalAlignment = GetVerticalAlignment(alignmentCode);
             }
             // "Margin" is required and must hold four integers: left, top, right, bottom.
             String[] marginString = jobject["Margin"].ToString().Split(',');
@@ -317,13 +317,13 @@ namespace DanmuPro.BLL
             }
             if (jobject["HorizontalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["HorizontalAlignment"].ToString());
-                (element as StackPanel).HorizontalAlignment = GetHorizontalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["HorizontalAlignment"].ToString());
+                (element as StackPanel).HorizontalAlignment = GetHorizontalAlignment(alignmentCode);
             }
             if (jobject["VerticalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["VerticalAlignment"].ToString());
-                (element as StackPanel).VerticalAlignment = GetVerticalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["VerticalAlignment"].ToString());
+                (element as StackPanel).VerticalAlignment = GetVerticalAlignment(alignmentCode);
             }
 
             if (jobject["Children"] != null)
@@ -418,14 +418,14 @@ namespace DanmuPro.BLL
             //
             if (jobject["HorizontalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["HorizontalAlignment"].ToString());
-                (element as Image).HorizontalAlignment = GetHorizontalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["HorizontalAlignment"].ToString());
+                (element as Image).HorizontalAlignment = GetHorizontalAlignment(alignmentCode);
             }
             //
             if (jobject["VerticalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["VerticalAlignment"].ToString());
-                (element as Image).VerticalAlignment = GetVerticalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["VerticalAlignment"].ToString());
+                (element as Image).VerticalAlignment = GetVerticalAlignment(alignmentCode);
             }
             // Margin order is left, top, right, bottom.
             String[] marginString = jobject["Margin"].ToString().Split(',');
@@ -521,14 +521,14 @@ namespace DanmuPro.BLL
 
             if (jobject["HorizontalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["HorizontalAlignment"].ToString());
-                (element as TextBlock).HorizontalAlignment = GetHorizontalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["HorizontalAlignment"].ToString());
+                (element as TextBlock).HorizontalAlignment = GetHorizontalAlignment(alignmentCode);
             }
             //
             if (jobject["VerticalAlignment"] != null)
             {
-                int flag = int.Parse(jobject["VerticalAlignment"].ToString());
-                (element as TextBlock).VerticalAlignment = GetVerticalAlignment(flag);
+                int alignmentCode = int.Parse(jobject["VerticalAlignment"].ToString());
+                (element as TextBlock).VerticalAlignment = GetVerticalAlignment(alignmentCode);
             }
 
             // "Margin" is required. The font is applied after the margin.
