@@ -17,7 +17,7 @@ namespace DanmuPro.BLL
         /// <returns></returns>
         internal static bool InitSpeakRecordJsonFile(Settings settings)
         {
-            bool flag = false;
+            bool isCreated = false;
             // settings is used here before it is null-checked below, so a null settings object
             // throws at this point.
             string path = settings.FindSpeakRecordPath();
@@ -36,9 +36,9 @@ namespace DanmuPro.BLL
                 {
                     settings.SaveSpeakRecordPath(path);
                 }
-                flag = true;
+                isCreated = true;
             }
-            return flag;
+            return isCreated;
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace DanmuPro.BLL
         /// <returns></returns>
         internal static bool InitSpeakContentJsonFile(Settings settings)
         {
-            bool flag = false;
+            bool isCreated = false;
             // settings is used before it is null-checked below.
             string path = settings.FindSpeakContentPath();
             if (String.IsNullOrEmpty(path))
@@ -97,9 +97,9 @@ namespace DanmuPro.BLL
                 {
                     settings.SaveSpeakContentPath(path);
                 }
-                flag = true;
+                isCreated = true;
             }
-            return flag;
+            return isCreated;
         }
 
         /// <summary>
