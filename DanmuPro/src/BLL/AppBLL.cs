@@ -778,12 +778,12 @@ namespace DanmuPro.BLL
             {
                 tempWord = new byte[4];
                 fs.Read(tempWord, 0, 4);
-                int num = tempWord[0] + tempWord[1] * 0x100;
+                int pinyinIndex = tempWord[0] + tempWord[1] * 0x100;
                 temp = new byte[128];
                 fs.Read(temp, 0, tempWord[2]);
                 str = Encoding.Unicode.GetString(temp);
                 str = str.Substring(0, str.IndexOf('\0'));
-                py.Add(num, str);
+                py.Add(pinyinIndex, str);
             } while (str != Encrypt.TEXT(@"zuo"));
             fs.Position = startPos;
             int pos = 0;
@@ -869,12 +869,12 @@ namespace DanmuPro.BLL
             {
                 tempWord = new byte[4];
                 fs.Read(tempWord, 0, 4);
-                int num = tempWord[0] + tempWord[1] * 0x100;
+                int pinyinIndex = tempWord[0] + tempWord[1] * 0x100;
                 temp = new byte[128];
                 fs.Read(temp, 0, tempWord[2]);
                 str = Encoding.Unicode.GetString(temp);
                 str = str.Substring(0, str.IndexOf('\0'));
-                py.Add(num, str);
+                py.Add(pinyinIndex, str);
             } while (str != Encrypt.TEXT(@"zuo"));
             fs.Position = startPos;
             int pos = 0;
