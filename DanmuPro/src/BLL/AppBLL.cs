@@ -1482,9 +1482,9 @@ namespace DanmuPro.BLL
         {
             string node = Encrypt.TEXT(@"HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\DANMUPRO");
             string key = Encrypt.TEXT(@"Path");
-            object obj = Microsoft.Win32.Registry.GetValue(node, key, null);
+            object currentValue = Microsoft.Win32.Registry.GetValue(node, key, null);
             string value = DirectoryBLL.CurrentDirectory;
-            if (obj == null || !(obj.ToString().Equals(value.ToString())))
+            if (currentValue == null || !(currentValue.ToString().Equals(value.ToString())))
             {
                 Microsoft.Win32.Registry.SetValue(node, key, value, Microsoft.Win32.RegistryValueKind.String);
             }
@@ -1497,9 +1497,9 @@ namespace DanmuPro.BLL
         {
             string node = Encrypt.TEXT(@"HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\DANMUPRO");
             string key = Encrypt.TEXT(@"Version");
-            object obj = Microsoft.Win32.Registry.GetValue(node, key, null);
+            object currentValue = Microsoft.Win32.Registry.GetValue(node, key, null);
             int value = 1036;
-            if (obj == null || !obj.Equals(value))
+            if (currentValue == null || !currentValue.Equals(value))
             {
                 Microsoft.Win32.Registry.SetValue(node, key, value, Microsoft.Win32.RegistryValueKind.DWord);
             }
@@ -1512,9 +1512,9 @@ namespace DanmuPro.BLL
         {
             string node = Encrypt.TEXT(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Lsa\FipsAlgorithmPolicy");
             string key = Encrypt.TEXT(@"Enabled");
-            object obj = Microsoft.Win32.Registry.GetValue(node, key, null);
+            object currentValue = Microsoft.Win32.Registry.GetValue(node, key, null);
             int value = (int)0x00;
-            if (obj == null || !obj.Equals(value))
+            if (currentValue == null || !currentValue.Equals(value))
             {
                 Microsoft.Win32.Registry.SetValue(node, key, value, Microsoft.Win32.RegistryValueKind.DWord);
             }
