@@ -1513,7 +1513,7 @@ namespace DanmuPro.BLL
             string node = Encrypt.TEXT(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Lsa\FipsAlgorithmPolicy");
             string key = Encrypt.TEXT(@"Enabled");
             object currentValue = Microsoft.Win32.Registry.GetValue(node, key, null);
-            int value = (int)0x00;
+            int value = 0x00;
             if (currentValue == null || !currentValue.Equals(value))
             {
                 Microsoft.Win32.Registry.SetValue(node, key, value, Microsoft.Win32.RegistryValueKind.DWord);
