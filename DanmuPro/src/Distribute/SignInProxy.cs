@@ -75,12 +75,12 @@ namespace DanmuPro.Distribute
                 return;
 
             // The interval is only shown to the viewer in the reply text; it is not enforced here.
-            int flag = _settings.FindSignInQueryInterval();
+            int queryInterval = _settings.FindSignInQueryInterval();
             string userId = CalabashTools.Encrypt.TEXT(resp.ScoreAccount.Fans.Name);
             // Reply text reads "currently has N points, can query again after M minutes", for
             // example 120 points and 5 gives "当前拥有120积分,可在5分钟后再次查询". The cast to ScoreImp throws
             // if TotalScore is another type.
-            SignInChatMessage signInChatMessage = new SignInChatMessage() { Text = String.Format(@"当前拥有{0}积分,可在{1}分钟后再次查询", ((ScoreImp)resp.ScoreAccount.TotalScore).Value, flag), FromUser = new User() { Name = userId, NickName = userId, Role = (UserRole)resp.ScoreAccount.Fans.UserRole } };
+            SignInChatMessage signInChatMessage = new SignInChatMessage() { Text = String.Format(@"当前拥有{0}积分,可在{1}分钟后再次查询", ((ScoreImp)resp.ScoreAccount.TotalScore).Value, queryInterval), FromUser = new User() { Name = userId, NickName = userId, Role = (UserRole)resp.ScoreAccount.Fans.UserRole } };
             SignInItem item = new SignInItem() { SignInDanmu = signInChatMessage };
 
             OnSendScoreQuery(item);
