@@ -372,9 +372,9 @@ namespace DanmuPro.Encryption
             {
                 return data;
             }
-            int num = 2147483647;
+            int mask = 2147483647;
             data >>= 1;
-            data &= num;
+            data &= mask;
             data >>= pos - 1;
             return data;
         }
