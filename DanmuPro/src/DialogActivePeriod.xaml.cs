@@ -88,8 +88,8 @@ namespace DanmuPro
             {
                 return;
             }
-            string text = _settings.ReadTycoonPeriod();
-            if (string.IsNullOrEmpty(text))
+            string periodJson = _settings.ReadTycoonPeriod();
+            if (string.IsNullOrEmpty(periodJson))
             {
                 _activeTimeSaveList = new List<TycoonDialogActiveModel>();
                 _activeTimeSaveList.Add(new TycoonDialogActiveModel { ActiveTimeKey = Convert.ToInt32(One.Tag), isChecked = true });
@@ -103,7 +103,7 @@ namespace DanmuPro
             {
                 // A saved list holding only some tags leaves the other boxes at their XAML default
                 // state and keeps them out of the saved list.
-                _activeTimeSaveList = SerializeJson<List<TycoonDialogActiveModel>>.Instance(text);
+                _activeTimeSaveList = SerializeJson<List<TycoonDialogActiveModel>>.Instance(periodJson);
             }
         }
 
