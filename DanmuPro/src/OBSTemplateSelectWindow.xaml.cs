@@ -251,12 +251,12 @@ namespace DanmuPro
 
 		private TemplateConfigBuiltin GetTemplateConfigBuiltinByMid(string mid)
 		{
-			string text = Path.Combine(AppBLL.GetTempleteSavePath(), mid, "config.json");
-			if (!FileIO.ExistFile(text))
+			string configPath = Path.Combine(AppBLL.GetTempleteSavePath(), mid, "config.json");
+			if (!FileIO.ExistFile(configPath))
 			{
 				return null;
 			}
-			return SerializeJson<TemplateConfigBuiltin>.Instance(FileIO.ReadFromFile(text, false));
+			return SerializeJson<TemplateConfigBuiltin>.Instance(FileIO.ReadFromFile(configPath, false));
 		}
 
 		private void WindowCloseButton_Click(object sender, RoutedEventArgs e)
