@@ -197,12 +197,12 @@ public partial class SplashWindow
 		string[] openFileDialogReturnFileFullName = FileIO.GetOpenFileDialogReturnFileFullName(false);
 		if (openFileDialogReturnFileFullName != null)
 		{
-			string text = openFileDialogReturnFileFullName[0];
+			string filePath = openFileDialogReturnFileFullName[0];
 			// Only files ending in lowercase ".json" are accepted; other selections leave the
 			// previous test data in place.
-			if (text.EndsWith(".json"))
+			if (filePath.EndsWith(".json"))
 			{
-				testJson = FileIO.ReadFromFile(text, false);
+				testJson = FileIO.ReadFromFile(filePath, false);
 			}
 		}
 	}
