@@ -916,12 +916,12 @@ namespace DanmuPro
         /// <summary>
         /// 刷新模板详情面板的按钮状态
         /// </summary>
-        /// <param name="flag"></param>
-        private void RefreshTemplateButtonStatus(bool flag)
+        /// <param name="isDownloaded"></param>
+        private void RefreshTemplateButtonStatus(bool isDownloaded)
         {
-            TemplateDownloadButton.Content = flag ? "已下载" : "下载模板";
+            TemplateDownloadButton.Content = isDownloaded ? "已下载" : "下载模板";
             // A downloaded template cannot be downloaded again from the detail panel.
-            TemplateDownloadButton.IsEnabled = flag ? false : true;
+            TemplateDownloadButton.IsEnabled = isDownloaded ? false : true;
         }
 
 
@@ -976,14 +976,14 @@ namespace DanmuPro
         /// 刷新模板的下载状态
         /// </summary>
         /// <param name="block"></param>
-        /// <param name="flag"></param>
-        private void RefreshTemplateDownloadbarStatus(MarketBlock block, bool flag)
+        /// <param name="isDownloaded"></param>
+        private void RefreshTemplateDownloadbarStatus(MarketBlock block, bool isDownloaded)
         {
-            block.DownloadedFlag.Visibility = flag ? Visibility.Visible : Visibility.Hidden;
-            block.DownloadTextBlock.Text = flag ? "已下载" : "下载";
+            block.DownloadedFlag.Visibility = isDownloaded ? Visibility.Visible : Visibility.Hidden;
+            block.DownloadTextBlock.Text = isDownloaded ? "已下载" : "下载";
             // A downloaded block disables its download area and shows an arrow cursor.
-            block.DownloadGrid.IsEnabled = flag ? false : true;
-            block.DownloadGrid.Cursor = flag ? System.Windows.Input.Cursors.Arrow : System.Windows.Input.Cursors.Hand;
+            block.DownloadGrid.IsEnabled = isDownloaded ? false : true;
+            block.DownloadGrid.Cursor = isDownloaded ? System.Windows.Input.Cursors.Arrow : System.Windows.Input.Cursors.Hand;
         }
 
         #endregion
