@@ -148,10 +148,10 @@ namespace DanmuPro
 
 		private void ChosenLocalTemplate(LocalMarketBlock block, bool chosen)
 		{
-			foreach (object obj in this.TemplateListPanel.Children)
+			foreach (object child in this.TemplateListPanel.Children)
 			{
-				(obj as LocalMarketBlock).ChosenBorder.Visibility = Visibility.Hidden;
-				(obj as LocalMarketBlock).SelectTextBlock.Text = "选择";
+				(child as LocalMarketBlock).ChosenBorder.Visibility = Visibility.Hidden;
+				(child as LocalMarketBlock).SelectTextBlock.Text = "选择";
 			}
 			block.ChosenBorder.Visibility = (chosen ? Visibility.Visible : Visibility.Hidden);
 			block.SelectTextBlock.Text = (chosen ? "取消" : "选择");
