@@ -118,10 +118,10 @@ namespace DanmuPro.Handler
 			{
 				foreach (Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem item in desktopListSetting.list)
 				{
-					int num = IndexOfSetting(item.Guid);
-					if (num != -1)
+					int index = IndexOfSetting(item.Guid);
+					if (index != -1)
 					{
-						danmuShowList[num].desktopSetting = item;
+						danmuShowList[index].desktopSetting = item;
 					}
 				}
 			}
@@ -164,7 +164,7 @@ namespace DanmuPro.Handler
 			{
 				DeskdalneLorShowModel deskdalneLorShowModel = danmuShowList[i];
 				Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function functSetting = deskdalneLorShowModel.desktopSetting.FunctSetting;
-				bool flag = true;
+				bool isShown = true;
 				// Type value 0, Notice, Error and Warning all count as notices; with the notice
 				// menu off none of them are shown.
 				if ((int)showItem.type == 0 || showItem.type == Distribute.ShowItem.Type.Error || showItem.type == Distribute.ShowItem.Type.Warning || showItem.type == Distribute.ShowItem.Type.Notice)
@@ -173,53 +173,53 @@ namespace DanmuPro.Handler
 					{
 						if ((int)showItem.type == 0 || showItem.type == Distribute.ShowItem.Type.Notice)
 						{
-							flag = functSetting.NoticeSetting.IsInfo;
+							isShown = functSetting.NoticeSetting.IsInfo;
 						}
 						else if (showItem.type == Distribute.ShowItem.Type.Error)
 						{
-							flag = functSetting.NoticeSetting.IsErr;
+							isShown = functSetting.NoticeSetting.IsErr;
 						}
 						else if (showItem.type == Distribute.ShowItem.Type.Warning)
 						{
-							flag = functSetting.NoticeSetting.IsWarning;
+							isShown = functSetting.NoticeSetting.IsWarning;
 						}
 					}
 					else
 					{
-						flag = false;
+						isShown = false;
 					}
 				}
 				else if (showItem.type == Distribute.ShowItem.Type.Chat)
 				{
 					Calabash.Platform.Model.ChatMessage chat = showItem.danmu as Calabash.Platform.Model.ChatMessage;
-					flag = FilterChat(chat, functSetting);
+					isShown = FilterChat(chat, functSetting);
 				}
 				else if (showItem.type == Distribute.ShowItem.Type.Gift)
 				{
 					Calabash.Platform.Model.SendGiftMessage gift = showItem.danmu as Calabash.Platform.Model.SendGiftMessage;
-					flag = FilterGift(gift, functSetting);
+					isShown = FilterGift(gift, functSetting);
 				}
 				else if (showItem.type == Distribute.ShowItem.Type.Join)
 				{
 					Calabash.Platform.Model.JoinRoomMessage join = showItem.danmu as Calabash.Platform.Model.JoinRoomMessage;
-					flag = FilterJoin(join, functSetting);
+					isShown = FilterJoin(join, functSetting);
 				}
 				else if (showItem.type == Distribute.ShowItem.Type.Follow)
 				{
 					Calabash.Platform.Model.FollowMessage follow = showItem.danmu as Calabash.Platform.Model.FollowMessage;
-					flag = FilterFollow(follow, functSetting);
+					isShown = FilterFollow(follow, functSetting);
 				}
 				else if (showItem.type == Distribute.ShowItem.Type.SignIn)
 				{
 					Calabash.Platform.Model.UserDanmu signIn = showItem.danmu;
-					flag = FilterSignIn(signIn, functSetting);
+					isShown = FilterSignIn(signIn, functSetting);
 				}
 				// A window that is not started gets nothing, whatever its filters say.
 				if (!deskdalneLorShowModel.desktopSetting.IsStarting)
 				{
-					flag = false;
+					isShown = false;
 				}
-				if (flag)
+				if (isShown)
 				{
 					Distribute.ShowItem newItem = GetNewItem(showItem);
 					deskdalneLorShowModel.needShowList.Add(newItem);
@@ -227,12 +227,12 @@ namespace DanmuPro.Handler
 					// goes from 101 back to 51.
 					if (deskdalneLorShowModel.needShowList.Count > 100)
 					{
-						int num = 50;
-						for (int j = 0; j < num; j++)
+						int dropCount = 50;
+						for (int j = 0; j < dropCount; j++)
 						{
 							deskdalneLorShowModel.needShowList[j] = null;
 						}
-						deskdalneLorShowModel.needShowList.RemoveRange(0, num);
+						deskdalneLorShowModel.needShowList.RemoveRange(0, dropCount);
 					}
 				}
 			}
@@ -249,45 +249,45 @@ namespace DanmuPro.Handler
 		/// </summary>
 		private bool FilterChat(Calabash.Platform.Model.ChatMessage chat, Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function functSetting)
 		{
-			bool flag = true;
+			bool passes = true;
 			if (functSetting.DanmuSetting.IsDanmuMenu)
 			{
 				if (functSetting.DanmuSetting.IsOnlyVip)
 				{
-					bool? flag2 = ViewBLL.MainViewBLL.IsInViplist(chat);
-					if (!flag2.HasValue || !flag2.Value)
+					bool? isVip = ViewBLL.MainViewBLL.IsInViplist(chat);
+					if (!isVip.HasValue || !isVip.Value)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				// Length rule keeps only texts strictly longer than LimitLength; with a limit of
 				// 5, a five-character text is rejected.
 				if (functSetting.DanmuSetting.IsOnlyLength && chat.Text.Length <= functSetting.DanmuSetting.LimitLength)
 				{
-					flag = false;
+					passes = false;
 				}
 				if (functSetting.DanmuSetting.IsOnlyStart && !string.IsNullOrEmpty(functSetting.DanmuSetting.LimitStart) && !chat.Text.StartsWith(functSetting.DanmuSetting.LimitStart))
 				{
-					flag = false;
+					passes = false;
 				}
 				Calabash.Platform.Model.UserRole role = chat.FromUser.Role;
 				if (functSetting.DanmuSetting.IsRoleFilter)
 				{
 					if (functSetting.DanmuSetting.IsAnchorFilter && role == Calabash.Platform.Model.UserRole.Anchor)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.DanmuSetting.IsManagerFilter && role == Calabash.Platform.Model.UserRole.Assistant)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.DanmuSetting.IsSuperFilter && role == Calabash.Platform.Model.UserRole.SuperAssistant)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.DanmuSetting.IsAudiFilter && role == Calabash.Platform.Model.UserRole.Audience)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				if (functSetting.DanmuSetting.IsMinLevel)
@@ -298,40 +298,40 @@ namespace DanmuPro.Handler
 					{
 						if (chat.FromUser.Grade.Level < BLL.GradeBLL.GetGrade(functSetting.DanmuSetting.MinLevelList, _clientProxy))
 						{
-							flag = false;
+							passes = false;
 						}
 					}
 					else if (BLL.GradeBLL.GetGrade(functSetting.DanmuSetting.MinLevelList, _clientProxy) > BLL.GradeBLL.GetMinGrade(_clientProxy))
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				if (functSetting.DanmuSetting.IsWordFilter && BLL.ShieldBLL.IsShield(chat.Text, functSetting.DanmuSetting.Words))
 				{
-					flag = false;
+					passes = false;
 				}
 				if (!functSetting.DanmuSetting.ShowAudience && role == Calabash.Platform.Model.UserRole.Audience)
 				{
-					flag = false;
+					passes = false;
 				}
 				if (!functSetting.DanmuSetting.ShowAnchor && role == Calabash.Platform.Model.UserRole.Anchor)
 				{
-					flag = false;
+					passes = false;
 				}
 				if (!functSetting.DanmuSetting.ShowSuper && role == Calabash.Platform.Model.UserRole.SuperAssistant)
 				{
-					flag = false;
+					passes = false;
 				}
 				if (!functSetting.DanmuSetting.ShowManager && role == Calabash.Platform.Model.UserRole.Assistant)
 				{
-					flag = false;
+					passes = false;
 				}
 			}
 			else
 			{
-				flag = false;
+				passes = false;
 			}
-			return flag;
+			return passes;
 		}
 
 		/// <summary>
@@ -339,15 +339,15 @@ namespace DanmuPro.Handler
 		/// </summary>
 		private bool FilterGift(Calabash.Platform.Model.SendGiftMessage gift, Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function functSetting)
 		{
-			bool flag = true;
+			bool passes = true;
 			if (functSetting.GiftSetting.IsGiftMenu)
 			{
 				if (functSetting.GiftSetting.IsOnlyVip)
 				{
-					bool? flag2 = ViewBLL.MainViewBLL.IsInViplist(gift);
-					if (!flag2.HasValue || !flag2.Value)
+					bool? isVip = ViewBLL.MainViewBLL.IsInViplist(gift);
+					if (!isVip.HasValue || !isVip.Value)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				Calabash.Platform.Model.UserRole role = gift.FromUser.Role;
@@ -355,24 +355,24 @@ namespace DanmuPro.Handler
 				{
 					if (functSetting.GiftSetting.IsAnchorFilter && role == Calabash.Platform.Model.UserRole.Anchor)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.GiftSetting.IsManagerFilter && role == Calabash.Platform.Model.UserRole.Assistant)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.GiftSetting.IsSuperFilter && role == Calabash.Platform.Model.UserRole.SuperAssistant)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.GiftSetting.IsAudiFilter && role == Calabash.Platform.Model.UserRole.Audience)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				if (!functSetting.GiftSetting.IsFreeGift && gift.IsFree)
 				{
-					flag = false;
+					passes = false;
 				}
 				if (functSetting.GiftSetting.IsPayGift)
 				{
@@ -384,12 +384,12 @@ namespace DanmuPro.Handler
 							string name = Distribute.ClientProxy.Instance().DefaultCurrency.Name;
 							// Price stays 0 when the gift has no price in the default currency, so
 							// any positive Cost then rejects it.
-							decimal num = new decimal(0.0);
+							decimal unitPrice = new decimal(0.0);
 							foreach (Calabash.Platform.Model.Money price in giftById.Prices)
 							{
 								if (price.Current.Name == name)
 								{
-									num = price.Value;
+									unitPrice = price.Value;
 									break;
 								}
 							}
@@ -397,16 +397,16 @@ namespace DanmuPro.Handler
 							// Rejected only if both combo value and count value are below Cost;
 							// e.g. price 2, Cost 10, Combo 3, ActualCount 6 gives 6 and 12, so it
 							// is kept.
-							if ((double)(gift.Combo * num) < cost && (double)(gift.ActualCount * num) < cost)
+							if ((double)(gift.Combo * unitPrice) < cost && (double)(gift.ActualCount * unitPrice) < cost)
 							{
-								flag = false;
+								passes = false;
 							}
 						}
 					}
 				}
 				else if (!gift.IsFree)
 				{
-					flag = false;
+					passes = false;
 				}
 				if (functSetting.GiftSetting.IsMinLevel)
 				{
@@ -414,12 +414,12 @@ namespace DanmuPro.Handler
 					{
 						if (gift.FromUser.Grade.Level < BLL.GradeBLL.GetGrade(functSetting.GiftSetting.MinLevelList, _clientProxy))
 						{
-							flag = false;
+							passes = false;
 						}
 					}
 					else if (BLL.GradeBLL.GetGrade(functSetting.GiftSetting.MinLevelList, _clientProxy) > BLL.GradeBLL.GetMinGrade(_clientProxy))
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				// Merge on shows only combo totals (HitTotal); merge off shows only the single
@@ -428,19 +428,19 @@ namespace DanmuPro.Handler
 				{
 					if (!gift.HitTotal)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				else if (gift.HitTotal)
 				{
-					flag = false;
+					passes = false;
 				}
 			}
 			else
 			{
-				flag = false;
+				passes = false;
 			}
-			return flag;
+			return passes;
 		}
 
 		/// <summary>
@@ -448,15 +448,15 @@ namespace DanmuPro.Handler
 		/// </summary>
 		private bool FilterJoin(Calabash.Platform.Model.JoinRoomMessage join, Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function functSetting)
 		{
-			bool flag = true;
+			bool passes = true;
 			if (functSetting.JoinSetting.IsJoinMenu)
 			{
 				if (functSetting.JoinSetting.IsOnlyVip)
 				{
-					bool? flag2 = ViewBLL.MainViewBLL.IsInViplist(join);
-					if (!flag2.HasValue || !flag2.Value)
+					bool? isVip = ViewBLL.MainViewBLL.IsInViplist(join);
+					if (!isVip.HasValue || !isVip.Value)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				Calabash.Platform.Model.UserRole role = join.FromUser.Role;
@@ -464,15 +464,15 @@ namespace DanmuPro.Handler
 				{
 					if (functSetting.JoinSetting.IsManagerFilter && role == Calabash.Platform.Model.UserRole.Assistant)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.JoinSetting.IsSuperFilter && role == Calabash.Platform.Model.UserRole.SuperAssistant)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.JoinSetting.IsAudiFilter && role == Calabash.Platform.Model.UserRole.Audience)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				if (functSetting.JoinSetting.IsLevelLimit)
@@ -481,20 +481,20 @@ namespace DanmuPro.Handler
 					{
 						if (join.FromUser.Grade.Level < BLL.GradeBLL.GetGrade(functSetting.JoinSetting.MinLevelList, _clientProxy))
 						{
-							flag = false;
+							passes = false;
 						}
 					}
 					else if (BLL.GradeBLL.GetGrade(functSetting.JoinSetting.MinLevelList, _clientProxy) > BLL.GradeBLL.GetMinGrade(_clientProxy))
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 			}
 			else
 			{
-				flag = false;
+				passes = false;
 			}
-			return flag;
+			return passes;
 		}
 
 		/// <summary>
@@ -502,15 +502,15 @@ namespace DanmuPro.Handler
 		/// </summary>
 		private bool FilterFollow(Calabash.Platform.Model.FollowMessage follow, Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function functSetting)
 		{
-			bool flag = true;
+			bool passes = true;
 			if (functSetting.FollowSetting.IsFollowMenu)
 			{
 				if (functSetting.FollowSetting.IsOnlyVip)
 				{
-					bool? flag2 = ViewBLL.MainViewBLL.IsInViplist(follow);
-					if (!flag2.HasValue || !flag2.Value)
+					bool? isVip = ViewBLL.MainViewBLL.IsInViplist(follow);
+					if (!isVip.HasValue || !isVip.Value)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				Calabash.Platform.Model.UserRole role = follow.FromUser.Role;
@@ -518,11 +518,11 @@ namespace DanmuPro.Handler
 				{
 					if (functSetting.FollowSetting.IsSuperFilter && role == Calabash.Platform.Model.UserRole.SuperAssistant)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.FollowSetting.IsAudiFilter && role == Calabash.Platform.Model.UserRole.Audience)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				if (functSetting.FollowSetting.IsLevelLimit)
@@ -531,20 +531,20 @@ namespace DanmuPro.Handler
 					{
 						if (follow.FromUser.Grade.Level < BLL.GradeBLL.GetGrade(functSetting.FollowSetting.MinLevelList, _clientProxy))
 						{
-							flag = false;
+							passes = false;
 						}
 					}
 					else if (BLL.GradeBLL.GetGrade(functSetting.FollowSetting.MinLevelList, _clientProxy) > BLL.GradeBLL.GetMinGrade(_clientProxy))
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 			}
 			else
 			{
-				flag = false;
+				passes = false;
 			}
-			return flag;
+			return passes;
 		}
 
 		/// <summary>
@@ -552,15 +552,15 @@ namespace DanmuPro.Handler
 		/// </summary>
 		private bool FilterSignIn(Calabash.Platform.Model.UserDanmu signIn, Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function functSetting)
 		{
-			bool flag = true;
+			bool passes = true;
 			if (functSetting.SignInSetting.IsSignInMenu)
 			{
 				if (functSetting.SignInSetting.IsOnlyVip)
 				{
-					bool? flag2 = ViewBLL.MainViewBLL.IsInViplist(signIn);
-					if (!flag2.HasValue || !flag2.Value)
+					bool? isVip = ViewBLL.MainViewBLL.IsInViplist(signIn);
+					if (!isVip.HasValue || !isVip.Value)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				Calabash.Platform.Model.UserRole role = signIn.FromUser.Role;
@@ -568,11 +568,11 @@ namespace DanmuPro.Handler
 				{
 					if (functSetting.SignInSetting.IsManagerFilter && role == Calabash.Platform.Model.UserRole.Assistant)
 					{
-						flag = false;
+						passes = false;
 					}
 					if (functSetting.SignInSetting.IsAudiFilter && role == Calabash.Platform.Model.UserRole.Audience)
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 				if (functSetting.SignInSetting.IsLevelLimit)
@@ -581,20 +581,20 @@ namespace DanmuPro.Handler
 					{
 						if (signIn.FromUser.Grade.Level < BLL.GradeBLL.GetGrade(functSetting.SignInSetting.MinLevelList, _clientProxy))
 						{
-							flag = false;
+							passes = false;
 						}
 					}
 					else if (BLL.GradeBLL.GetGrade(functSetting.SignInSetting.MinLevelList, _clientProxy) > BLL.GradeBLL.GetMinGrade(_clientProxy))
 					{
-						flag = false;
+						passes = false;
 					}
 				}
 			}
 			else
 			{
-				flag = false;
+				passes = false;
 			}
-			return flag;
+			return passes;
 		}
 
 		/// <summary>
@@ -755,10 +755,10 @@ namespace DanmuPro.Handler
 						{
 							showModel.danmuListWindow.AddToPanel(item2, showModel.desktopSetting);
 						}
-						long num = CalabashTools.DateTimeBLL.CurrentMillisStamp();
+						long now = CalabashTools.DateTimeBLL.CurrentMillisStamp();
 						// Room, encoder, PC and time info are refreshed at most once per second
 						// per window.
-						if (num - showModel.lastSetInfo > 1000)
+						if (now - showModel.lastSetInfo > 1000)
 						{
 							showModel.danmuListWindow.SetRoomInfo(showModel.desktopSetting, Distribute.ClientProxy.Instance().PlatformPropertyList);
 							int lastTotalFrame = (MainWindow.obsInfo != null) ? MainWindow.obsInfo.totalFrame : 0;
@@ -768,7 +768,7 @@ namespace DanmuPro.Handler
 							showModel.danmuListWindow.SetOBSInfo(showModel.desktopSetting, lastTotalFrame, lastLostFrame, lastFps, lastSpeed);
 							showModel.danmuListWindow.SetPCInfo(showModel.desktopSetting, BLL.PCInfoBLL.GetCPUData(), BLL.PCInfoBLL.GetMemoryData());
 							showModel.danmuListWindow.SetVALVOZOInfo(showModel.desktopSetting, Model.Storage.TimerStorage.Instance().GetStartDuration(), CalabashTools.DateTimeBLL.GetTimeHHMMNow(), Distribute.ClientProxy.Instance().DanmuInfo);
-							showModel.lastSetInfo = num;
+							showModel.lastSetInfo = now;
 						}
 					}
 					catch (Exception ex)
