@@ -12,9 +12,6 @@ namespace DanmuPro.Handler
 	/// </summary>
 	public class DeskdalneLorListHandler
 	{
-		/// <summary>
-		/// MAX_SHOWLIST_COUNT is not used below; HandleDanmu trims against a literal 100.
-		/// </summary>
 		private const int MAX_SHOWLIST_COUNT = 100;
 
 		private const int MAX_CACHEQUEUE_COUNT = 1000;
@@ -225,7 +222,7 @@ namespace DanmuPro.Handler
 					deskdalneLorShowModel.needShowList.Add(newItem);
 					// When a window's queue passes 100, its oldest 50 are dropped in one go, so it
 					// goes from 101 back to 51.
-					if (deskdalneLorShowModel.needShowList.Count > 100)
+					if (deskdalneLorShowModel.needShowList.Count > MAX_SHOWLIST_COUNT)
 					{
 						int dropCount = 50;
 						for (int j = 0; j < dropCount; j++)
@@ -786,7 +783,7 @@ namespace DanmuPro.Handler
 		{
 			try
 			{
-				if (cacheQueue.Count >= 1000)
+				if (cacheQueue.Count >= MAX_CACHEQUEUE_COUNT)
 				{
 					cacheQueue.Dequeue();
 				}
