@@ -143,13 +143,13 @@ namespace DanmuPro.Handler
             {
                 return;
             }
-            int combo = thanksSetting.SpeakThanksGiftMergeSecond;
+            int mergeSeconds = thanksSetting.SpeakThanksGiftMergeSecond;
             int cooldown = thanksSetting.SpeakThanksGiftCoolDown;
             long nowTime = DateTimeBLL.CurrentSecondStamp();
-            string text = GetSpeakGiftFormat(giftMessage, thanksSetting);
+            string speakText = GetSpeakGiftFormat(giftMessage, thanksSetting);
             // An empty text means there is no template or the text was too long. The cooldown
             // timestamp is left unchanged so the next event can still speak.
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(speakText))
             {
                 return;
             }
@@ -164,7 +164,7 @@ namespace DanmuPro.Handler
                 {
                     this.lastGiftItem = giftMessage;
                     this.lastGiftTime = nowTime;
-                    this._otherProxy.SpeakInfo.SendSpecifics(text, 50);
+                    this._otherProxy.SpeakInfo.SendSpecifics(speakText, 50);
                     return;
                 }
                 Gift lastGift = GiftBLL.GetGiftById(this.lastGiftItem.GiftId);
@@ -180,20 +180,20 @@ namespace DanmuPro.Handler
                 {
                     // A skipped repeat does not update lastGiftTime. The window is therefore
                     // measured from the last sent thank-you, not from the latest gift.
-                    if (deltaTime < combo)
+                    if (deltaTime < mergeSeconds)
                     {
                         return;
                     }
                     this.lastGiftItem = giftMessage;
                     this.lastGiftTime = nowTime;
-                    this._otherProxy.SpeakInfo.SendSpecifics(text, 50);
+                    this._otherProxy.SpeakInfo.SendSpecifics(speakText, 50);
                     return;
                 }
                 // A different sender or gift is thanked as soon as the cooldown allows and becomes
                 // the new merge reference.
                 this.lastGiftItem = giftMessage;
                 this.lastGiftTime = nowTime;
-                this._otherProxy.SpeakInfo.SendSpecifics(text, 50);
+                this._otherProxy.SpeakInfo.SendSpecifics(speakText, 50);
             }
         }
         /// <summary>
@@ -210,8 +210,8 @@ namespace DanmuPro.Handler
             }
             int cooldown = thanksSetting.SpeakThanksFollowCoolDown;
             long nowTime = DateTimeBLL.CurrentSecondStamp();
-            string text = GetSpeakFollowFormat(follow, thanksSetting);
-            if (string.IsNullOrEmpty(text))
+            string speakText = GetSpeakFollowFormat(follow, thanksSetting);
+            if (string.IsNullOrEmpty(speakText))
             {
                 return;
             }
@@ -219,7 +219,7 @@ namespace DanmuPro.Handler
             // not queued.
             if (nowTime - lastFollowTime >= cooldown)
             {
-                this._otherProxy.SpeakInfo.SendSpecifics(text, 50);
+                this._otherProxy.SpeakInfo.SendSpecifics(speakText, 50);
                 lastFollowTime = nowTime;
             }
         }
@@ -237,8 +237,8 @@ namespace DanmuPro.Handler
             }
             int cooldown = thanksSetting.SpeakWelcomeJoinCoolDown;
             long nowTime = DateTimeBLL.CurrentSecondStamp();
-            string text = GetSpeakJoinFormat(join, thanksSetting);
-            if (string.IsNullOrEmpty(text))
+            string speakText = GetSpeakJoinFormat(join, thanksSetting);
+            if (string.IsNullOrEmpty(speakText))
             {
                 return;
             }
@@ -246,7 +246,7 @@ namespace DanmuPro.Handler
             // 4s and 11s give messages at 0s and 11s only.
             if (nowTime - lastJoinTime >= cooldown)
             {
-                this._otherProxy.SpeakInfo.SendSpecifics(text, 50);
+                this._otherProxy.SpeakInfo.SendSpecifics(speakText, 50);
                 lastJoinTime = nowTime;
             }
         }
@@ -277,9 +277,9 @@ namespace DanmuPro.Handler
             // A new Random per call picks one template line at random for this event.
             Random rad = new Random();
             int randomNumber = rad.Next(formats.Length);
-            string text = formats[randomNumber];
+            string speakText = formats[randomNumber];
             string sender = giftMessage.FromUser.NickName.ToString();
-            string num = giftMessage.Count.ToString();
+            string count = giftMessage.Count.ToString();
             Gift gift = GiftBLL.GetGiftById(giftMessage.GiftId);
             string giftName = gift == null ? giftMessage.GiftId : string.IsNullOrEmpty(gift.Nickname) ? gift.Name : gift.Nickname;
             string combo = giftMessage.Combo > 1 ? giftMessage.Combo.ToString() : "";
@@ -291,20 +291,20 @@ namespace DanmuPro.Handler
             // filled. Literal x characters elsewhere in the template are removed too.
             if (string.IsNullOrEmpty(combo))
             {
-                text = text.Replace("x", "");
+                speakText = speakText.Replace("x", "");
             }
-            text = text.Replace("$sender$", sender)
-                .Replace("$num$", num)
+            speakText = speakText.Replace("$sender$", sender)
+                .Replace("$num$", count)
                 .Replace("$gift$", giftName)
                 .Replace("$random$", rand)
                 .Replace("$combo$", comboText);
             // A message longer than 50 characters is dropped, not cut. The empty result tells
             // SendGiftText to send nothing.
-            if (text.Length > 50)
+            if (speakText.Length > 50)
             {
-                text = string.Empty;
+                speakText = string.Empty;
             }
-            return text;
+            return speakText;
         }
         /// <summary>
         /// 获取关注发言格式
@@ -330,17 +330,17 @@ namespace DanmuPro.Handler
             }
             Random rad = new Random();
             int randomNumber = rad.Next(formats.Length);
-            string text = formats[randomNumber];
+            string speakText = formats[randomNumber];
             string sender = follow.FromUser.NickName;
             // The random suffix is appended after the sender is filled in, so it counts toward the
             // length limit checked next.
-            text = text.Replace("$sender$", sender) + GetSpeakFollowRandsuf(thanksSetting);
+            speakText = speakText.Replace("$sender$", sender) + GetSpeakFollowRandsuf(thanksSetting);
             // An over-long result becomes empty, and the caller then sends nothing.
-            if (text.Length > DanmuConfig.SPEAKER_MAX_LENGTH)
+            if (speakText.Length > DanmuConfig.SPEAKER_MAX_LENGTH)
             {
-                text = string.Empty;
+                speakText = string.Empty;
             }
-            return text;
+            return speakText;
         }
 
         /// <summary>
@@ -367,16 +367,16 @@ namespace DanmuPro.Handler
             }
             Random rad = new Random();
             int randomNumber = rad.Next(formats.Length);
-            string text = formats[randomNumber];
+            string speakText = formats[randomNumber];
             string sender = join.FromUser.NickName;
             // As with follows, the suffix counts toward SPEAKER_MAX_LENGTH, and an over-long text
             // is dropped whole.
-            text = text.Replace("$sender$", sender) + GetSpeakJoinRandsuf(thanksSetting);
-            if (text.Length > DanmuConfig.SPEAKER_MAX_LENGTH)
+            speakText = speakText.Replace("$sender$", sender) + GetSpeakJoinRandsuf(thanksSetting);
+            if (speakText.Length > DanmuConfig.SPEAKER_MAX_LENGTH)
             {
-                text = string.Empty;
+                speakText = string.Empty;
             }
-            return text;
+            return speakText;
         }
         /// <summary>
         /// 获取礼物发言后缀
