@@ -418,7 +418,7 @@ namespace DanmuPro.Handler
             if (null == scoreStorage || null == scoreStorage.scoreResult || !isExtraFlag)
             { return; }
 
-            int num = settings.FindSignInAudienceNum();
+            int audienceNum = settings.FindSignInAudienceNum();
             int extraPoints = settings.FindSignInExtraIntegral();
             // An extra score of zero skips the extra rule entirely, even when the flag is on.
             if (0 == extraPoints)
@@ -429,7 +429,7 @@ namespace DanmuPro.Handler
             calculateCell.Name = name;
             calculateCell.ExtraScore = extraPoints;
             calculateCell.Origin = SignInOrigin.Other;
-            calculateCell.ExtraScoreNum = num;
+            calculateCell.ExtraScoreNum = audienceNum;
             calculateCell.danmu = signInDanmu;
 
             scoreStorage.CalculateExtra(calculateCell);
@@ -476,7 +476,7 @@ namespace DanmuPro.Handler
             if (null == signInGiftConfig)
             { return; }
 
-            int num = signInGiftConfig.FreeGiftNum;
+            int unitCount = signInGiftConfig.FreeGiftNum;
             int limitScore = signInGiftConfig.MaxFreeGiftIntegral;
 
             Gift gift = GiftBLL.GetGiftById(giftMessage.GiftId);
@@ -501,7 +501,7 @@ namespace DanmuPro.Handler
             calculateCell.Price = 0;
             calculateCell.MaxScore = limitScore;
             calculateCell.UnitScore = point;
-            calculateCell.UnitCount = num;
+            calculateCell.UnitCount = unitCount;
             calculateCell.ActualCount = giftMessage.ActualCount;
             calculateCell.Origin = SignInOrigin.FreeGift;
             calculateCell.danmu = signInDanmu;
@@ -546,7 +546,7 @@ namespace DanmuPro.Handler
             if (null == signInGiftConfig)
             { return; }
 
-            int num = signInGiftConfig.PayGiftNum;
+            int unitCount = signInGiftConfig.PayGiftNum;
             int limitScore = signInGiftConfig.MaxPayGiftIntegral;
             int point = signInGiftConfig.PayGiftIntegral;
 
@@ -575,7 +575,7 @@ namespace DanmuPro.Handler
             calculateCell.Price = price;
             calculateCell.MaxScore = limitScore;
             calculateCell.UnitScore = point;
-            calculateCell.UnitCount = num;
+            calculateCell.UnitCount = unitCount;
             calculateCell.ActualCount = giftMessage.ActualCount;
             calculateCell.Origin = SignInOrigin.PayGift;
             calculateCell.danmu = signInDanmu;
