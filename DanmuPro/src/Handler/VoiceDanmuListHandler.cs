@@ -1071,11 +1071,11 @@ namespace DanmuPro.Handler
                 // With a combo, the total is count times combo; 2 per send over 5 combos reads 10.
                 // It goes into $num$ when present, else into $combo$. Count and combo must fit in
                 // int for Convert.ToInt32.
-                var num = Convert.ToString(Convert.ToInt32(count) * Convert.ToInt32(combo));
+                var totalCount = Convert.ToString(Convert.ToInt32(count) * Convert.ToInt32(combo));
                 if (readSettingModel.giftItemSetting.ReadFormat.Contains("$num$"))
                 {
                     return readSettingModel.giftItemSetting.ReadFormat.Replace("$sender$", sender)
-                                                                      .Replace("$num$", num)
+                                                                      .Replace("$num$", totalCount)
                                                                       .Replace("$gift$", giftName)
                                                                       .Replace("$combo$", "");
                 }
@@ -1084,7 +1084,7 @@ namespace DanmuPro.Handler
                     return readSettingModel.giftItemSetting.ReadFormat.Replace("$sender$", sender)
                                                                       .Replace("$num$", "")
                                                                       .Replace("$gift$", giftName)
-                                                                      .Replace("$combo$", num);
+                                                                      .Replace("$combo$", totalCount);
                 }
             }
         }
