@@ -211,7 +211,7 @@ namespace DanmuPro.ViewBLL
             if (window == null || settings == null)
                 return;
 
-            bool flag = settings.FindSignInFlag();
+            bool wasSignInOn = settings.FindSignInFlag();
             string cutoffTime = window.SignInCutoffTimeTextBox.Text;
             string keyWords = window.SignInKeyWordsTextBox.Text;
             bool wantonlyFlag = settings.FindSignInWantonlyFlag();
@@ -238,13 +238,13 @@ namespace DanmuPro.ViewBLL
             }
 
             Button btn = window.SignInFlagButton;
-            // flag is the state before the toggle, so "on" state gets the off style and vice
+            // wasSignInOn is the state before the toggle, so "on" state gets the off style and vice
             // versa; the inverted value is then saved and passed on.
-            btn.Style = flag ? btn.FindResource("ButtonStyle_off") as Style : btn.FindResource("ButtonStyle_on") as Style;
+            btn.Style = wasSignInOn ? btn.FindResource("ButtonStyle_off") as Style : btn.FindResource("ButtonStyle_on") as Style;
 
-            settings.SaveSignInFlag(!flag);
+            settings.SaveSignInFlag(!wasSignInOn);
 
-            ChangeSignInStyle(window, !flag);
+            ChangeSignInStyle(window, !wasSignInOn);
         }
 
         /// <summary>
@@ -338,9 +338,9 @@ namespace DanmuPro.ViewBLL
                 return;
 
             // IsChecked is nullable; a null value makes this cast throw.
-            bool flag = (bool)window.SignInWantonlyCheckBox.IsChecked? true : false;
+            bool isWantonly = (bool)window.SignInWantonlyCheckBox.IsChecked? true : false;
 
-            settings.SaveSignInWantonlyFlag(flag);
+            settings.SaveSignInWantonlyFlag(isWantonly);
 
             // While sign-in is running the keyword box stays locked no matter what the checkbox
             // says.
@@ -352,7 +352,7 @@ namespace DanmuPro.ViewBLL
 
             // Keywords are unused when any comment counts as a sign-in, so the box is disabled
             // then.
-            window.SignInKeyWordsTextBox.IsEnabled = flag ? false : true;
+            window.SignInKeyWordsTextBox.IsEnabled = isWantonly ? false : true;
         }
 
         internal static void SignInBaseIntegral(MainWindow window, Settings settings)
