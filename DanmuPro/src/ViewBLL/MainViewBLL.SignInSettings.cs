@@ -490,8 +490,7 @@ namespace DanmuPro.ViewBLL
 
                 if (signInGiftConfig.PlatformId.Equals(window.platformConf.PlatformId))
                 {
-                    int num = window.SignInFreeGiftNumTextBox.Number;
-                    signInGiftConfig.FreeGiftNum = num;
+                    signInGiftConfig.FreeGiftNum = window.SignInFreeGiftNumTextBox.Number;
                     settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
                     id += 1;
                     break;
@@ -501,8 +500,7 @@ namespace DanmuPro.ViewBLL
             if (id == 0)
             {
                 SignInGiftConfig config = GetCommonIntegralJson(window.platformConf.PlatformId);
-                int num = window.SignInFreeGiftNumTextBox.Number;
-                config.FreeGiftNum = num;
+                config.FreeGiftNum = window.SignInFreeGiftNumTextBox.Number;
                 signInGiftConfigList.SignInGiftConfigs.Add(config);
                 settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
             }
@@ -524,8 +522,7 @@ namespace DanmuPro.ViewBLL
 
                 if (signInGiftConfig.PlatformId.Equals(window.platformConf.PlatformId))
                 {
-                    int num = window.SignInFreeGiftIntegralTextBox.Number;
-                    signInGiftConfig.FreeGiftIntegral = num;
+                    signInGiftConfig.FreeGiftIntegral = window.SignInFreeGiftIntegralTextBox.Number;
                     settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
                     id += 1;
                     break;
@@ -535,8 +532,7 @@ namespace DanmuPro.ViewBLL
             if (id == 0)
             {
                 SignInGiftConfig config = GetCommonIntegralJson(window.platformConf.PlatformId);
-                int num = window.SignInFreeGiftIntegralTextBox.Number;
-                config.FreeGiftIntegral = num;
+                config.FreeGiftIntegral = window.SignInFreeGiftIntegralTextBox.Number;
                 signInGiftConfigList.SignInGiftConfigs.Add(config);
                 settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
             }
@@ -558,8 +554,7 @@ namespace DanmuPro.ViewBLL
 
                 if (signInGiftConfig.PlatformId.Equals(window.platformConf.PlatformId))
                 {
-                    int num = window.SignInMaxFreeGiftIntegralTextBox.Number;
-                    signInGiftConfig.MaxFreeGiftIntegral = num;
+                    signInGiftConfig.MaxFreeGiftIntegral = window.SignInMaxFreeGiftIntegralTextBox.Number;
                     settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
                     id += 1;
                     break;
@@ -569,8 +564,7 @@ namespace DanmuPro.ViewBLL
             if (id == 0)
             {
                 SignInGiftConfig config = GetCommonIntegralJson(window.platformConf.PlatformId);
-                int num = window.SignInMaxFreeGiftIntegralTextBox.Number;
-                config.MaxFreeGiftIntegral = num;
+                config.MaxFreeGiftIntegral = window.SignInMaxFreeGiftIntegralTextBox.Number;
                 signInGiftConfigList.SignInGiftConfigs.Add(config);
                 settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
             }
@@ -626,8 +620,7 @@ namespace DanmuPro.ViewBLL
 
                 if (signInGiftConfig.PlatformId.Equals(window.platformConf.PlatformId))
                 {
-                    int num = window.SignInPayGiftNumTextBox.Number;
-                    signInGiftConfig.PayGiftNum = num;
+                    signInGiftConfig.PayGiftNum = window.SignInPayGiftNumTextBox.Number;
                     settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
                     id += 1;
                     break;
@@ -637,8 +630,7 @@ namespace DanmuPro.ViewBLL
             if (id == 0)
             {
                 SignInGiftConfig config = GetCommonIntegralJson(window.platformConf.PlatformId);
-                int num = window.SignInPayGiftNumTextBox.Number;
-                config.PayGiftNum = num;
+                config.PayGiftNum = window.SignInPayGiftNumTextBox.Number;
                 signInGiftConfigList.SignInGiftConfigs.Add(config);
                 settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
             }
@@ -660,8 +652,7 @@ namespace DanmuPro.ViewBLL
 
                 if (signInGiftConfig.PlatformId.Equals(window.platformConf.PlatformId))
                 {
-                    int num = window.SignInPayGiftIntegralTextBox.Number;
-                    signInGiftConfig.PayGiftIntegral = num;
+                    signInGiftConfig.PayGiftIntegral = window.SignInPayGiftIntegralTextBox.Number;
                     settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
                     id += 1;
                     break;
@@ -671,8 +662,7 @@ namespace DanmuPro.ViewBLL
             if (id == 0)
             {
                 SignInGiftConfig config = GetCommonIntegralJson(window.platformConf.PlatformId);
-                int num = window.SignInPayGiftIntegralTextBox.Number;
-                config.PayGiftIntegral = num;
+                config.PayGiftIntegral = window.SignInPayGiftIntegralTextBox.Number;
                 signInGiftConfigList.SignInGiftConfigs.Add(config);
                 settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
             }
@@ -694,8 +684,7 @@ namespace DanmuPro.ViewBLL
 
                 if (signInGiftConfig.PlatformId.Equals(window.platformConf.PlatformId))
                 {
-                    int num = window.SignInMaxPayGiftIntegralTextBox.Number;
-                    signInGiftConfig.MaxPayGiftIntegral = num;
+                    signInGiftConfig.MaxPayGiftIntegral = window.SignInMaxPayGiftIntegralTextBox.Number;
                     settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
                     id += 1;
                     break;
@@ -705,8 +694,7 @@ namespace DanmuPro.ViewBLL
             if (id == 0)
             {
                 SignInGiftConfig config = GetCommonIntegralJson(window.platformConf.PlatformId);
-                int num = window.SignInMaxPayGiftIntegralTextBox.Number;
-                config.MaxPayGiftIntegral = num;
+                config.MaxPayGiftIntegral = window.SignInMaxPayGiftIntegralTextBox.Number;
                 signInGiftConfigList.SignInGiftConfigs.Add(config);
                 settings.SaveSignInGiftIntegralConfig(signInGiftConfigList.ToJson());
             }
