@@ -723,13 +723,13 @@ namespace DanmuPro.ViewBLL
         {
             if (window == null) { return; }
 
-            string text = FileIO.GetImportTxt();
-            if (string.IsNullOrEmpty(text)) { return; }
+            string importText = FileIO.GetImportTxt();
+            if (string.IsNullOrEmpty(importText)) { return; }
 
             // The limit counts characters, not bytes. Length / 1024.0 is rounded half to even. For
             // example, 1,049,088 characters gives 1024.5, which rounds to 1024 and is accepted.
             // One more character gives a value that rounds to 1025 and is rejected.
-            if (Math.Round(text.Length / 1024.0) > 1024)
+            if (Math.Round(importText.Length / 1024.0) > 1024)
             {
                 BLL.DialogBLL.Warning("文件大小不能大于1M", "警告", true);
                 return;
@@ -737,8 +737,8 @@ namespace DanmuPro.ViewBLL
 
             // Line breaks are removed, so every imported line is joined onto one line of shield
             // words.
-            text = text.Replace(Environment.NewLine, string.Empty);
-            window.ReadDanmuShieldWordsTextBox.Text = text;
+            importText = importText.Replace(Environment.NewLine, string.Empty);
+            window.ReadDanmuShieldWordsTextBox.Text = importText;
         }
 
         internal static void ReadExport(MainWindow window)
@@ -857,8 +857,8 @@ namespace DanmuPro.ViewBLL
         {
             if (window == null || setting == null) { return; }
 
-            bool flag = window.ReadDanmuVipCheckBox.IsChecked.Value;
-            setting.SaveReadDanmuVip(flag);
+            bool isChecked = window.ReadDanmuVipCheckBox.IsChecked.Value;
+            setting.SaveReadDanmuVip(isChecked);
         }
     }
 }

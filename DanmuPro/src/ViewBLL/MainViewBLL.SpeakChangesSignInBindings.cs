@@ -435,11 +435,11 @@ namespace DanmuPro.ViewBLL
 
             // No selection means nothing is saved. The selected key is turned into stored text by
             // GetLevelJson.
-            var obj = window.SpeakGiftMinLevelComboBox.SelectedValue;
-            if (obj == null)
+            var selectedLevel = window.SpeakGiftMinLevelComboBox.SelectedValue;
+            if (selectedLevel == null)
                 return;
 
-            string content = GetLevelJson(obj, clientProxy);
+            string content = GetLevelJson(selectedLevel, clientProxy);
             settings.SaveSpeakGiftMinLevel(content);
         }
 
@@ -699,11 +699,11 @@ namespace DanmuPro.ViewBLL
                 return;
 
             // A null selection means no item is chosen, and nothing is saved.
-            var obj = window.SpeakFollowMinLevelComboBox.SelectedValue;
-            if (obj == null)
+            var selectedLevel = window.SpeakFollowMinLevelComboBox.SelectedValue;
+            if (selectedLevel == null)
                 return;
 
-            string content = GetLevelJson(obj, clientProxy);
+            string content = GetLevelJson(selectedLevel, clientProxy);
             settings.SaveSpeakFollowMinLevel(content);
         }
         #endregion
@@ -945,11 +945,11 @@ namespace DanmuPro.ViewBLL
                 return;
 
             // The level is saved only when an item is selected.
-            var obj = window.SpeakJoinMinLevelComboBox.SelectedValue;
-            if (obj == null)
+            var selectedLevel = window.SpeakJoinMinLevelComboBox.SelectedValue;
+            if (selectedLevel == null)
                 return;
 
-            string content = GetLevelJson(obj, clientProxy);
+            string content = GetLevelJson(selectedLevel, clientProxy);
             settings.SaveSpeakJoinMinLevel(content);
         }
 
