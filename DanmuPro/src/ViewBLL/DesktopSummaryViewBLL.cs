@@ -24,7 +24,7 @@ namespace DanmuPro.ViewBLL
             List<DanmuPro.Handler.DeskdalneLorShowModel> danmushowlist = handler.danmuShowList;
             desktopSummaryControl.StartButton.Click += new System.Windows.RoutedEventHandler((object o, System.Windows.RoutedEventArgs e) =>
             {
-                int num = 0;
+                int startedCount = 0;
                 for (int i = 0; i < danmushowlist.Count; i++)
                 {
                     if (danmushowlist[i].desktopSetting.Guid == item.Guid)
@@ -45,18 +45,18 @@ namespace DanmuPro.ViewBLL
                 {
                     if (setting.desktopSetting.desktopListSetting.list[j].IsStarting)
                     {
-                        num++;
+                        startedCount++;
                     }
                 }
                 if (setting.tycoonSetting.tycoonSetting.IsStarting)
                 {
-                    num++;
+                    startedCount++;
                 }
-                startTextBlock.Text = num.ToString();
+                startTextBlock.Text = startedCount.ToString();
             });
             desktopSummaryControl.SelfStartButton.Click += new System.Windows.RoutedEventHandler((object o, System.Windows.RoutedEventArgs e) =>
             {
-                int num = 0;
+                int selfStartedCount = 0;
                 // Same matching as StartButton, but the total comes from IsSelfStarting and is
                 // written to selfStartTextBlock.
                 for (int i = 0; i < danmushowlist.Count; i++)
@@ -74,14 +74,14 @@ namespace DanmuPro.ViewBLL
                 {
                     if (setting.desktopSetting.desktopListSetting.list[j].IsSelfStarting)
                     {
-                        num++;
+                        selfStartedCount++;
                     }
                 }
                 if (setting.tycoonSetting.tycoonSetting.IsSelfStarting)
                 {
-                    num++;
+                    selfStartedCount++;
                 }
-                selfStartTextBlock.Text = num.ToString();
+                selfStartTextBlock.Text = selfStartedCount.ToString();
             });
         }
 
@@ -120,40 +120,40 @@ namespace DanmuPro.ViewBLL
             }
             tycoonSummaryControl.StartButton.Click += new System.Windows.RoutedEventHandler((object o, System.Windows.RoutedEventArgs e) =>
             {
-                int num;
+                int startedCount;
                 // Unlike the list buttons, this count is adjusted from the number currently shown.
                 // Text that does not parse counts as 0, so one stop from there would display -1.
-                int.TryParse(startTextBlock.Text, out num);
+                int.TryParse(startTextBlock.Text, out startedCount);
                 // This must run before IsStarting is read below. The count moves up or down
                 // according to the state left after the toggle, so swapping the order would invert
                 // the adjustment.
                 TycoonDanmuWindowViewBLL.OnChangeTycoonDisplaying(handler.danmuShow, item);
                 if (item.IsStarting) //启动
                 {
-                    num++;
+                    startedCount++;
                 }
                 else //停止
                 {
-                    num--;
+                    startedCount--;
                 }
-                startTextBlock.Text = num.ToString();
+                startTextBlock.Text = startedCount.ToString();
             });
             tycoonSummaryControl.SelfStartButton.Click += new System.Windows.RoutedEventHandler((object o, System.Windows.RoutedEventArgs e) =>
             {
-                int num;
-                int.TryParse(selfStartTextBlock.Text, out num);
+                int selfStartedCount;
+                int.TryParse(selfStartTextBlock.Text, out selfStartedCount);
                 // As with StartButton, the displaying change runs first so that IsSelfStarting
                 // reflects the new state.
                 TycoonDanmuWindowViewBLL.OnChangeTycoonDisplaying(handler.danmuShow, item);
                 if (item.IsSelfStarting) //启动
                 {
-                    num++;
+                    selfStartedCount++;
                 }
                 else //停止
                 {
-                    num--;
+                    selfStartedCount--;
                 }
-                selfStartTextBlock.Text = num.ToString();
+                selfStartTextBlock.Text = selfStartedCount.ToString();
             });
         }
 
