@@ -128,17 +128,17 @@ namespace DanmuPro.UserControls
             if (_settings == null) return;
 
             //拿到数据
-            var obsContent = _settings.FindDesktopList();
-            var obj = SerializeJson<DesktopSettingModel.ItemDesktopListSetting>.Instance(obsContent);
+            var desktopListContent = _settings.FindDesktopList();
+            var listSetting = SerializeJson<DesktopSettingModel.ItemDesktopListSetting>.Instance(desktopListContent);
 
 
             DesktopSettingModel.ItemDesktopListSetting.ShowItem tempItem = null;
-            if (obj == null || obj.list.Count == 0) return;
-            for (var i = 0; i < obj.list.Count; i++)
+            if (listSetting == null || listSetting.list.Count == 0) return;
+            for (var i = 0; i < listSetting.list.Count; i++)
             {
-                if (obj.list[i].Guid.Equals(guid))
+                if (listSetting.list[i].Guid.Equals(guid))
                 {
-                    tempItem = obj.list[i];
+                    tempItem = listSetting.list[i];
                     break;
                 }
             }
@@ -187,17 +187,17 @@ namespace DanmuPro.UserControls
 
 
                 //写入到列表
-                for (int i = 0; i < obj.list.Count; i++)
+                for (int i = 0; i < listSetting.list.Count; i++)
                 {
-                    if (obj.list[i].Guid.Equals(guid))
+                    if (listSetting.list[i].Guid.Equals(guid))
                     {
-                        obj.list[i] = tempItem;
+                        listSetting.list[i] = tempItem;
                         break;
                     }
                 }
 
-                obsContent = obj.ToJson();
-                _settings.SaveDesktopList(obsContent);
+                desktopListContent = listSetting.ToJson();
+                _settings.SaveDesktopList(desktopListContent);
             }
             else if (sender == ExportButton)
             {

@@ -143,14 +143,14 @@ namespace DanmuPro.UserControls
 
             //拿到列表
             var contentObsSetting = _settings.FindOBSList();
-            var obj = SerializeJson<ObsSettingModel.ItemObsListSetting>.Instance(contentObsSetting);
+            var listSetting = SerializeJson<ObsSettingModel.ItemObsListSetting>.Instance(contentObsSetting);
 
             ShowItem tempItem = null;
-            for (var i = 0; i < obj.list.Count; i++)
+            for (var i = 0; i < listSetting.list.Count; i++)
             {
-                if (obj.list[i].Guid.Equals(guid))
+                if (listSetting.list[i].Guid.Equals(guid))
                 {
-                    tempItem = obj.list[i];
+                    tempItem = listSetting.list[i];
                     break;
                 }
             }
@@ -198,16 +198,16 @@ namespace DanmuPro.UserControls
 
 
                 //写入到列表
-                for (int i = 0; i < obj.list.Count; i++)
+                for (int i = 0; i < listSetting.list.Count; i++)
                 {
-                    if (obj.list[i].Guid.Equals(guid))
+                    if (listSetting.list[i].Guid.Equals(guid))
                     {
-                        obj.list[i] = tempItem;
+                        listSetting.list[i] = tempItem;
                         break;
                     }
                 }
 
-                contentObsSetting = obj.ToJson();
+                contentObsSetting = listSetting.ToJson();
                 _settings.SaveOBSList(contentObsSetting);
             }
             else if (sender == ExportButton)
