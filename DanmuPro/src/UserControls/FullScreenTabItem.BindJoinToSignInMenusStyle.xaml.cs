@@ -147,18 +147,18 @@ namespace DanmuPro.UserControls
             SignInRoleFilterCheckBox.IsChecked = currentSetting.FunctSetting.SignInSetting.IsRoleFilter;
             // IsChecked was just assigned from a bool, so it is never null here and .Value cannot
             // throw.
-            var flag = SignInRoleFilterCheckBox.IsChecked.Value;
+            var isRoleFilter = SignInRoleFilterCheckBox.IsChecked.Value;
             // The four role checkboxes are shown only while the role filter is on. Their checked
             // state is set to the filter flag here and then replaced by the saved values below, so
             // the saved values are what the user finally sees.
-            SignInAnchorFilterCheckBox.Visibility = flag ? Visibility.Visible : Visibility.Collapsed;
-            SignInAnchorFilterCheckBox.IsChecked = flag;
-            SignInManagerFilterCheckBox.Visibility = flag ? Visibility.Visible : Visibility.Collapsed;
-            SignInManagerFilterCheckBox.IsChecked = flag;
-            SignInSuperFilterCheckBox.Visibility = flag ? Visibility.Visible : Visibility.Collapsed;
-            SignInSuperFilterCheckBox.IsChecked = flag;
-            SignInAudiFilterCheckBox.Visibility = flag ? Visibility.Visible : Visibility.Collapsed;
-            SignInAudiFilterCheckBox.IsChecked = flag;
+            SignInAnchorFilterCheckBox.Visibility = isRoleFilter ? Visibility.Visible : Visibility.Collapsed;
+            SignInAnchorFilterCheckBox.IsChecked = isRoleFilter;
+            SignInManagerFilterCheckBox.Visibility = isRoleFilter ? Visibility.Visible : Visibility.Collapsed;
+            SignInManagerFilterCheckBox.IsChecked = isRoleFilter;
+            SignInSuperFilterCheckBox.Visibility = isRoleFilter ? Visibility.Visible : Visibility.Collapsed;
+            SignInSuperFilterCheckBox.IsChecked = isRoleFilter;
+            SignInAudiFilterCheckBox.Visibility = isRoleFilter ? Visibility.Visible : Visibility.Collapsed;
+            SignInAudiFilterCheckBox.IsChecked = isRoleFilter;
 
             // These assignments must stay after the flag block above, or the saved per-role
             // choices would be overwritten by the filter flag.

@@ -22,9 +22,9 @@ namespace DanmuPro.UserControls
         {
             FilePath = file.FullName;
             DateTime time;
-            string text = DateTime.TryParseExact(file.Name.Substring(0, 14), "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time)
+            string label = DateTime.TryParseExact(file.Name.Substring(0, 14), "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time)
                 ? time.ToString("yyyy-MM-dd HH:mm:ss") : file.Name;
-            _border.Child = new TextBlock() { Text = text };
+            _border.Child = new TextBlock() { Text = label };
             _border.MouseLeftButtonUp += (s, e) => OnClick?.Invoke();
             Content = _border;
         }
