@@ -740,21 +740,21 @@ namespace DanmuPro.Model
                 }
                 // CefSharp is loaded by path and driven by reflection, so Cef_86 is bound from
                 // that folder at run time rather than referenced at build time.
-                Assembly assembly = Assembly.LoadFrom(Path.Combine(destDir, "CefSharp.Core.dll"));
-                if (assembly == null)
+                Assembly coreAssembly = Assembly.LoadFrom(Path.Combine(destDir, "CefSharp.Core.dll"));
+                if (coreAssembly == null)
                 {
                     return false;
                 }
-                Assembly assembly2 = Assembly.LoadFrom(Path.Combine(destDir, "CefSharp.WinForms.dll"));
-                if (assembly2 == null)
+                Assembly winFormsAssembly = Assembly.LoadFrom(Path.Combine(destDir, "CefSharp.WinForms.dll"));
+                if (winFormsAssembly == null)
                 {
                     return false;
                 }
                 //init settings
-                object obj = assembly2.CreateInstance("CefSharp.WinForms.CefSettings");
-                Type type = obj.GetType();
+                object cefSettings = winFormsAssembly.CreateInstance("CefSharp.WinForms.CefSettings");
+                Type type = cefSettings.GetType();
                 string browserSubprocessPath = Path.Combine(destDir, "CefSharp.BrowserSubprocess.exe"); ;
-                type.GetProperty("BrowserSubprocessPath").SetValue(obj, browserSubprocessPath, null);
+                type.GetProperty("BrowserSubprocessPath").SetValue(cefSettings, browserSubprocessPath, null);
                 //缓存路径
                 string cacheFolder = Path.Combine(DirectoryBLL.GetCalabashCachePath(), "DanmuPro", "Browser", "cache");
                 // The cache folder is created first so that CachePath points at an existing
@@ -763,20 +763,20 @@ namespace DanmuPro.Model
                 {
                     Directory.CreateDirectory(cacheFolder);
                 }
-                type.GetProperty("CachePath").SetValue(obj, cacheFolder, null);
-                type.GetProperty("MultiThreadedMessageLoop").SetValue(obj, true, null);
-                type.GetProperty("WindowlessRenderingEnabled").SetValue(obj, true, null);
-                type.GetProperty("Locale").SetValue(obj, "zh-CN", null);
-                type.GetProperty("AcceptLanguageList").SetValue(obj, "zh-CN,zh,en,zh-TW", null);
-                object obj2 = assembly.CreateInstance("CefSharp.Cef");
+                type.GetProperty("CachePath").SetValue(cefSettings, cacheFolder, null);
+                type.GetProperty("MultiThreadedMessageLoop").SetValue(cefSettings, true, null);
+                type.GetProperty("WindowlessRenderingEnabled").SetValue(cefSettings, true, null);
+                type.GetProperty("Locale").SetValue(cefSettings, "zh-CN", null);
+                type.GetProperty("AcceptLanguageList").SetValue(cefSettings, "zh-CN,zh,en,zh-TW", null);
+                object cef = coreAssembly.CreateInstance("CefSharp.Cef");
                 // Cef.Initialize is looked up by its settings parameter type; its boolean result
                 // becomes the step's result.
-                bool result = (bool)obj2.GetType().GetMethod("Initialize", new Type[]
+                bool result = (bool)cef.GetType().GetMethod("Initialize", new Type[]
                 {
                     type
-                }).Invoke(obj2, new object[]
+                }).Invoke(cef, new object[]
                 {
-                    obj
+                    cefSettings
                 });
                 return result;
             }
