@@ -146,7 +146,7 @@ namespace DanmuPro.Model.Storage
 
         private bool DownloadPicture(string picUrl, string savePath, int timeOut)
         {
-            bool flag = false;
+            bool isSaved = false;
             WebResponse response = null;
             Stream stream = null;
             try
@@ -166,9 +166,9 @@ namespace DanmuPro.Model.Storage
                 // returned.
                 if (!response.ContentType.ToLower().StartsWith("text/"))
                 {
-                    flag = SaveBinaryFile(response, savePath);
+                    isSaved = SaveBinaryFile(response, savePath);
                 }
-                return flag;
+                return isSaved;
             }
             finally
             {
