@@ -185,7 +185,6 @@ namespace DanmuPro.Model.Storage
 
         private bool SaveBinaryFile(WebResponse response, string savePath)
         {
-            bool flag = false;
             byte[] buffer = new byte[1024];
             Stream outStream = null;
             Stream inStream = null;
@@ -208,7 +207,7 @@ namespace DanmuPro.Model.Storage
                     }
                 }
                 while (l > 0);
-                return (flag = true);
+                return true;
             }
             finally
             {
