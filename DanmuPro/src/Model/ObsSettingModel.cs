@@ -132,9 +132,9 @@ namespace DanmuPro.Model
         /// </summary>
         internal bool RemoveObsListItem(string tabItemName)
         {
-            bool flag = false;
+            bool isRemoved = false;
             if (obsListSetting == null)
-                return flag;
+                return isRemoved;
             
 
             try
@@ -151,7 +151,7 @@ namespace DanmuPro.Model
                         // The list is saved only when an item was actually removed. If no name
                         // matches, nothing is written and false is returned.
                         obsListContent = obsListSetting.ToJson();
-                        flag = true;
+                        isRemoved = true;
                         break;
                     }
                 }
@@ -159,9 +159,9 @@ namespace DanmuPro.Model
             catch (Exception ex)
             {
                 Log.Write(ex.Message, Log.LogType.Error);
-                flag = false;
+                isRemoved = false;
             }
-            return flag;
+            return isRemoved;
         }
 
 
@@ -171,7 +171,7 @@ namespace DanmuPro.Model
         /// </summary>
         internal bool IsExistGuid(string guid)
         {
-            bool flag = false;
+            bool exists = false;
 
             if (obsListSetting != null)
             {
@@ -180,13 +180,13 @@ namespace DanmuPro.Model
                     string curGuid = obsListSetting.list[i].Guid;
                     if (!string.IsNullOrEmpty(curGuid) && curGuid.Equals(guid))
                     {
-                        flag = true;
+                        exists = true;
                         break;
                     }
                 }
             }
 
-            return flag;
+            return exists;
         }
    
 
