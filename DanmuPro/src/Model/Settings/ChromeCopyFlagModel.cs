@@ -47,10 +47,10 @@ namespace DanmuPro.Model.Settings
         /// </summary>
         public void Deserialize()
         {
-            string text = FileIO.ReadFromFile(PATH, false);
-            if (string.IsNullOrEmpty(text))
+            string json = FileIO.ReadFromFile(PATH, false);
+            if (string.IsNullOrEmpty(json))
             { return; }
-            ChromeCopyFlagModel model = SerializeJson<ChromeCopyFlagModel>.Instance(text);
+            ChromeCopyFlagModel model = SerializeJson<ChromeCopyFlagModel>.Instance(json);
             if (model == null)
             { return; }
             Copyed = model.Copyed;
