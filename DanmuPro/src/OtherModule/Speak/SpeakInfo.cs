@@ -291,7 +291,7 @@ namespace DanmuPro.OtherModule.Speak
         /// </returns>
         internal bool InitSpeak()
         {
-            bool flag = false;
+            bool isInitialized = false;
             try
             {
                 if (_settings == null)
@@ -304,7 +304,7 @@ namespace DanmuPro.OtherModule.Speak
                 InitContent();
                 
                 
-                flag = true;
+                isInitialized = true;
             }
             catch (Exception ex)
             {
@@ -312,7 +312,7 @@ namespace DanmuPro.OtherModule.Speak
                 // lists in whatever state they had reached.
                 Logger.Instance().LogSpeakInfo(string.Format("InitSpeak发生错误：{0} {1}", ex, MethodBase.GetCurrentMethod().Name), "InitSpeak", MethodBase.GetCurrentMethod().Name);
             }
-            return flag;
+            return isInitialized;
         }
 
         /// <summary>
