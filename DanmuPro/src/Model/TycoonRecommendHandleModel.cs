@@ -119,14 +119,14 @@ namespace DanmuPro.Model
             List<string> result = new List<string>();
             if (totalTycoonList != null)
             {
-                int num = totalTycoonList.Count;
+                int takeCount = totalTycoonList.Count;
                 // At most ten ids are returned per call.
-                if (num > 10)
+                if (takeCount > 10)
                 {
-                    num = 10;
+                    takeCount = 10;
                 }
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < takeCount; i++)
                 {
                     result.Add(totalTycoonList[i]);
                     Add(totalTycoonList[i]);
