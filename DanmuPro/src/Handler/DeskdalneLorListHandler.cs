@@ -162,13 +162,13 @@ namespace DanmuPro.Handler
 				DeskdalneLorShowModel deskdalneLorShowModel = danmuShowList[i];
 				Model.DesktopSettingModel.ItemDesktopListSetting.ShowItem.Function functSetting = deskdalneLorShowModel.desktopSetting.FunctSetting;
 				bool isShown = true;
-				// Type value 0, Notice, Error and Warning all count as notices; with the notice
+				// Info, Notice, Error and Warning all count as notices; with the notice
 				// menu off none of them are shown.
-				if ((int)showItem.type == 0 || showItem.type == Distribute.ShowItem.Type.Error || showItem.type == Distribute.ShowItem.Type.Warning || showItem.type == Distribute.ShowItem.Type.Notice)
+				if (showItem.type == Distribute.ShowItem.Type.Info || showItem.type == Distribute.ShowItem.Type.Error || showItem.type == Distribute.ShowItem.Type.Warning || showItem.type == Distribute.ShowItem.Type.Notice)
 				{
 					if (functSetting.NoticeSetting.IsNoticeMenu)
 					{
-						if ((int)showItem.type == 0 || showItem.type == Distribute.ShowItem.Type.Notice)
+						if (showItem.type == Distribute.ShowItem.Type.Info || showItem.type == Distribute.ShowItem.Type.Notice)
 						{
 							isShown = functSetting.NoticeSetting.IsInfo;
 						}
