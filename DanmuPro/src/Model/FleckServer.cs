@@ -105,7 +105,7 @@ namespace DanmuPro.Model
                 {
                     ConsoleBLL.LogInfo(string.Format("{0}", message));
                     // Incoming text is echoed unencrypted to every connected client.
-                    SnapshotSockets().ToList().ForEach(s => s.Send("Echo: " + message));
+                    Array.ForEach(SnapshotSockets(), s => s.Send("Echo: " + message));
                 };
             });
         }

@@ -17,21 +17,18 @@ namespace Calabash.AccountCentre.BLL
         /// <param name="dir"></param>
         /// <param name="exeName"></param>
         /// <param name="pName"></param>
-        /// <param name="tryTimes"></param>
+        /// <param name="tryTimes">not used: one launch is made</param>
         public static void StartupProcessByName(string dir, string exeName, string pName, int tryTimes = 5)
         {
-            // Any failure while checking or launching ends the loop silently.
+            // Any failure while checking or launching is ignored.
             try
             {
                 // Launches once if the process is not seen running; the call does not wait, so
                 // the launched process may not be visible yet and is not launched again.
-                do
+                if (!SysCtrl.IsProcessRunning(pName))
                 {
-                    if (SysCtrl.IsProcessRunning(pName)) break;
                     SysCtrl.StartupAppUnlockWithoutWait(dir, exeName, ""); 
-                    break;
                 }
-                while (tryTimes-- > 0);
             }
             catch { } 
         }
