@@ -4,7 +4,8 @@ namespace DanmuPro.Controls.NumberTextBox
 {
     /// <summary>
     /// Reverts to the text held before the last keystroke when the input is not a double or falls
-    /// outside MinNumber to MaxNumber.
+    /// outside MinNumber to MaxNumber, except a non-negative value below MinNumber, which further
+    /// digits may still bring into range.
     /// </summary>
     public class DoubleTextBox : NumberTextBox
     {
@@ -52,7 +53,8 @@ namespace DanmuPro.Controls.NumberTextBox
             try
             {
                 _number = double.Parse(Text);
-                if (Number > MaxNumber || Number < MinNumber)
+                // A non-negative value below MinNumber is kept, as more digits can still raise it.
+                if (Number > MaxNumber || (Number < MinNumber && Number < 0))
                 {
                     if (OnExceedLimit != null)
                     {
