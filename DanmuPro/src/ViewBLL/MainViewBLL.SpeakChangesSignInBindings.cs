@@ -216,9 +216,10 @@ namespace DanmuPro.ViewBLL
             //是否:按角色感谢送礼改变
             bool isChecked = window.SpeakIsGiftRoleCheckBox.IsChecked.Value;
 
+            //保存是否:按角色感谢送礼
+            settings.SaveSpeakIsGiftRole(isChecked);
 
-            // This handler only shows or hides the role panel. The role check state itself is not
-            // saved here.
+            // The role wrap panel follows the saved role flag.
             window.SpeakIsGiftRoleWrapPanel.Visibility = (isChecked == true ? Visibility.Visible : Visibility.Collapsed);
         }
 
