@@ -268,23 +268,24 @@ namespace DanmuPro.ViewModel
             if (!string.IsNullOrEmpty(element.Reason))
             {
                 // A break goes in at every 20th index of the growing string, counting the inserted
-                // newline characters, and is written back into element.Reason. With a
-                // two-character newline, a 45-character reason breaks before its original
+                // newline characters, in a copy for the tooltip; element.Reason stays as stored.
+                // With a two-character newline, a 45-character reason breaks before its original
                 // characters 20 and 38.
-                for (int i = 0; i < element.Reason.Length; i++)
+                string reason = element.Reason;
+                for (int i = 0; i < reason.Length; i++)
                 {
                     if (i != 0 && i % 20 == 0)
                     {
-                        element.Reason = element.Reason.Insert(i, Environment.NewLine);
+                        reason = reason.Insert(i, Environment.NewLine);
                     }
                 }
-                AddReasonTextBox.ToolTip = element.Reason;
+                AddReasonTextBox.ToolTip = reason;
             }
         }
 
         /// <summary>
-        /// Same steps as RefreshModel for a VIP entry. The wrapping here likewise rewrites
-        /// vipElement.Reason.
+        /// Same steps as RefreshModel for a VIP entry. The wrapping here likewise goes only into
+        /// the tooltip.
         /// </summary>
         internal void RefreshVipModel(ViplistSettingModel.Element vipElement)
         {
@@ -295,14 +296,15 @@ namespace DanmuPro.ViewModel
             NickNameTextBox.ToolTip = vipElement.Name;
             if (!string.IsNullOrEmpty(vipElement.Reason))
             {
-                for (int i = 0; i < vipElement.Reason.Length; i++)
+                string reason = vipElement.Reason;
+                for (int i = 0; i < reason.Length; i++)
                 {
                     if (i != 0 && i % 20 == 0)
                     {
-                        vipElement.Reason = vipElement.Reason.Insert(i, Environment.NewLine);
+                        reason = reason.Insert(i, Environment.NewLine);
                     }
                 }
-                AddReasonTextBox.ToolTip = vipElement.Reason;
+                AddReasonTextBox.ToolTip = reason;
             }
         }
     }

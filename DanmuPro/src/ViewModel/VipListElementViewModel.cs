@@ -260,19 +260,20 @@ namespace DanmuPro.ViewModel
             }
             if (vipElement.Reason != null)
             {
-                // The loop inserts a line break every 20 characters into the model's own Reason
-                // string. Each insert lengthens the string, so later breaks count the inserted
-                // characters too; calling this method twice on the same element adds more breaks.
-                for (int i = 0; i < vipElement.Reason.Length; i++)
+                // The loop inserts a line break every 20 characters into a copy of Reason, so the
+                // model keeps its text. Each insert lengthens the copy, so later breaks count the
+                // inserted characters too.
+                string reason = vipElement.Reason;
+                for (int i = 0; i < reason.Length; i++)
                 {
                     if (i != 0 && i % 20 == 0)
                     {
-                        vipElement.Reason = vipElement.Reason.Insert(i, Environment.NewLine);
+                        reason = reason.Insert(i, Environment.NewLine);
                     }
                 }
                 // The tooltip gets the wrapped text, while the text box above was already set to
                 // the text before wrapping.
-                AddReasonTextBox.ToolTip = vipElement.Reason;
+                AddReasonTextBox.ToolTip = reason;
             }
             // Runs last so the flag and the nickname margin match IsSelfAdd even after the margin
             // set in InitBorderChild.
