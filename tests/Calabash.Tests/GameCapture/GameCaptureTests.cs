@@ -166,6 +166,21 @@ namespace Calabash.Tests.GameCapture
         }
 
         [Fact]
+        public void UnitDispearTimeSurvivesQueryAndUpdate()
+        {
+            using (var client = Connect())
+            {
+                client.Send(new QueryNewReq { config = new BlockSetting { dataCategory = "Dispear", position = "0,0", width = 100, heigth = 100,
+                    units = new List<Unit> { new Unit { id = "danmu", maxCount = 3, dispearTime = 2.5m } } } });
+                string bid = client.Receive<QueryNewResp>().config.bid;
+                var block = QueryConfig(client).Single(p => p.bid == bid);
+                Assert.Equal(2.5m, block.units.Single().dispearTime);
+                client.Send(new UpdateBlockReq { config = block });
+                Assert.Equal(2.5m, client.Receive<UpdateBlockResp>().config.units.Single().dispearTime);
+            }
+        }
+
+        [Fact]
         public void G7_DeleteBlockOnlyOwnAndClosedClientsBlocksGo()
         {
             using (var client = Connect())

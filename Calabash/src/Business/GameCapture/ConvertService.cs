@@ -138,6 +138,7 @@ namespace Calabash.Business.GameCapture
                 {
                     id = item.Id,
                     maxCount = item.MaxDanmuCount,
+                    dispearTime = item.DispearTime,
                 };
 
                 //Unit-CutOffRule

@@ -37,6 +37,10 @@ namespace Calabash.Business.GameCapture.Domain
         /// 切除规则
         /// </summary>
         internal CutOffRule CutOffRule { get; private set; }
+        /// <summary>
+        /// 消失时间（秒）
+        /// </summary>
+        internal decimal DispearTime { get; private set; }
 
         /// <summary>
         /// This constructor creates no slots and no timer, so fading never happens for such a unit.
@@ -45,6 +49,7 @@ namespace Calabash.Business.GameCapture.Domain
         {
            
             this.Id = id;
+            this.DispearTime = dispearTime;
             this.DanmuList = new List<Danmu>();
             // Seconds to milliseconds; e.g. 2.5 gives 2500. Fractions below one millisecond are
             // truncated.
@@ -59,6 +64,7 @@ namespace Calabash.Business.GameCapture.Domain
         internal Unit(string id,int maxDanmuCount,CutOffRule cutOffRule,decimal dispearTime = 0)
         {
             this.timeout = (int)(dispearTime * 1000);
+            this.DispearTime = dispearTime;
             this.Id = id;
             this.MaxDanmuCount = maxDanmuCount;
             this.CutOffRule = cutOffRule;
