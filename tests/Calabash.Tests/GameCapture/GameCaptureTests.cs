@@ -181,6 +181,36 @@ namespace Calabash.Tests.GameCapture
         }
 
         [Fact]
+        public void UnitFadeOnTimerThreadWhileCommentsComeKeepsItsSlots()
+        {
+            // DispearAction is what the fade timer runs on a pool thread; AddDanmu is a SendDanmu request.
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            Assembly gameCapture = Assembly.Load("Calabash.GameCapture");
+            Type unitType = gameCapture.GetType("Calabash.Business.GameCapture.Domain.Unit");
+            Type danmuType = gameCapture.GetType("Calabash.Business.GameCapture.Domain.Danmu");
+            object unit = Activator.CreateInstance(unitType, flags, null, new object[] { "danmu", 3, null, 3600m }, null);
+            var fade = (Action)Delegate.CreateDelegate(typeof(Action), unit, unitType.GetMethod("DispearAction", flags));
+            MethodInfo add = unitType.GetMethod("AddDanmu", flags);
+            Exception error = null;
+            var fader = new Thread(() =>
+            {
+                try { for (int i = 0; i < 100000; i++) fade(); }
+                catch (Exception e) { error = e; }
+            });
+            fader.Start();
+            try
+            {
+                for (int i = 0; i < 100000; i++)
+                    add.Invoke(unit, new[] { Activator.CreateInstance(danmuType, flags, null, new object[] { "c" + i, -1 }, null), null });
+            }
+            catch (Exception e) { error = e; }
+            fader.Join();
+
+            Assert.Null(error);
+            Assert.Equal(3, ((System.Collections.IList)unitType.GetProperty("DanmuList", flags).GetValue(unit)).Count);
+        }
+
+        [Fact]
         public void G7_DeleteBlockOnlyOwnAndClosedClientsBlocksGo()
         {
             using (var client = Connect())

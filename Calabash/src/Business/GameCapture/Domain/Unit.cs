@@ -13,6 +13,10 @@ namespace Calabash.Business.GameCapture.Domain
         System.Timers.Timer dispearTimer;
         AutoResetEvent autoResetEvent = new AutoResetEvent(true);
         /// <summary>
+        /// AddDanmu runs on request threads and DispearAction on the timer's pool thread: both take this lock.
+        /// </summary>
+        readonly object lockThis = new object();
+        /// <summary>
         /// Counts lines currently shown; drives whether the fade timer is restarted.
         /// </summary>
         int showDataCount = 0;
@@ -93,45 +97,48 @@ namespace Calabash.Business.GameCapture.Domain
         /// <param name="danmu"></param>
         internal void AddDanmu(Danmu danmu ,int? insertLine = null)
         {
-            showDataCount++;
-            if (!insertLine.HasValue)
+            lock (lockThis)
             {
-                var placeholder = DanmuList.FirstOrDefault(x => x.Txt == "睿" && x.Color == 0);
-                if (placeholder != null)
+                showDataCount++;
+                if (!insertLine.HasValue)
                 {
-                    placeholder.Txt = danmu.Txt;
-                    placeholder.Color = danmu.Color;
-                }
-                else
-                {
-                    if (CutOffRule != null)
+                    var placeholder = DanmuList.FirstOrDefault(x => x.Txt == "睿" && x.Color == 0);
+                    if (placeholder != null)
                     {
-                        var cutoff = DanmuList[MaxDanmuCount - 1];
-                        DanmuList.RemoveAt(MaxDanmuCount - 1);
-                        DanmuList.RemoveAt(0);
-                        DanmuList.Add(new Danmu(danmu.Txt, danmu.Color));
-                        DanmuList.Add(cutoff);
+                        placeholder.Txt = danmu.Txt;
+                        placeholder.Color = danmu.Color;
                     }
                     else
                     {
-                        DanmuList.RemoveAt(0);
-                        DanmuList.Add(new Danmu(danmu.Txt, danmu.Color));
-                    }
+                        if (CutOffRule != null)
+                        {
+                            var cutoff = DanmuList[MaxDanmuCount - 1];
+                            DanmuList.RemoveAt(MaxDanmuCount - 1);
+                            DanmuList.RemoveAt(0);
+                            DanmuList.Add(new Danmu(danmu.Txt, danmu.Color));
+                            DanmuList.Add(cutoff);
+                        }
+                        else
+                        {
+                            DanmuList.RemoveAt(0);
+                            DanmuList.Add(new Danmu(danmu.Txt, danmu.Color));
+                        }
 
-                    showDataCount--;
+                        showDataCount--;
+                    }
                 }
-            }
-            else
-            {
-                // A given line takes the comment in place.
-                DanmuList[insertLine.Value] = new Danmu(danmu.Txt, danmu.Color);
-            }
-            // Remembered so the timer callback only removes the line that was first when it was
-            // scheduled.
-            firstDanmu = DanmuList.FirstOrDefault();
-            if (showDataCount >= 1)
-            {
-                DispearScheduler();
+                else
+                {
+                    // A given line takes the comment in place.
+                    DanmuList[insertLine.Value] = new Danmu(danmu.Txt, danmu.Color);
+                }
+                // Remembered so the timer callback only removes the line that was first when it was
+                // scheduled.
+                firstDanmu = DanmuList.FirstOrDefault();
+                if (showDataCount >= 1)
+                {
+                    DispearScheduler();
+                }
             }
         }
 
@@ -141,42 +148,45 @@ namespace Calabash.Business.GameCapture.Domain
         /// </summary>
         internal void DispearAction()
         {
-            if (dispearTimer != null)
+            lock (lockThis)
             {
-                dispearTimer.Stop();
-            }
-            var currentFirst = DanmuList.FirstOrDefault();
-            if (firstDanmu != null && currentFirst != null && firstDanmu.Id == currentFirst.Id)
-            {
-                if (this.CutOffRule == null)
+                if (dispearTimer != null)
                 {
-                    DanmuList.RemoveAt(0);
-                    DanmuList.Add(new Danmu("睿", 0));
+                    dispearTimer.Stop();
                 }
-                else
+                var currentFirst = DanmuList.FirstOrDefault();
+                if (firstDanmu != null && currentFirst != null && firstDanmu.Id == currentFirst.Id)
                 {
-                    var cutoff = DanmuList[MaxDanmuCount - 1];
-                    DanmuList.RemoveAt(MaxDanmuCount - 1);
-                    DanmuList.RemoveAt(0);
-                    DanmuList.Add(new Danmu("睿", 0));
-                    DanmuList.Add(cutoff);
-                }
-                if (OnDanmuUpdate != null)
-                {
-                    OnDanmuUpdate();
-                }
+                    if (this.CutOffRule == null)
+                    {
+                        DanmuList.RemoveAt(0);
+                        DanmuList.Add(new Danmu("睿", 0));
+                    }
+                    else
+                    {
+                        var cutoff = DanmuList[MaxDanmuCount - 1];
+                        DanmuList.RemoveAt(MaxDanmuCount - 1);
+                        DanmuList.RemoveAt(0);
+                        DanmuList.Add(new Danmu("睿", 0));
+                        DanmuList.Add(cutoff);
+                    }
+                    if (OnDanmuUpdate != null)
+                    {
+                        OnDanmuUpdate();
+                    }
                 
-                showDataCount--;
-            }
+                    showDataCount--;
+                }
 
 
            
-            firstDanmu = DanmuList.FirstOrDefault();
+                firstDanmu = DanmuList.FirstOrDefault();
 
-            // Reschedules only while the new head is a real line, not a placeholder.
-            if (firstDanmu != null && firstDanmu.Txt != "睿" && firstDanmu.Color != 0)
-            {
-                DispearScheduler();
+                // Reschedules only while the new head is a real line, not a placeholder.
+                if (firstDanmu != null && firstDanmu.Txt != "睿" && firstDanmu.Color != 0)
+                {
+                    DispearScheduler();
+                }
             }
         }
 
