@@ -234,10 +234,10 @@ namespace DanmuPro.Encryption
         /// 获取时间戳
         /// </summary>
         /// <returns></returns>
-        private static ushort GetTimeStamp()
+        private static ulong GetTimeStamp()
         {
             TimeSpan ts = new TimeSpan(DateTime.Now.Ticks);
-            return (ushort)(ulong)ts.TotalSeconds;
+            return (ulong)ts.TotalSeconds;
         }
 
         /// <summary>

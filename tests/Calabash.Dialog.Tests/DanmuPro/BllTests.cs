@@ -43,5 +43,15 @@ namespace Calabash.Tests.DanmuPro
 
             Assert.Equal(room1, path);
         }
+
+        [Fact]
+        public void PacketTimeStampIsSecondsSinceYearOne()
+        {
+            // ToPacket itself needs the type-code scan, which Mono cannot run over the WPF assembly.
+            ulong now = (ulong)new System.TimeSpan(System.DateTime.Now.Ticks).TotalSeconds;
+            object stamp = typeof(TycoonBLL).Assembly.GetType("DanmuPro.Encryption.PacketHelper").GetMethod("GetTimeStamp", Any).Invoke(null, null);
+
+            Assert.InRange(System.Convert.ToUInt64(stamp), now, now + 5);
+        }
     }
 }

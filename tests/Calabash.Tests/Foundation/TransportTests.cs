@@ -26,6 +26,14 @@ namespace Calabash.Tests.Foundation
         }
 
         [Fact]
+        public void PacketTimeStampIsSecondsSinceYearOne()
+        {
+            using (TransportHost.Connect()) { }
+            ulong now = (ulong)new System.TimeSpan(System.DateTime.Now.Ticks).TotalSeconds;
+            Assert.InRange(PacketHelper.ToPacket(new AuthReq()).TimeStamp, now, now + 5);
+        }
+
+        [Fact]
         public void ClientGetsWelcomeAndHeartbeatAnswer()
         {
             using (var client = TransportHost.Connect())

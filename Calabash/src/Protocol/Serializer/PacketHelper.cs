@@ -16,7 +16,6 @@ namespace Calabash.Protocol.Serializer
                 msgBuff = crypto.Encrypt(msgBuff);
             }
 
-            // The timestamp is widened back into the 64-bit field, but only its low 16 bits vary.
             Packet packet = new Packet
             {
                 //数据区长度24 + 消息体长度之和
@@ -93,13 +92,13 @@ namespace Calabash.Protocol.Serializer
             return buff;
         }
         /// <summary>
-        /// Seconds since year 1, truncated to 16 bits, so the value wraps every 65,536 seconds.
+        /// Seconds since year 1, the whole 64-bit field.
         /// </summary>
-        private static ushort GetTimeStamp()
+        private static ulong GetTimeStamp()
         {
             TimeSpan ts = new TimeSpan(DateTime.Now.Ticks);
             ulong tss = (ulong)ts.TotalSeconds;
-            return (ushort)tss;
+            return tss;
         }
         private static uint GetCheckCode()
         {

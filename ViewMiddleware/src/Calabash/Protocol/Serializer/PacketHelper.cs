@@ -73,10 +73,10 @@ namespace Calabash.Protocol.Serializer
 
             return data;
         }
-        private static ushort GetTimeStamp()
+        private static ulong GetTimeStamp()
         {
             var timestamp = new TimeSpan(DateTime.Now.Ticks);
-            return (ushort)(ulong)timestamp.TotalSeconds;
+            return (ulong)timestamp.TotalSeconds;
         }
 
         private static UInt32 GetCheckCode()
