@@ -452,11 +452,11 @@ namespace DanmuPro
         /// </summary>
         private void OnDanmuDistribute()
         {
-            // The try sits outside the while loop. One exception in any distributor is logged and
-            // ends distribution for good, and nothing here starts it again.
-            try
+            // The try sits inside the while loop. One exception in any distributor is logged and
+            // drops the rest of that batch, and the next pass goes on.
+            while (!isStopDistribute)
             {
-                while (!isStopDistribute)
+                try
                 {
                     List<ShowItem> danmuList = new List<ShowItem>();
                     // Count is read outside the lock. An item pushed after this check simply waits
@@ -506,15 +506,15 @@ namespace DanmuPro
                         danmuList.RemoveRange(0, danmuList.Count);
                         danmuList = null;
                     }
-                    // The sleep runs on empty passes too, which is the only thing that keeps this
-                    // loop from spinning at full CPU.
-                    Thread.Sleep(50);
                 }
-            }
-            catch (Exception e)
-            {
-                CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.ERROR);
-                Console.WriteLine("--------------OnDanmuDistribute:" + e.StackTrace);
+                catch (Exception e)
+                {
+                    CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.ERROR);
+                    Console.WriteLine("--------------OnDanmuDistribute:" + e.StackTrace);
+                }
+                // The sleep runs on empty and failed passes too, which is the only thing that keeps
+                // this loop from spinning at full CPU.
+                Thread.Sleep(50);
             }
         }
         /// <summary>
@@ -532,7 +532,7 @@ namespace DanmuPro
                 if (item.type == ShowItem.Type.Chat)
                 {
                     // This assumes every Chat item wraps a ChatMessage. If danmu is not one, the
-                    // cast yields null and Text throws, which ends the distribute loop.
+                    // cast yields null and Text throws, which drops the rest of that batch.
                     ChatMessage chatMessage = (item.danmu as ChatMessage);
                     if (!(settings.FindSignInQueryFlag() && settings.FindSignInFlag() && chatMessage.Text.Equals(settings.FindSignInQueryDanmu())))
                     {

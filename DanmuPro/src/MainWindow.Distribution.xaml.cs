@@ -539,11 +539,11 @@ namespace DanmuPro
         {
             // Runs until isStopDistribute is set. Each pass drains the whole pool, drops
             // blacklisted items, hands the batch to every distributor in the listed order, then
-            // sleeps 50 ms. The try wraps the whole loop, so one exception from any distributor is
-            // logged and ends distribution until StartDanmuDistribute runs again.
-            try
+            // sleeps 50 ms. The try wraps one pass, so an exception from any distributor is
+            // logged, the rest of that batch is dropped and the next pass goes on.
+            while (!isStopDistribute)
             {
-                while (!isStopDistribute)
+                try
                 {
                     List<ShowItem> danmus = new List<ShowItem>();
                     // Count is read outside the lock, so Pull can still return null; such items
@@ -582,15 +582,15 @@ namespace DanmuPro
                         danmus.RemoveRange(0, danmus.Count);
                         danmus = null;
                     }
-                    // The 50 ms pause runs after every pass, even an empty one, so a new item
-                    // waits at most about that long before it is distributed.
-                    System.Threading.Thread.Sleep(50);
                 }
-            }
-            catch (Exception e)
-            {
-                CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.ERROR);
-                Console.WriteLine("--------------OnDanmuDistribute:" + e.StackTrace);
+                catch (Exception e)
+                {
+                    CalabashTools.Log.Write(e.Message, CalabashTools.Log.LogType.ERROR);
+                    Console.WriteLine("--------------OnDanmuDistribute:" + e.StackTrace);
+                }
+                // The 50 ms pause runs after every pass, even an empty one, so a new item
+                // waits at most about that long before it is distributed.
+                System.Threading.Thread.Sleep(50);
             }
 
         }
