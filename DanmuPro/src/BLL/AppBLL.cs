@@ -1510,14 +1510,9 @@ namespace DanmuPro.BLL
         /// </summary>
         internal static void ResetRegistryEnviromentForMD5()
         {
-            string node = Encrypt.TEXT(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Lsa\FipsAlgorithmPolicy");
-            string key = Encrypt.TEXT(@"Enabled");
-            object currentValue = Microsoft.Win32.Registry.GetValue(node, key, null);
-            int value = 0x00;
-            if (currentValue == null || !currentValue.Equals(value))
-            {
-                Microsoft.Win32.Registry.SetValue(node, key, value, Microsoft.Win32.RegistryValueKind.DWord);
-            }
+            // Lets MD5 run under FIPS mode in this process only; the machine-wide FipsAlgorithmPolicy
+            // stays as the system set it.
+            AppContext.SetSwitch(Encrypt.TEXT(@"Switch.System.Security.Cryptography.UseLegacyFipsThrow"), false);
         }
 
         /// <summary>
