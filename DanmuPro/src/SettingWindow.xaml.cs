@@ -228,10 +228,13 @@ namespace DanmuPro
                 _setting.SaveSetMainTaskbar(isChecked);
                 if (_mainWindow != null)
                 {
-                    // Only the main window is changed straight away. The danmu-list taskbar
-                    // checkbox has no branch here, so its click saves nothing.
+                    // Only the main window is changed straight away.
                     _mainWindow.ShowInTaskbar = isChecked;
                 }
+            }
+            else if (sender == SetDanmuListTaskbarCheckBox)
+            {
+                _setting.SaveSetDanmuListTaskbar((bool)SetDanmuListTaskbarCheckBox.IsChecked);
             }
             else if (sender == SetSpeadHardwareCheckBox)
             {
