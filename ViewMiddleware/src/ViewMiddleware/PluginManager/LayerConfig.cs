@@ -9,9 +9,9 @@ namespace ViewMiddleware.PluginManager
         {
         }
 
-        internal static string JsQueryUrl1 = Environment.GetEnvironmentVariable("JsQueryUrl1") ?? "http://update.example/peldator/layer1/widget.php?v=0";
-        internal static string JsQueryUrl2 = Environment.GetEnvironmentVariable("JsQueryUrl2") ?? "http://update.example/peldator/layer2/widget.php?v=0";
-        internal static string JsQueryUrl3 = Environment.GetEnvironmentVariable("JsQueryUrl3") ?? "http://update.example/peldator/layer3/widget.php?v=0";
+        internal static string JsQueryUrl1 = Environment.GetEnvironmentVariable("JsQueryUrl1") ?? "https://update.example/peldator/layer1/widget.php?v=0";
+        internal static string JsQueryUrl2 = Environment.GetEnvironmentVariable("JsQueryUrl2") ?? "https://update.example/peldator/layer2/widget.php?v=0";
+        internal static string JsQueryUrl3 = Environment.GetEnvironmentVariable("JsQueryUrl3") ?? "https://update.example/peldator/layer3/widget.php?v=0";
 
         internal static string ViewMiddlewareLayer1 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugin", "Layer1");
         internal static string ViewMiddlewareLayer2 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugin", "Layer2");

@@ -51,6 +51,10 @@ namespace ViewMiddleware.PluginManager
         {
             try
             {
+                if (!IsSecureUrl(jsQueryUrl))
+                {
+                    return false;
+                }
                 bool refreshFlag = true;
                 using (HttpClient client = new HttpClient())
                 {
@@ -99,7 +103,7 @@ namespace ViewMiddleware.PluginManager
             if (token != null)
             {
                 string copyUrl = token.Value<string>();
-                if (!string.IsNullOrWhiteSpace(copyUrl))
+                if (!string.IsNullOrWhiteSpace(copyUrl) && IsSecureUrl(copyUrl))
                 {
                     Stream stream = client.GetAsync(copyUrl).Result.Content.ReadAsStreamAsync().Result;
                     if (md5Token != null)
@@ -202,6 +206,16 @@ namespace ViewMiddleware.PluginManager
                 }
             }
             return ret;
+        }
+
+        /// <summary>
+        /// The package and its MD5 come only over https, which proves the update host; plain http
+        /// only from this machine (the local stand-in of the update host).
+        /// </summary>
+        private static bool IsSecureUrl(string url)
+        {
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttps || uri.IsLoopback);
         }
 
         private static bool IsWithinDirectory(string baseDir, string path)
