@@ -303,5 +303,36 @@ namespace Calabash.Tests.AccountFramework
                 Assert.Equal(1, count(client));
             }
         }
+
+        [Fact]
+        public void Rule_ImportIntoARoomNotLoadedReachesItsScoreFiles()
+        {
+            var merged = NewRoom();
+            var covered = NewRoom();
+            var other = NewRoom();
+            Func<TestClient, UniqueRoom, int> count = (c, r) => Ask<SignInManagementResponse>(c, new SignInManagementRequest { UniqueRoom = r, index = 1 }).SignInScoreManagement.ElementNum;
+            using (var client = service.Connect())
+            {
+                Ask<SignInResponse>(client, SignIn(other, "imported", 1));
+                string backup = Ask<ScoreExportResponse>(client, new ScoreExportRequest { UniqueRoom = other }).Path;
+                var merge = new ScoreImportRequest { UniqueRoom = merged, Path = backup };
+                Assert.True(Ask<ScoreImportResponse>(client, merge).IsSuccess);
+                Assert.Equal(1, count(client, merged));
+                var cover = new ScoreImportRequest { UniqueRoom = covered, Path = backup, IsSecondConfirm = true, IsConfirm = true };
+                Assert.True(Ask<ScoreImportResponse>(client, cover).IsSuccess);
+                Assert.Equal(1, count(client, covered));
+
+                // The fan already in a saved file of a room not loaded is a conflict.
+                var saved = NewRoom();
+                var cell = new ScoreCell { Anchor = AnchorOf(saved) };
+                cell.AddFans(new Fans("imported").Rename("Fan imported"));
+                string file = Directory.GetFiles(backup, "*.Json").Single(f => File.ReadAllText(f).Contains("Fan imported"));
+                Directory.CreateDirectory(service.RoomFolder(saved));
+                File.WriteAllText(Path.Combine(service.RoomFolder(saved), Path.GetFileName(file)), cell.ToJson(cell));
+                Assert.True(Ask<ScoreImportResponse>(client, new ScoreImportRequest { UniqueRoom = saved, Path = backup }).IsConflict);
+            }
+            foreach (var room in new[] { merged, covered })
+                Assert.Contains("Fan imported", string.Concat(Directory.GetFiles(service.RoomFolder(room), "*.Json").Select(File.ReadAllText)));
+        }
     }
 }

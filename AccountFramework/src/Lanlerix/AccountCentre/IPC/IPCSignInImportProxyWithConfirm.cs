@@ -83,7 +83,7 @@ namespace Calabash.AccountCentre.IPC
                         //b.读取现有Cell
                         string currentfilepath = Path.Combine(StorageConfig.SCORE_FILE_DIRECTORY, Convert.ToString(request.UniqueRoom.GetHashCode()), filename);
                         //path：C:/score/11111/0.json
-                        ScoreCell currentCell = ScoreStorage.Instance().GetScoreCell(currentfilepath);
+                        ScoreCell currentCell = ScoreStorage.Instance().GetScoreCell(currentfilepath) ?? ScoreStorage.Instance().FindScoreCell(currentfilepath, temp, FileIO.ReadFromFile(currentfilepath, false));
                         
                         //c.用待导入数据覆盖现有数据
                         bool isSuccess = Cover(cell, currentCell);
@@ -156,7 +156,7 @@ namespace Calabash.AccountCentre.IPC
 
                 //b.读取现有Cell
                 string currentfilepath = Path.Combine(StorageConfig.SCORE_FILE_DIRECTORY, Convert.ToString(request.UniqueRoom.GetHashCode()), filename);
-                ScoreCell currentCell = ScoreStorage.Instance().GetScoreCell(currentfilepath);
+                ScoreCell currentCell = ScoreStorage.Instance().GetScoreCell(currentfilepath) ?? ScoreStorage.Instance().FindScoreCell(currentfilepath, new Anchor(request.UniqueRoom, request.UserId), FileIO.ReadFromFile(currentfilepath, false));
 
                 //c.合并待导入数据和现有数据，并保存
                 bool isSuccess = Merge(cell, currentCell);
@@ -263,7 +263,7 @@ namespace Calabash.AccountCentre.IPC
                 //本地的签到数据
                 string currentfilepath = Path.Combine(StorageConfig.SCORE_FILE_DIRECTORY, Convert.ToString(request.UniqueRoom.GetHashCode()), filename);
                 //范例：C:/score/11111/0.json
-                ScoreCell currentCell = ScoreStorage.Instance().GetScoreCell(currentfilepath);
+                ScoreCell currentCell = ScoreStorage.Instance().GetScoreCell(currentfilepath) ?? ScoreStorage.Instance().FindScoreCell(currentfilepath, new Anchor(request.UniqueRoom, request.UserId), FileIO.ReadFromFile(currentfilepath, false));
 
                 if (importCell != null && currentCell != null)
                 {
