@@ -334,5 +334,16 @@ namespace Calabash.Tests.AccountFramework
             foreach (var room in new[] { merged, covered })
                 Assert.Contains("Fan imported", string.Concat(Directory.GetFiles(service.RoomFolder(room), "*.Json").Select(File.ReadAllText)));
         }
+
+        [Fact]
+        public void Rule_UserChangedIsAnsweredOnce()
+        {
+            using (var client = service.Connect())
+            {
+                Assert.Equal(IPCResponseCode.OK, UserChanged(client, NewRoom()).ResponseCode);
+                client.ReceiveTimeout = 2000;
+                Assert.ThrowsAny<IOException>(() => Next<UserChangedResponse>(client));
+            }
+        }
     }
 }

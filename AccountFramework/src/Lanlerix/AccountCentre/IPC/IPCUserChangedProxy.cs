@@ -40,8 +40,6 @@ namespace Calabash.AccountCentre.IPC
                     return;
                 }
                 //1. 关联本地用户状态数据
-                IPCBLL.ResponseUserChangedOK(message.Client, message.Message);
-
                 string scorePathSource = FileBLL.GetScoreFolder(unique);
                 FileBLL.GetScoreFile(unique);
                 // From here on, score calls and the upload savers act on the new user's store.
@@ -52,11 +50,11 @@ namespace Calabash.AccountCentre.IPC
                 if (AccountCentrer.Instance().ScoreCentre.dateTrigger != null)
                 {
                     // The anchor is looked up in the newly assigned store; if it is missing, the
-                    // method returns after the first OK reply and the trigger keeps its old
-                    // values.
+                    // method replies OK and returns, and the trigger keeps its old values.
                     Business.Score.Model.Anchor anchor = AccountCentrer.Instance().ScoreCentre.FindAnchor(factor.Anchor.UniqueRoom);
                     if (anchor == null)
                     {
+                        IPCBLL.ResponseUserChangedOK(message.Client, message.Message);
                         return;
                     }
 
@@ -67,7 +65,8 @@ namespace Calabash.AccountCentre.IPC
                     AccountCentrer.Instance().ScoreCentre.dateTrigger.IsFirstEnter = true;
                     AccountCentrer.Instance().ScoreCentre.dateTrigger.ZeroPointSeekSecond = factor.ZeroPointSeekSecond;
                 }
-                // On this path the client receives a second OK reply for the same request.
+                // The one reply, sent once the new user's store is in place; a failure before it
+                // gets the error reply instead.
                 IPCBLL.ResponseUserChangedOK(message.Client, message.Message);
 
             }
