@@ -20,13 +20,16 @@ namespace Calabash.Business.Command
 		{
 			if (_commands == null) { return; }
 
-			// A command that throws stops the loop, and the queue is then left uncleared.
-			foreach (ICommand command in _commands) {
-				command.execute();
+			// A command that throws stops the loop and the error goes to the caller; the queue is
+			// cleared all the same, so each submit runs a batch once.
+			try {
+				foreach (ICommand command in _commands) {
+					command.execute();
+				}
 			}
-
-			// Cleared only after every command has run, so each submit runs a batch once.
-			_commands.Clear();
+			finally {
+				_commands.Clear();
+			}
 		}
 	}
 }

@@ -1,10 +1,12 @@
 using Calabash.AccountCentre;
 using Calabash.AccountCentre.Storage;
+using Calabash.Business.Score.Command;
 using Calabash.Business.Score.Command.Args;
 using Calabash.Business.Score.Model;
 using Calabash.Business.Score.Response.Model;
 using Calabash.Tools.Model.Protocol;
 using CalabashTools;
+using System;
 using System.Threading;
 using Xunit;
 
@@ -65,6 +67,25 @@ namespace Calabash.Tests.AccountFramework
                 storage.Set.Remove(first);
                 storage.Set.Remove(second);
             }
+        }
+
+        [Fact]
+        public void ACommandThatThrowsLeavesNoneOfItsBatchToRunAgain()
+        {
+            int runs = 0;
+            CommandMiddleman middleman = new CommandMiddleman();
+            middleman.AddCommand(new Run(() => runs++));
+            middleman.AddCommand(new Run(() => { throw new InvalidOperationException(); }));
+            Assert.Throws<InvalidOperationException>(() => middleman.SubmitCommands());
+            middleman.SubmitCommands();
+            Assert.Equal(1, runs);
+        }
+
+        private class Run : ICommand
+        {
+            private readonly Action action;
+            public Run(Action action) { this.action = action; }
+            public void execute() { action(); }
         }
     }
 }
