@@ -266,7 +266,7 @@ namespace Lanlerix.Monitor.UC
             StartWatchProcess();
         }
 
-        private void CheckModulesExist()
+        private void CheckModulesExist(int tryTimes = 100)
         {
             Modules module = SerializeJson<Modules>.Instance(FileIO.ReadFromFile(System.IO.Path.Combine(DirectoryBLL.GetServicePath(), Encrypt.TEXT("modules.json"))
                 ));
@@ -302,7 +302,7 @@ namespace Lanlerix.Monitor.UC
                     configFileExisted = configFileExisted && FileIO.ExistFile(configPath);
                 }
                 Thread.Sleep(1000);
-            } while (!configFileExisted);
+            } while (!configFileExisted && tryTimes-- > 0);
         }
 
         private void CheckToService()

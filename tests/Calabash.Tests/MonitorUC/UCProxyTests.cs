@@ -1,9 +1,12 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Calabash.Configture.Common;
+using Calabash.Tools.Model.Protocol;
 using CalabashTools;
 using Lanlerix.Monitor.UC;
 using Microsoft.CSharp;
@@ -50,6 +53,27 @@ namespace Calabash.Tests.MonitorUC
                 File.Delete(zip);
                 Directory.Delete(Path.Combine(bin, "Watch"), true);
                 File.Delete(Path.Combine(bin, "CalabashServiceUpdate.exe"));
+            }
+        }
+
+        [Fact]
+        public void ModuleCheck_GivesUpOnAConfigNeverWritten()
+        {
+            // modules.json lists a needed module whose config.json never appears.
+            string modules = Path.Combine(DirectoryBLL.GetServicePath(), "modules.json");
+            Assert.False(File.Exists(modules));
+            Directory.CreateDirectory(DirectoryBLL.GetServicePath());
+            File.WriteAllText(modules, "{\"ModuleList\":[{\"Name\":\"Never\",\"Directory\":\"" + Guid.NewGuid().ToString("N") + "\"}]}");
+            UCProxy proxy = new UCProxy();
+            proxy.AddNeedModule(new ModuleBlock { Name = "Never" });
+            MethodInfo check = typeof(UCProxy).GetMethod("CheckModulesExist", BindingFlags.NonPublic | BindingFlags.Instance);
+            try
+            {
+                Assert.True(Task.Run(() => check.Invoke(proxy, new object[] { 1 })).Wait(10000));
+            }
+            finally
+            {
+                File.Delete(modules);
             }
         }
     }
